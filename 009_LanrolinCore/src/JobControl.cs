@@ -21,6 +21,8 @@ namespace Lanrolin.Core
             LanrolinError = 1,
             UnknownError = 2,
             calveMexError = 3,
+            GenericError = 4,
+            Converted = 5,
 
             Hanged = 99
         }

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using LanrolinJobObject;
+using static Lanrolin.Core.LanrolinJobObject;
 
 namespace Lanrolin.Core
 {
     public class ScriptHelper
     {
-        private readonly dynamic scriptControl = Activator.CreateInstance(Type.GetTypeFromProgID("ScriptControl"));
+        private readonly dynamic scriptControl = Microsoft.VisualBasic.Interaction.CreateObject("ScriptControl");
 
         private string PrepareCalls(string code)
         {

@@ -2443,13 +2443,22 @@ namespace Lanrolin.Core
         {
             SelfSigned = 0,
             File = 1,
-            Store = 2
+            Store = 2,
+            None = 0,
+            Secret = 0,
+            FromFile = 1,
+            FromStore = 2
         }
 
         public enum DBType
         {
             ConnectionString = 0,
-            Path = 1
+            Path = 1,
+            Connection = 0,
+            MSSQL = 0,
+            External = 0,
+            DBF = 1,
+            Local = 1
         }
 
         public enum Overwrite

@@ -384,7 +384,7 @@ namespace Lanrolin.Core
             var payload = json.ToString(Formatting.None);
             // An empty or null CatalogPass stores the JSON as plain text; otherwise the whole
             // payload is AES-encrypted with that password.
-            var catalog = String.IsNullOrEmpty(CatalogPass) ? payload : Lanrolin.Core.Helpers.Encryption.EncryptStringAES(payload, CatalogPass);
+            var catalog = String.IsNullOrEmpty(CatalogPass) ? payload : Crypto.EncryptStringAES(payload, CatalogPass);
 
             // The shared QPDF instance may already have another document selected, so it is
             // remembered here and reselected at the end whatever the load result.

@@ -1,4 +1,4 @@
-using PDFHelper;
+using static Lanrolin.Core.PDFHelper;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -133,7 +133,7 @@ namespace Lanrolin.Core
                     // The stripped copy goes in a folder named after the job number, next to the
                     // job's original file.
                     string unsigfile = System.IO.Path.GetDirectoryName(Ctl.OrgFile) + "\\" + Ctl.JobNumber + "\\" + System.IO.Path.GetFileNameWithoutExtension(filename) + ".Unsig.pdf";
-                    PDFHelper.PDFHelper.Unsig(filename, unsigfile);
+                    PDFHelper.Unsig(filename, unsigfile);
                     filename = unsigfile;
                 }
                 catch
@@ -148,7 +148,7 @@ namespace Lanrolin.Core
                     // This step runs after unsig, so if both are set it works on the unsigned copy
                     // and the name becomes "x.Unsig.FlattenAnnot.pdf".
                     string annotfile = System.IO.Path.GetDirectoryName(Ctl.OrgFile) + "\\" + Ctl.JobNumber + "\\" + System.IO.Path.GetFileNameWithoutExtension(filename) + ".FlattenAnnot.pdf";
-                    PDFHelper.PDFHelper.FlattenAnnot(filename, annotfile);
+                    PDFHelper.FlattenAnnot(filename, annotfile);
                     filename = annotfile;
                 }
                 catch

@@ -1,4 +1,3 @@
-using Lanrolin.Core.Exceptions;
 using Lanrolin.Core.Helpers;
 using Newtonsoft.Json;
 using System;

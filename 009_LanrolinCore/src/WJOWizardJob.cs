@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lanrolin.Core.Helpers.DocServerHelper;
+using static Lanrolin.Core.Helpers.DocServerHelper;
 
 namespace Lanrolin.Core
 {

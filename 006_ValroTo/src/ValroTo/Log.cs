@@ -26,7 +26,7 @@ namespace ValroTo
 
 					string baseDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
-					string logPath = baseDir + @"\ValroTo.log";
+					string logPath = Path.Combine(baseDir, "ValroTo.log");
 
 					if (!File.Exists(logPath))
 					{

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 using System.IO;
 using System.Text;
 using System.Collections.Specialized;
-using static ZENRARELDocServer.DocServerInfo;
+using static Lanrolin.Core.WJODocServer.DocServerInfo;
 using System.Linq;
 
 namespace Lanrolin.Core.Helpers
@@ -160,7 +160,7 @@ namespace Lanrolin.Core.Helpers
         /// content as text in FileData, in one JSON request. Info.Recipients and Info.Metadatas
         /// must not be null, or Select throws.
         /// </summary>
-        public static DocumentGetResponse CreateDocument(ZENRARELDocServer.DocServerInfo Info, string file, AuthResponse auth, JobControl Ctl = null)
+        public static DocumentGetResponse CreateDocument(WJODocServer.DocServerInfo Info, string file, AuthResponse auth, JobControl Ctl = null)
         {
             ServicePointManager.Expect100Continue = true;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
@@ -236,7 +236,7 @@ namespace Lanrolin.Core.Helpers
         /// Streams the file from disk as multipart/form-data and returns the id assigned by the
         /// server. The id is an empty string only if the response JSON has none.
         /// </summary>
-        public static string UploadDocument(ZENRARELDocServer.DocServerInfo Info, string file, AuthResponse auth, JobControl Ctl = null)
+        public static string UploadDocument(WJODocServer.DocServerInfo Info, string file, AuthResponse auth, JobControl Ctl = null)
         {
             // The boundary comes from the current tick count in hex. The file bytes must not
             // contain it, or the server would split the part early.

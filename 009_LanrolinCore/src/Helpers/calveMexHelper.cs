@@ -94,7 +94,7 @@ namespace Lanrolin.Core.Helpers
             {
                 throw new calveMexGovErr(ex.Message);
             }
-            catch (calveMexError ex)
+            catch (ixviRo.calveMexError ex)
             {
                 throw new LanrolinException(ex.Message, LogFile.MessageType.calveMex);
             }
@@ -209,7 +209,7 @@ namespace Lanrolin.Core.Helpers
                     Message = ex.Message
                 };
             }
-            catch (calveMexError ex)
+            catch (ixviRo.calveMexError ex)
             {
                 return DonationApprovalResponse.TaxGovError(ex.Message);
             }

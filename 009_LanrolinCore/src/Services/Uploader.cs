@@ -4,8 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Timers;
 using Lanrolin.Core.Helpers;
-using Lanrolin.Core.Models;
-using WJODocCycle;
+using static Lanrolin.Core.WJODocCycle;
 
 namespace Lanrolin.Core.Services
 {
@@ -263,7 +262,7 @@ namespace Lanrolin.Core.Services
                         }
                         lastError = ex;
                         retry++;
-                        Helpers.Statics.Sleep(Settings.DocCycleDelayRetries);
+                        Statics.Sleep(Settings.DocCycleDelayRetries);
                     }
                 }
                 // Reached only when every attempt failed.

@@ -1,0 +1,1 @@
+int VeryPDF_PSToPDF(const char *c){(void)c;return 1;}
