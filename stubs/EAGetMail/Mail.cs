@@ -13,8 +13,11 @@ namespace EAGetMail
         internal Mail(MimeMessage message, DateTimeOffset? internalDate)
         {
             Subject = message.Subject ?? "";
-            SentDate = message.Date.LocalDateTime;
-            ReceivedDate = (internalDate ?? ReceivedHeaderDate(message) ?? message.Date).LocalDateTime;
+            // A message without a Date header takes the received date as its sent date.
+            DateTimeOffset? received = internalDate ?? ReceivedHeaderDate(message);
+            DateTimeOffset sent = message.Date != DateTimeOffset.MinValue ? message.Date : received ?? DateTimeOffset.Now;
+            SentDate = sent.LocalDateTime;
+            ReceivedDate = (received ?? sent).LocalDateTime;
             MailboxAddress from = message.From.Mailboxes.FirstOrDefault();
             From = from != null ? new MailAddress(from.Name, from.Address) : new MailAddress("", "");
             To = message.To.Mailboxes.Select(m => new MailAddress(m.Name, m.Address)).ToArray();

@@ -262,7 +262,7 @@ namespace QuickPDFDLL
                 lastError = ErrorBadArgument;
                 return 0;
             }
-            var pdf = PdfReader.Open(new MemoryStream(d.GetBytes()), PdfDocumentOpenMode.Modify);
+            var pdf = Pdfs.Open(new MemoryStream(d.GetBytes()), PdfDocumentOpenMode.Modify);
             var keep = new HashSet<int>(pages);
             for (int i = pdf.PageCount; i >= 1; i--)
             {
@@ -319,7 +319,7 @@ namespace QuickPDFDLL
         /// <summary>Appends the given pages of a PDF (bytes) to a document, with their form fields.</summary>
         private static void ImportPages(QDocument target, byte[] sourceBytes, List<int> pages)
         {
-            var source = PdfReader.Open(new MemoryStream(sourceBytes), PdfDocumentOpenMode.Import);
+            var source = Pdfs.Open(new MemoryStream(sourceBytes), PdfDocumentOpenMode.Import);
             var pdf = target.Pdf;
             foreach (var p in pages)
             {
@@ -344,7 +344,7 @@ namespace QuickPDFDLL
             {
                 return 0;
             }
-            var single = PdfReader.Open(new MemoryStream(d.GetBytes()), PdfDocumentOpenMode.Modify);
+            var single = Pdfs.Open(new MemoryStream(d.GetBytes()), PdfDocumentOpenMode.Modify);
             for (int i = count; i >= 1; i--)
             {
                 if (i != Page)

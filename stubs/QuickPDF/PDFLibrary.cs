@@ -47,7 +47,7 @@ namespace QuickPDFDLL
 
         private static PdfDocument NewBlankPdf()
         {
-            var pdf = new PdfDocument();
+            var pdf = Pdfs.New();
             var page = pdf.AddPage();
             page.MediaBox = new PdfRectangle(new PdfSharp.Drawing.XPoint(0, 0), new PdfSharp.Drawing.XPoint(612, 792));
             return pdf;
@@ -83,20 +83,20 @@ namespace QuickPDFDLL
         {
             try
             {
-                return PdfReader.Open(new MemoryStream(data), password ?? "", PdfDocumentOpenMode.Modify);
+                return Pdfs.Open(new MemoryStream(data), password ?? "", PdfDocumentOpenMode.Modify);
             }
             catch (Exception modifyError)
             {
                 PdfDocument source;
                 try
                 {
-                    source = PdfReader.Open(new MemoryStream(data), password ?? "", PdfDocumentOpenMode.Import);
+                    source = Pdfs.Open(new MemoryStream(data), password ?? "", PdfDocumentOpenMode.Import);
                 }
                 catch (Exception)
                 {
                     throw modifyError;
                 }
-                var copy = new PdfDocument();
+                var copy = Pdfs.New();
                 foreach (var page in source.Pages)
                 {
                     copy.AddPage(page);
@@ -273,7 +273,7 @@ namespace QuickPDFDLL
             var files = FileList(ListName).ToList();
             var results = FileList(ListName + "Result");
             results.Clear();
-            var output = new PdfDocument();
+            var output = Pdfs.New();
             int merged = 0;
             foreach (var file in files)
             {
@@ -285,7 +285,7 @@ namespace QuickPDFDLL
                         results.Add("File not found");
                         continue;
                     }
-                    var source = PdfReader.Open(new MemoryStream(File.ReadAllBytes(path)), PdfDocumentOpenMode.Import);
+                    var source = Pdfs.Open(new MemoryStream(File.ReadAllBytes(path)), PdfDocumentOpenMode.Import);
                     foreach (var page in source.Pages)
                     {
                         output.AddPage(page);

@@ -30,6 +30,39 @@ namespace QuickPDFDLL
         public double DpiY = 72;
     }
 
+    /// <summary>Creates and opens PDFsharp documents with the write options this runtime needs.</summary>
+    internal static class Pdfs
+    {
+        // Mono's DeflateStream writes nothing on Flush, and PDFsharp takes the compressed bytes after a Flush, so
+        // streams it compresses come out truncated there: under Mono new streams are written uncompressed.
+        private static readonly bool noCompression = Type.GetType("Mono.Runtime") != null;
+
+        public static PdfDocument New()
+        {
+            return Prepare(new PdfDocument());
+        }
+
+        public static PdfDocument Open(Stream stream, PdfDocumentOpenMode mode)
+        {
+            return Prepare(PdfReader.Open(stream, mode));
+        }
+
+        public static PdfDocument Open(Stream stream, string password, PdfDocumentOpenMode mode)
+        {
+            return Prepare(PdfReader.Open(stream, password, mode));
+        }
+
+        private static PdfDocument Prepare(PdfDocument pdf)
+        {
+            if (noCompression)
+            {
+                pdf.Options.NoCompression = true;
+                pdf.Options.CompressContentStreams = false;
+            }
+            return pdf;
+        }
+    }
+
     internal sealed class QDocument
     {
         private byte[] bytes;
@@ -102,7 +135,7 @@ namespace QuickPDFDLL
                     Pdf.Save(ms, false);
                     bytes = ms.ToArray();
                 }
-                Pdf = PdfReader.Open(new MemoryStream(bytes), PdfDocumentOpenMode.Modify);
+                Pdf = Pdfs.Open(new MemoryStream(bytes), PdfDocumentOpenMode.Modify);
                 dirty = false;
             }
             return bytes;

@@ -94,8 +94,8 @@ namespace MSScriptControl
     internal sealed class VbError : Exception
     {
         public readonly int Number;
-        public readonly int Line;
         public readonly bool Compile;
+        public int Line;
 
         public VbError(int number, string message, int line = 0, bool compile = false) : base(message)
         {
@@ -151,7 +151,7 @@ namespace MSScriptControl
             var list = new List<Token>();
             int line = 1, i = 0, n = code.Length;
             void Add(TK kind, string text, object value = null) => list.Add(new Token { Kind = kind, Text = text, Value = value, Line = line });
-            bool AfterOperand() => list.Count > 0 && (list[list.Count - 1].Kind == TK.Ident || list[list.Count - 1].Text == ")");
+            bool AfterOperand() => list.Count > 0 && (list[list.Count - 1].Kind == TK.Ident || (list[list.Count - 1].Kind == TK.Op && list[list.Count - 1].Text == ")"));
             while (i < n)
             {
                 char c = code[i];
@@ -367,14 +367,7 @@ namespace MSScriptControl
 
         public override Flow Exec(Interp it)
         {
-            if (Args == null)
-            {
-                it.EvalChain(Target, Target.Segs.Count);
-            }
-            else
-            {
-                it.CallWithArgs(Target, Args);
-            }
+            it.CallChain(Target, Args);
             return Flow.Normal;
         }
     }
@@ -478,6 +471,7 @@ namespace MSScriptControl
         {
             "and", "or", "xor", "not", "mod", "is", "then", "to", "step", "else", "elseif", "end", "next", "in", "each",
             "dim", "set", "call", "if", "for", "exit", "sub", "function", "new", "eqv", "imp", "loop", "wend",
+            "true", "false", "nothing", "empty", "null",
         };
 
         private static readonly Dictionary<string, string> Unsupported = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
@@ -599,8 +593,7 @@ namespace MSScriptControl
                 case "call":
                     {
                         p++;
-                        Chain c = ParseChain();
-                        return new CallStmt { Line = line, Target = c, Args = AtStmtEnd ? null : ParseArgList() };
+                        return ParseCall(line, ParseChain());
                     }
                 case "if":
                     return ParseIf(line);
@@ -637,6 +630,11 @@ namespace MSScriptControl
                 p++;
                 return new AssignStmt { Line = line, Target = chain, Value = ParseExpr() };
             }
+            return ParseCall(line, chain);
+        }
+
+        private Stmt ParseCall(int line, Chain chain)
+        {
             if (AtStmtEnd) return new CallStmt { Line = line, Target = chain };
             // "Obj.Member a, b" or "Obj.Member (a) + 1, b": the arguments follow without enclosing parentheses.
             Seg last = chain.Segs[chain.Segs.Count - 1];
@@ -1169,6 +1167,8 @@ namespace MSScriptControl
                         return op == "and" ? l & r : op == "or" ? l | r : l ^ r;
                     }
                 case "is":
+                    a = a ?? Nothing.Value;
+                    b = b ?? Nothing.Value;
                     if (!(a is Nothing || IsHostObject(a) || a is Array) || !(b is Nothing || IsHostObject(b) || b is Array)) throw VbError.ObjectRequired();
                     return ReferenceEquals(a, b);
             }
@@ -1329,6 +1329,7 @@ namespace MSScriptControl
         private int depth;
         public int Line;
 
+        /// <summary>Runs a parsed block; re-entrant, as a host call may run another block on the same engine.</summary>
         public void Run(Program program)
         {
             foreach (SubDef s in program.Subs) subs[s.Name] = s;
@@ -1336,10 +1337,30 @@ namespace MSScriptControl
             {
                 if (!globals.ContainsKey(d)) globals[d] = null;
             }
+            Dictionary<string, object> savedLocals = locals;
+            bool savedExplicit = explicitMode;
+            int savedLine = Line;
             locals = null;
-            depth = 0;
             explicitMode = program.Explicit;
-            ExecBlock(program.Body);
+            try
+            {
+                ExecBlock(program.Body);
+            }
+            catch (VbError e)
+            {
+                if (e.Line == 0) e.Line = Line;
+                throw;
+            }
+            catch (Exception e)
+            {
+                throw new VbError(51, e.Message, Line);
+            }
+            finally
+            {
+                locals = savedLocals;
+                explicitMode = savedExplicit;
+                Line = savedLine;
+            }
         }
 
         public Flow ExecBlock(List<Stmt> body)
@@ -1421,7 +1442,7 @@ namespace MSScriptControl
         private static string Describe(Chain c, int count) => string.Join(".", c.Segs.Take(count).Select(s => s.Name));
 
         /// <summary>Evaluates the first count parts of a chain.</summary>
-        public object EvalChain(Chain c, int count, List<object> extraArgs = null)
+        public object EvalChain(Chain c, int count, List<object> extraArgs = null, bool asCall = false)
         {
             Seg head = c.Segs[0];
             List<object> args = count == 1 && extraArgs != null ? extraArgs : head.Args == null ? null : EvalArgs(head.Args);
@@ -1449,7 +1470,7 @@ namespace MSScriptControl
             {
                 if (Builtins.IsUnsupported(head.Name)) throw VbError.NotSupported(head.Name);
                 if (explicitMode) throw VbError.Named(500, "Variable is undefined", head.Name);
-                if (args != null) throw VbError.TypeMismatch(head.Name);
+                if (args != null || (asCall && count == 1)) throw VbError.TypeMismatch(head.Name);
                 cur = null;
             }
             for (int i = 1; i < count; i++)
@@ -1461,9 +1482,9 @@ namespace MSScriptControl
             return cur;
         }
 
-        public void CallWithArgs(Chain c, List<Expr> args)
+        public void CallChain(Chain c, List<Expr> args)
         {
-            EvalChain(c, c.Segs.Count, EvalArgs(args));
+            EvalChain(c, c.Segs.Count, args == null ? null : EvalArgs(args), true);
         }
 
         public void Assign(Chain c, object value)
@@ -1605,30 +1626,26 @@ namespace MSScriptControl
             foreach (MethodInfo m in methods)
             {
                 ParameterInfo[] ps = m.GetParameters();
-                if (args.Count > ps.Length) continue;
+                bool Given(int i) => i < args.Count && !(args[i] is Missing);
+                if (args.Count > ps.Length || Enumerable.Range(0, ps.Length).Any(i => !Given(i) && !ps[i].IsOptional)) continue;
+                countFits = true;
                 var call = new object[ps.Length];
                 int score = 0;
                 bool ok = true;
                 for (int i = 0; i < ps.Length && ok; i++)
                 {
-                    if (i < args.Count && !(args[i] is Missing))
+                    if (Given(i))
                     {
                         int s = Ops.TryConvert(args[i], ps[i].ParameterType, out call[i]);
                         score += s;
                         ok = s > 0;
-                        countFits = true;
                     }
-                    else if (ps[i].IsOptional)
+                    else
                     {
                         call[i] = ps[i].HasDefaultValue && (ps[i].DefaultValue == null || ps[i].ParameterType.IsInstanceOfType(ps[i].DefaultValue))
                             ? ps[i].DefaultValue : Type.Missing;
                     }
-                    else
-                    {
-                        ok = false;
-                    }
                 }
-                if (ok && args.Count == 0) countFits = true;
                 if (ok && score > bestScore)
                 {
                     best = m;
@@ -1694,6 +1711,7 @@ namespace MSScriptControl
             "CStr", "CInt", "CLng", "CDbl", "CBool", "Len", "Left", "Right", "Mid", "InStr", "Replace", "Trim", "LTrim", "RTrim",
             "UCase", "LCase", "Split", "Join", "UBound", "LBound", "IsEmpty", "IsNumeric", "IsArray", "Array", "Chr", "Asc",
             "Abs", "Int", "Round", "Year", "Month", "Day", "Now", "Date",
+            "vbCrLf", "vbCr", "vbLf", "vbNewLine", "vbTab", "vbNullString", "vbBinaryCompare", "vbTextCompare",
         };
 
         // Other VBScript functions (the template editor offers them): named in the error.
@@ -1789,6 +1807,13 @@ namespace MSScriptControl
                 case "year": Arity(a, 1, 1, name); return Dt(a[0]).Year;
                 case "month": Arity(a, 1, 1, name); return Dt(a[0]).Month;
                 case "day": Arity(a, 1, 1, name); return Dt(a[0]).Day;
+                case "vbcrlf": case "vbnewline": Arity(a, 0, 0, name); return "\r\n";
+                case "vbcr": Arity(a, 0, 0, name); return "\r";
+                case "vblf": Arity(a, 0, 0, name); return "\n";
+                case "vbtab": Arity(a, 0, 0, name); return "\t";
+                case "vbnullstring": Arity(a, 0, 0, name); return "";
+                case "vbbinarycompare": Arity(a, 0, 0, name); return 0;
+                case "vbtextcompare": Arity(a, 0, 0, name); return 1;
                 case "now": Arity(a, 0, 0, name); return DateTime.Now;
                 case "date": Arity(a, 0, 0, name); return DateTime.Today;
                 case "left":

@@ -395,6 +395,19 @@ namespace Lanrolin.Core.Helpers
             public string data { get; set; }
         }
 
+        /// <summary>
+        /// Form field types, as the PDF library's NewFormField numbers them.
+        /// </summary>
+        public enum QpdfFormFieldTypes
+        {
+            Text = 1,
+            Button = 2,
+            Checkbox = 3,
+            Radiobutton = 4,
+            Choice = 5,
+            Signature = 6
+        }
+
         public class FieldSettings
         {
             public enum SpecialTypes

@@ -230,7 +230,7 @@ namespace Lanrolin.Core.Helpers {
 			internal InvoiceData invoiceData;
 
 			public string Invoice_ID { get => invoiceData.Invoice_ID; set => invoiceData.Invoice_ID = value; }
-			public calveMexHelper.calveMexDocumentType Invoice_Type { get => invoiceData.Invoice_Type; set => invoiceData.Invoice_Type = value; }
+			public calveMexHelper.calveMexDocumentType Invoice_Type { get => (calveMexHelper.calveMexDocumentType)invoiceData.Invoice_Type; set => invoiceData.Invoice_Type = (InvoiceData.InvoiceType)value; }
 			public string Vat_Number { get => invoiceData.Vat_Number; set => invoiceData.Vat_Number = value; }
 			public string Union_Vat_Number { get => invoiceData.Union_Vat_Number; set => invoiceData.Union_Vat_Number = value; }
 			public string authorized_company { get => invoiceData.authorized_company; set => invoiceData.authorized_company = value; }
@@ -251,7 +251,7 @@ namespace Lanrolin.Core.Helpers {
 			public double VAT_Amount { get => invoiceData.VAT_Amount; set => invoiceData.VAT_Amount = value; }
 			public double Payment_Amount_Including_VAT { get => invoiceData.Payment_Amount_Including_VAT; set => invoiceData.Payment_Amount_Including_VAT = value; }
 			public string Invoice_Note { get => invoiceData.Invoice_Note; set => invoiceData.Invoice_Note = value; }
-			public ActionType Action { get => invoiceData.Action; set => invoiceData.Action = value; }
+			public ActionType Action { get => (ActionType)invoiceData.Action; set => invoiceData.Action = (InvoiceData.ActionType)value; }
 			public string Vehicle_License_Number { get => invoiceData.Vehicle_License_Number; set => invoiceData.Vehicle_License_Number = value; }
 			public string Phone_Of_Driver { get => invoiceData.Phone_Of_Driver; set => invoiceData.Phone_Of_Driver = value; }
 			public DateTime? Arrival_Date { get => invoiceData.Arrival_Date; set => invoiceData.Arrival_Date = value; }
@@ -344,7 +344,7 @@ namespace Lanrolin.Core.Helpers {
 		/// </summary>
 		public class calveMexInvoiceDecision {
 			internal InvoiceDecision invoiceDesiction;
-			public DecisionType Choice { get => invoiceDesiction.choice; set => invoiceDesiction.choice = value; }
+			public DecisionType Choice { get => (DecisionType)invoiceDesiction.choice; set => invoiceDesiction.choice = (InvoiceDecision.DecisionType)value; }
 			public string Invoice_ID { get => invoiceDesiction.invoice_id; set => invoiceDesiction.invoice_id = value; }
 			/// <summary>
 			/// Vat_Number, authorized_company and user_id go through FilterIn with the ten digits
@@ -398,9 +398,9 @@ namespace Lanrolin.Core.Helpers {
 			public double Amount_in_NIS { get => donationData.Amount_in_NIS; set => donationData.Amount_in_NIS = value; }
 			public string Foreign_currency_code { get => donationData.Foreign_currency_code; set => donationData.Foreign_currency_code = value; }
 			public double? Amount_in_Foreign_Exchange { get => donationData.Amount_in_Foreign_Exchange; set => donationData.Amount_in_Foreign_Exchange = value; }
-			public calveMexHelper.calveMexDocumentType Document_Type { get => donationData.Document_type; set => donationData.Document_type = value; }
+			public calveMexHelper.calveMexDocumentType Document_Type { get => (calveMexHelper.calveMexDocumentType)donationData.Document_type; set => donationData.Document_type = (DonationReport.DocumentType)value; }
 			public string Base_document_number { get => donationData.Base_document_number; set => donationData.Base_document_number = value; }
-			public calveMexPaymentMethod Payment_Method { get => donationData.Payment_method; set => donationData.Payment_method = value; }
+			public calveMexPaymentMethod Payment_Method { get => (calveMexPaymentMethod)donationData.Payment_method; set => donationData.Payment_method = (DonationReport.PaymentMethod)value; }
 			/// <summary>
 			/// The cast relies on this enum and DonationReport.CreditTransactionType having the
 			/// same numeric values; keep both in step.
