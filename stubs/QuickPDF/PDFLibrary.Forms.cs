@@ -601,6 +601,20 @@ namespace QuickPDFDLL
             return sb.ToString();
         }
 
+        public static void SetStream(PdfDictionary dict, byte[] bytes)
+        {
+            if (dict.Stream == null)
+            {
+                dict.CreateStream(bytes);
+            }
+            else
+            {
+                dict.Stream.Value = bytes;
+                dict.Elements.Remove("/Filter");
+                dict.Elements.Remove("/DecodeParms");
+            }
+        }
+
         public static PdfDictionary NewObject(PdfDocument pdf)
         {
             var dict = new PdfDictionary(pdf);
@@ -1224,8 +1238,8 @@ namespace QuickPDFDLL
                 n++;
             }
             xobjects.Elements["/QFlat" + n] = ap.Reference;
-            page.Contents.PrependContent().CreateStream(Encoding.ASCII.GetBytes("q\n"));
-            page.Contents.AppendContent().CreateStream(Encoding.ASCII.GetBytes(string.Format(Inv,
+            SetStream(page.Contents.PrependContent(), Encoding.ASCII.GetBytes("q\n"));
+            SetStream(page.Contents.AppendContent(), Encoding.ASCII.GetBytes(string.Format(Inv,
                 "\nQ q {0} 0 0 {1} {2} {3} cm /QFlat{4} Do Q\n", sx, sy, rx - bx * sx, ry - by * sy, n)));
         }
     }

@@ -118,8 +118,8 @@ namespace QuickPDFDLL
             }
             var inv = System.Globalization.CultureInfo.InvariantCulture;
             var prefix = string.Format(inv, "q {0} {1} {2} {3} {4} {5} cm 1 0 0 1 {6} {7} cm\n", a, b, c, dd, e, f, -mb.X1, -mb.Y1);
-            page.Contents.PrependContent().CreateStream(System.Text.Encoding.ASCII.GetBytes(prefix));
-            page.Contents.AppendContent().CreateStream(System.Text.Encoding.ASCII.GetBytes("\nQ\n"));
+            Forms.SetStream(page.Contents.PrependContent(), System.Text.Encoding.ASCII.GetBytes(prefix));
+            Forms.SetStream(page.Contents.AppendContent(), System.Text.Encoding.ASCII.GetBytes("\nQ\n"));
             Func<double, double, XPoint> map = (x, y) => new XPoint(a * (x - mb.X1) + c * (y - mb.Y1) + e, b * (x - mb.X1) + dd * (y - mb.Y1) + f);
             foreach (var annot in Forms.PageAnnots(page))
             {
@@ -402,9 +402,22 @@ namespace QuickPDFDLL
         {
             var d = Doc;
             var page = d.CurrentPage;
-            if (page.Contents.Elements.Count > 1)
+            var contents = page.Contents;
+            if (contents.Elements.Count > 1)
             {
-                page.Contents.CreateSingleContent();
+                var all = new MemoryStream();
+                foreach (var item in contents.Elements.ToList())
+                {
+                    var stream = Forms.Resolve(item)?.Stream;
+                    if (stream != null)
+                    {
+                        var bytes = stream.UnfilteredValue;
+                        all.Write(bytes, 0, bytes.Length);
+                        all.WriteByte((byte)'\n');
+                    }
+                }
+                contents.Elements.Clear();
+                Forms.SetStream(contents.AppendContent(), all.ToArray());
                 d.Touch();
             }
             d.Stream = 0;
@@ -416,7 +429,7 @@ namespace QuickPDFDLL
         {
             var d = Doc;
             var page = d.CurrentPage;
-            page.Contents.AppendContent().CreateStream(new byte[0]);
+            Forms.SetStream(page.Contents.AppendContent(), new byte[0]);
             d.Touch();
             d.Stream = page.Contents.Elements.Count;
             return d.Stream;

@@ -108,6 +108,19 @@ namespace System.Windows.Forms
             if (!IsHandleCreated)
                 return;
 
+            // Height first, so the body has its final size when the panels are measured.
+            body.Visible = !minimized;
+            if (minimized && expandedHeight == 0)
+            {
+                expandedHeight = Height;
+                Height = header.Height;
+            }
+            else if (!minimized && expandedHeight > 0)
+            {
+                Height = expandedHeight;
+                expandedHeight = 0;
+            }
+
             SuspendLayout();
             header.Items.Clear();
             header.Items.Add(CreateOrb());
@@ -134,16 +147,6 @@ namespace System.Windows.Forms
             }
 
             BuildPanels();
-            if (minimized && expandedHeight == 0)
-            {
-                expandedHeight = Height;
-                Height = header.Height;
-            }
-            else if (!minimized && expandedHeight > 0)
-            {
-                Height = expandedHeight;
-                expandedHeight = 0;
-            }
             ResumeLayout(true);
         }
 
@@ -160,7 +163,6 @@ namespace System.Windows.Forms
             {
                 old.Dispose();
             }
-            body.Visible = !minimized;
             if (minimized || selectedTab == null)
                 return;
 
