@@ -48,7 +48,7 @@ namespace Lanrolin.Process
             int trys = 1;
             string archived = "";
             int i;
-            Generals.StorageProvider s;
+            Core.Generals.StorageProvider s;
             String destinationPath;
             // Runs until an attempt succeeds (trys set to 0) or the count passes ArchiveRetries +
             // 1; with ArchiveRetries = 3 that allows at most four attempts.
@@ -65,7 +65,7 @@ namespace Lanrolin.Process
                     {
                         for (i = 0; i < arcfiles.Count; i++)
                         {
-                            s = Generals.StorageProvider.GetStorageProvider(arcfiles[i], out destinationPath);
+                            s = Core.Generals.StorageProvider.GetStorageProvider(arcfiles[i], out destinationPath);
                             if (s.FileExists(destinationPath))
                             {
                                 int num = 1;

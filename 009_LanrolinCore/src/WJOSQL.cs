@@ -15,7 +15,8 @@ namespace Lanrolin.Core
 	public class WJOSQL : LanrolinJobObject
 	{
 		readonly ChartDesigner chart;
-		public Dictionary<string, Chart> charts;
+		// Charts are held late-bound, so the job object loads where the chart library is missing.
+		public Dictionary<string, dynamic> charts;
 
 		readonly TableDesigner table;
 		public Dictionary<string, TableDesigner.TableData> tabledata;
@@ -28,7 +29,7 @@ namespace Lanrolin.Core
 			data = new DataSet();
 			chart = new ChartDesigner(this);
 			table = new TableDesigner(this);
-			charts = new Dictionary<string, Chart>();
+			charts = new Dictionary<string, dynamic>();
 			tabledata = new Dictionary<string, TableDesigner.TableData>();
 		}
 

@@ -202,7 +202,6 @@ namespace System.Windows.Forms
             foreach (Control group in groups)
             {
                 group.Location = new Point(x, 0);
-                group.Height = body.ClientSize.Height;
                 group.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Bottom;
                 body.Controls.Add(group);
                 x += group.Width;
@@ -259,16 +258,21 @@ namespace System.Windows.Forms
                 rows[i % rowCount].Items.Add(CreateStripItem(panel.Items[i], mode));
             }
 
-            int width = 0;
+            // The group gets its final size before the rows are docked in it: a ToolStrip laid out too narrow
+            // once keeps its overflowed items out of place under Mono.
+            int width = TextRenderer.MeasureText(panel.Text ?? "", Font).Width + 8;
+            foreach (ToolStrip row in rows)
+            {
+                width = Math.Max(width, row.PreferredSize.Width);
+            }
+            group.Size = new Size(width + 3, body.ClientSize.Height);
             group.Controls.Add(caption);
             // Rows docked at the top stack in reverse order of adding.
             for (int r = rows.Count - 1; r >= 0; r--)
             {
                 group.Controls.Add(rows[r]);
-                width = Math.Max(width, rows[r].PreferredSize.Width);
             }
             caption.SendToBack();
-            group.Width = Math.Max(width, TextRenderer.MeasureText(panel.Text ?? "", Font).Width + 8) + 3;
             panelTips.SetToolTip(caption, panel.Text);
             return group;
         }
