@@ -191,22 +191,6 @@ namespace Lanrolin.Process
         }
 
         /// <summary>
-        /// Sends the mails the script's Mail object holds.
-        /// </summary>
-        static void PerformMail(JobControl ctl, Template template, WJOMail mail)
-        {
-            throw new NotSupportedException("Mail action: issue 'Mail actions'.");
-        }
-
-        /// <summary>
-        /// Mails the error of a failed job to Settings.ErrorAddress.
-        /// </summary>
-        static void SendErrorMail(JobControl ctl, string message)
-        {
-            throw new NotSupportedException("Mail action: issue 'Mail actions'.");
-        }
-
-        /// <summary>
         /// SaveOnError keeps the job's files, PrintOnError prints the job to ErrorPrinter and
         /// SendOnError mails the error to ErrorAddress.
         /// </summary>
