@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Lanrolin.Core;
 using Lanrolin.Core.Helpers;
-using Newtonsoft.Json.Linq;
 
 namespace Lanrolin.Process
 {
@@ -39,8 +38,8 @@ namespace Lanrolin.Process
             try
             {
                 ctl.Log.LogMessage("Processing job " + ctl.JobNumber + ".", LogFile.MessageType.ProccessStep);
-                Converter.ConvertJob(ctl);
-                var data = ReadJobData(ctl);
+                var data = new Dictionary<string, string>();
+                Converter.ConvertJob(ctl, data);
 
                 Template template = Template.MatchList(ctl, Settings.Templates, data);
                 ctl.Template = template.Path;
@@ -137,34 +136,6 @@ namespace Lanrolin.Process
 
             Cleanup(ctl);
             return 0;
-        }
-
-        /// <summary>
-        /// The job's data file (JSON) as keys for the template and Job.GetJobData: each field by its
-        /// name, fields of the n-th element of a top-level array as "Page&lt;n&gt;_&lt;field&gt;", and the
-        /// whole text as ROOT.
-        /// </summary>
-        static Dictionary<string, string> ReadJobData(JobControl ctl)
-        {
-            var data = new Dictionary<string, string>();
-            if (ctl.JsonFile == "" || !File.Exists(ctl.JsonFile))
-                return data;
-
-            string text = File.ReadAllText(ctl.JsonFile, Settings.ConverterJsonEncoding);
-            data["ROOT"] = text;
-            JToken json = JToken.Parse(text);
-            if (json is JArray pages)
-            {
-                for (int i = 0; i < pages.Count; i++)
-                    foreach (var field in (pages[i] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
-                        data["Page" + (i + 1) + "_" + field.Name] = field.Value.ToString();
-            }
-            else if (json is JObject root)
-            {
-                foreach (var field in root.Properties())
-                    data[field.Name] = field.Value.ToString();
-            }
-            return data;
         }
 
         static void PerformActions(JobControl ctl, Template template, WJOJob job, WJOFunctions functions, Dictionary<string, LanrolinJobObject> objects)

@@ -1,0 +1,53 @@
+using System.IO;
+using System.Linq;
+using Lanrolin.Core;
+using Xunit;
+
+namespace Lanrolin.Tests.Processing
+{
+    public class ProcessTests
+    {
+        [Fact]
+        public void ProcessesAMatchedJobThroughItsScriptsAndArchive()
+        {
+            using (var jobs = new TestJobs())
+            {
+                string archive = Path.Combine(jobs.Folder, "Archive");
+                string template = jobs.NewTemplate("Invoices",
+                    "<content type=\"simple\" page=\"1\" top=\"0\" left=\"0\" height=\"842\" width=\"595\">ACME</content>",
+                    "<start>Job.JobName = \"Invoice \" &amp; Job.JobNumber</start><page>Page.DrawText 100, 100, \"Stamp \" &amp; Page.Number</page><finish/>", "archive");
+                File.WriteAllText(Statics.SettingsPath, File.ReadAllText(Statics.SettingsPath) +
+                    "[Templates]\r\n1=" + jobs.NewTemplate("Other", "<document type=\"simple\">nothing like it</document>", "<start/><page/><finish/>") +
+                    "\r\n2=" + template + "\r\n[Archive]\r\nDefaultPath=" + archive + "\r\n");
+                var job = jobs.NewJob("000007", "Invoice for ACME", "Page two");
+
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.Equal(JobControl.ErrorCode.NoError, job.Error);
+                Assert.Equal(template, job.Template);
+                Assert.Equal("Invoice 000007", job.JobName);
+                Assert.Equal(2, job.PagesJob);
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(Path.Combine(archive, "000007.Pdf")))
+                    Assert.Contains("Stamp 2", pdf.GetPage(2).Text);
+            }
+        }
+
+        [Fact]
+        public void RecordsAScriptErrorAsLanrolinError()
+        {
+            using (var jobs = new TestJobs())
+            {
+                string template = jobs.NewTemplate("Broken", "", "<start>Dim a\r\nJob.NoSuchMember = 1</start><page/><finish/>");
+                File.WriteAllText(Statics.SettingsPath, File.ReadAllText(Statics.SettingsPath) + "[Templates]\r\n1=" + template + "\r\n");
+                var job = jobs.NewJob("000008", "Anything");
+
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.Equal(JobControl.ErrorCode.LanrolinError, job.Error);
+                var message = job.Log.GetMessages().Last();
+                Assert.Equal(LogFile.MessageType.Script, message.Type);
+                Assert.StartsWith("Script error on Start script line 2:", message.Info);
+            }
+        }
+    }
+}
