@@ -14,12 +14,14 @@ namespace QuickPDFDLL
 
         public int SetFormFieldDescription(int Index, string NewDescription)
         {
-            var f = Field(Doc, Index);
+            var d = Doc;
+            var f = Field(d, Index);
             if (f == null)
             {
                 return 0;
             }
             f.Elements["/TU"] = new PdfString(NewDescription ?? "", PdfStringEncoding.Unicode);
+            d.Touch();
             return 1;
         }
     }

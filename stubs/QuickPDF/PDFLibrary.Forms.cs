@@ -188,6 +188,12 @@ namespace QuickPDFDLL
                 return 0;
             }
             Forms.RemoveField(d.Pdf, f);
+            if (!Forms.FlatFields(d.Pdf).Any(x => Forms.FieldType(x) == 6))
+            {
+                // Without signature fields the document no longer claims to be signed.
+                Forms.AcroForm(d.Pdf).Elements.Remove("/SigFlags");
+                d.Pdf.Internals.Catalog.Elements.Remove("/Perms");
+            }
             d.Touch();
             return 1;
         }
@@ -512,8 +518,8 @@ namespace QuickPDFDLL
             }
             var ap = Forms.AppearanceOf(annot);
             int flags = annot.Elements.GetInteger("/F");
-            var rect = annot.Elements.GetArray("/Rect");
-            if (ap != null && (flags & (2 | 32)) == 0 && rect != null && rect.Elements.Count == 4)
+            var rect = Forms.Box(annot, "/Rect");
+            if (ap != null && (flags & (2 | 32)) == 0 && rect != null)
             {
                 Forms.DrawAppearance(d.Pdf, page, ap, rect);
             }
@@ -1037,13 +1043,8 @@ namespace QuickPDFDLL
 
         private static double[] RectOf(PdfDictionary widget)
         {
-            var r = widget.Elements.GetArray("/Rect");
-            if (r == null || r.Elements.Count < 4)
-            {
-                return null;
-            }
-            double x1 = r.Elements.GetReal(0), y1 = r.Elements.GetReal(1), x2 = r.Elements.GetReal(2), y2 = r.Elements.GetReal(3);
-            return new[] { Math.Min(x1, x2), Math.Min(y1, y2), Math.Abs(x2 - x1), Math.Abs(y2 - y1) };
+            var r = Box(widget, "/Rect");
+            return r == null ? null : new[] { r[0], r[1], r[2] - r[0], r[3] - r[1] };
         }
 
         private static PdfDictionary FormStream(PdfDocument pdf, double w, double h, string fontKey, string baseFont, bool winAnsi, string content)
@@ -1196,30 +1197,53 @@ namespace QuickPDFDLL
         }
 
         /// <summary>Draws an appearance form into the page content, fitted to the annotation rectangle.</summary>
-        public static void DrawAppearance(PdfDocument pdf, PdfPage page, PdfDictionary ap, PdfArray rect)
+        /// <summary>A rectangle entry (array or PdfSharp rectangle) as normalized x1, y1, x2, y2; null if missing.</summary>
+        public static double[] Box(PdfDictionary dict, string key)
         {
-            if (ap.Reference == null)
+            var item = dict.Elements[key];
+            if (item is PdfReference r)
             {
-                pdf.Internals.AddObject(ap);
+                item = r.Value;
             }
+            double x1, y1, x2, y2;
+            if (item is PdfRectangle rect)
+            {
+                x1 = rect.X1; y1 = rect.Y1; x2 = rect.X2; y2 = rect.Y2;
+            }
+            else if (item is PdfArray arr && arr.Elements.Count >= 4)
+            {
+                x1 = arr.Elements.GetReal(0); y1 = arr.Elements.GetReal(1); x2 = arr.Elements.GetReal(2); y2 = arr.Elements.GetReal(3);
+            }
+            else
+            {
+                return null;
+            }
+            return new[] { Math.Min(x1, x2), Math.Min(y1, y2), Math.Max(x1, x2), Math.Max(y1, y2) };
+        }
+
+        public static void DrawAppearance(PdfDocument pdf, PdfPage page, PdfDictionary ap, double[] rect)
+        {
             if (!ap.Elements.ContainsKey("/Subtype"))
             {
                 ap.Elements.SetName("/Type", "/XObject");
                 ap.Elements.SetName("/Subtype", "/Form");
             }
-            double rx1 = rect.Elements.GetReal(0), ry1 = rect.Elements.GetReal(1), rx2 = rect.Elements.GetReal(2), ry2 = rect.Elements.GetReal(3);
-            double rx = Math.Min(rx1, rx2), ry = Math.Min(ry1, ry2), rw = Math.Abs(rx2 - rx1), rh = Math.Abs(ry2 - ry1);
-            var bbox = ap.Elements.GetArray("/BBox");
-            double bx = 0, by = 0, bw = rw, bh = rh;
-            if (bbox != null && bbox.Elements.Count == 4)
+            var bbox = Box(ap, "/BBox") ?? new[] { 0.0, 0.0, rect[2] - rect[0], rect[3] - rect[1] };
+            PlaceXObject(pdf, page, ap, rect, bbox, 0, 0);
+        }
+
+        /// <summary>
+        /// Paints an XObject (form or image) on a page so that its box (bbox; an image's is 0,0,1,1) fills rect (PDF user space),
+        /// turned by angle degrees counter-clockwise about the rect's centre. The operators go into a new content stream at the
+        /// end of the page, or in front of content stream beforeStream (1-based) when that is given.
+        /// </summary>
+        public static void PlaceXObject(PdfDocument pdf, PdfPage page, PdfDictionary xobj, double[] rect, double[] bbox, double angle, int beforeStream)
+        {
+            if (xobj.Reference == null)
             {
-                double b1 = bbox.Elements.GetReal(0), b2 = bbox.Elements.GetReal(1), b3 = bbox.Elements.GetReal(2), b4 = bbox.Elements.GetReal(3);
-                bx = Math.Min(b1, b3);
-                by = Math.Min(b2, b4);
-                bw = Math.Abs(b3 - b1);
-                bh = Math.Abs(b4 - b2);
+                pdf.Internals.AddObject(xobj);
             }
-            double sx = bw > 0 ? rw / bw : 1, sy = bh > 0 ? rh / bh : 1;
+            EnsureBalanced(page);
             var resources = Resolve(page.Elements["/Resources"]);
             if (resources == null)
             {
@@ -1233,14 +1257,50 @@ namespace QuickPDFDLL
                 resources.Elements["/XObject"] = xobjects;
             }
             int n = 1;
-            while (xobjects.Elements.ContainsKey("/QFlat" + n))
+            while (xobjects.Elements.ContainsKey("/QX" + n))
             {
                 n++;
             }
-            xobjects.Elements["/QFlat" + n] = ap.Reference;
-            SetStream(page.Contents.PrependContent(), Encoding.ASCII.GetBytes("q\n"));
-            SetStream(page.Contents.AppendContent(), Encoding.ASCII.GetBytes(string.Format(Inv,
-                "\nQ q {0} 0 0 {1} {2} {3} cm /QFlat{4} Do Q\n", sx, sy, rx - bx * sx, ry - by * sy, n)));
+            xobjects.Elements["/QX" + n] = xobj.Reference;
+            double rw = rect[2] - rect[0], rh = rect[3] - rect[1], bw = bbox[2] - bbox[0], bh = bbox[3] - bbox[1];
+            double sx = bw > 0 ? rw / bw : 1, sy = bh > 0 ? rh / bh : 1;
+            double tx = rect[0] - sx * bbox[0], ty = rect[1] - sy * bbox[1];
+            double cx = (rect[0] + rect[2]) / 2, cy = (rect[1] + rect[3]) / 2;
+            double t = angle * Math.PI / 180, cos = Math.Cos(t), sin = Math.Sin(t);
+            var ops = string.Format(Inv, "q {0:0.#####} {1:0.#####} {2:0.#####} {3:0.#####} {4:0.####} {5:0.####} cm /QX{6} Do Q\n",
+                cos * sx, sin * sx, -sin * sy, cos * sy, cx + cos * (tx - cx) - sin * (ty - cy), cy + sin * (tx - cx) + cos * (ty - cy), n);
+            var elements = page.Contents.Elements;
+            SetStream(page.Contents.AppendContent(), Encoding.ASCII.GetBytes(ops));
+            if (beforeStream >= 1 && beforeStream < elements.Count)
+            {
+                var added = elements[elements.Count - 1];
+                elements.RemoveAt(elements.Count - 1);
+                elements.Insert(beforeStream - 1, added);
+            }
         }
+
+        /// <summary>Wraps the page content in q/Q when its q and Q operators do not pair up, so added drawing starts from a clean state.</summary>
+        private static void EnsureBalanced(PdfPage page)
+        {
+            var elements = page.Contents.Elements;
+            int q = 0, bigQ = 0;
+            foreach (var item in elements.ToList())
+            {
+                var stream = Resolve(item)?.Stream;
+                if (stream == null)
+                {
+                    continue;
+                }
+                var text = Encoding.GetEncoding(28591).GetString(stream.UnfilteredValue);
+                q += Regex.Matches(text, @"(?<=^|[\s\]\)>])q(?=$|[\s\[\(</])").Count;
+                bigQ += Regex.Matches(text, @"(?<=^|[\s\]\)>])Q(?=$|[\s\[\(</])").Count;
+            }
+            if (q != bigQ && elements.Count > 0)
+            {
+                SetStream(page.Contents.PrependContent(), Encoding.ASCII.GetBytes("q\n"));
+                SetStream(page.Contents.AppendContent(), Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat("\nQ", 1 + Math.Max(0, q - bigQ))) + "\n"));
+            }
+        }
+
     }
 }

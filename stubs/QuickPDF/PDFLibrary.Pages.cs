@@ -123,13 +123,13 @@ namespace QuickPDFDLL
             Func<double, double, XPoint> map = (x, y) => new XPoint(a * (x - mb.X1) + c * (y - mb.Y1) + e, b * (x - mb.X1) + dd * (y - mb.Y1) + f);
             foreach (var annot in Forms.PageAnnots(page))
             {
-                var rect = annot.Elements.GetArray("/Rect");
-                if (rect == null || rect.Elements.Count < 4)
+                var rect = Forms.Box(annot, "/Rect");
+                if (rect == null)
                 {
                     continue;
                 }
-                var p1 = map(rect.Elements.GetReal(0), rect.Elements.GetReal(1));
-                var p2 = map(rect.Elements.GetReal(2), rect.Elements.GetReal(3));
+                var p1 = map(rect[0], rect[1]);
+                var p2 = map(rect[2], rect[3]);
                 annot.Elements["/Rect"] = new PdfRectangle(new XPoint(Math.Min(p1.X, p2.X), Math.Min(p1.Y, p2.Y)), new XPoint(Math.Max(p1.X, p2.X), Math.Max(p1.Y, p2.Y)));
             }
             double nw = rotation % 180 == 0 ? w : h, nh = rotation % 180 == 0 ? h : w;
@@ -384,17 +384,36 @@ namespace QuickPDFDLL
                 return 0;
             }
             var d = Doc;
-            var page = d.CurrentPage;
-            var rect = QDocument.ToGfx(page, d.BoxToPdf(page, left, top, width, height));
-            using (var form = XPdfForm.FromStream(new MemoryStream(data)))
-            using (var g = Graphics(d))
+            var pdf = d.Pdf;
+            // The captured page is imported as a page (streams copied as they are), turned into a form XObject, and removed again.
+            var source = Pdfs.Open(new MemoryStream(data), PdfDocumentOpenMode.Import);
+            var temp = pdf.AddPage(source.Pages[0]);
+            var mb = temp.MediaBox;
+            var form = Forms.NewObject(pdf);
+            form.Elements.SetName("/Type", "/XObject");
+            form.Elements.SetName("/Subtype", "/Form");
+            form.Elements["/BBox"] = new PdfRectangle(new XPoint(mb.X1, mb.Y1), new XPoint(mb.X2, mb.Y2));
+            if (temp.Elements.ContainsKey("/Resources"))
             {
-                if (angle != 0)
-                {
-                    g.RotateAtTransform(-angle, new XPoint(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
-                }
-                g.DrawImage(form, rect);
+                form.Elements["/Resources"] = temp.Elements["/Resources"];
             }
+            var content = new MemoryStream();
+            foreach (var item in temp.Contents.Elements.ToList())
+            {
+                var stream = Forms.Resolve(item)?.Stream;
+                if (stream != null)
+                {
+                    var bytes = stream.UnfilteredValue;
+                    content.Write(bytes, 0, bytes.Length);
+                    content.WriteByte((byte)'\n');
+                }
+            }
+            Forms.SetStream(form, content.ToArray());
+            pdf.Pages.Remove(temp);
+            var page = d.CurrentPage;
+            var rect = d.BoxToPdf(page, left, top, width, height);
+            Forms.PlaceXObject(pdf, page, form, new[] { rect.X1, rect.Y1, rect.X2, rect.Y2 }, new[] { mb.X1, mb.Y1, mb.X2, mb.Y2 }, angle, d.Stream);
+            d.Touch();
             return 1;
         }
 
@@ -469,15 +488,26 @@ namespace QuickPDFDLL
         }
 
         /// <summary>
-        /// A drawing surface on the selected page: drawing lands behind the page content when the first of several content
-        /// streams is selected, otherwise on top.
+        /// Draws on the selected page. What is drawn goes into new content streams at the end of the page, or, when an
+        /// earlier content stream is selected (a background layer), just before that stream.
         /// </summary>
-        private XGraphics Graphics(QDocument d)
+        private static void Draw(QDocument d, Action<XGraphics> draw)
         {
             var page = d.CurrentPage;
             d.Touch();
-            var behind = d.Stream == 1 && page.Contents.Elements.Count > 1;
-            return XGraphics.FromPdfPage(page, behind ? XGraphicsPdfPageOptions.Prepend : XGraphicsPdfPageOptions.Append);
+            int selectedStream = d.Stream;
+            using (var g = XGraphics.FromPdfPage(page, XGraphicsPdfPageOptions.Append))
+            {
+                draw(g);
+            }
+            var elements = page.Contents.Elements;
+            if (selectedStream >= 1 && selectedStream < elements.Count)
+            {
+                // XGraphics appended one content stream; it moves in front of the selected one.
+                var added = elements[elements.Count - 1];
+                elements.RemoveAt(elements.Count - 1);
+                elements.Insert(selectedStream - 1, added);
+            }
         }
     }
 }

@@ -51,26 +51,40 @@ namespace QuickPDFDLL
 #if NETFRAMEWORK
         private static void Render(QDocument d, int pageNumber, System.Drawing.Graphics g, double s)
         {
-            var pdfPage = d.Pdf.Pages[pageNumber - 1];
-            var mb = pdfPage.MediaBox;
-            double x0 = mb.X1, y0 = mb.Y1, w = mb.Width, h = mb.Height;
-            int rotation = ((pdfPage.Rotate % 360) + 360) % 360;
             var page = d.Pig.GetPage(pageNumber);
-            float fs = (float)s;
-            // PDF user space to device pixels, rotated as the page is displayed.
-            System.Drawing.Drawing2D.Matrix m;
-            switch (rotation)
-            {
-                case 90: m = new System.Drawing.Drawing2D.Matrix(0, fs, fs, 0, (float)(-s * y0), (float)(-s * x0)); break;
-                case 180: m = new System.Drawing.Drawing2D.Matrix(-fs, 0, 0, fs, (float)(s * (w + x0)), (float)(-s * y0)); break;
-                case 270: m = new System.Drawing.Drawing2D.Matrix(0, -fs, -fs, 0, (float)(s * (h + y0)), (float)(s * (w + x0))); break;
-                default: m = new System.Drawing.Drawing2D.Matrix(fs, 0, 0, -fs, (float)(-s * x0), (float)(s * (h + y0))); break;
-            }
-            double pw = rotation % 180 == 0 ? w : h, ph = rotation % 180 == 0 ? h : w;
+            var space = new PigSpace(page);
+            double pw = space.DisplayWidth, ph = space.DisplayHeight;
+            // PdfPig reports paths and images as the page is displayed (rotated, origin bottom-left).
             g.ResetTransform();
             g.FillRectangle(System.Drawing.Brushes.White, 0, 0, (float)(pw * s), (float)(ph * s));
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            g.Transform = m;
+            g.Transform = new System.Drawing.Drawing2D.Matrix((float)s, 0, 0, (float)-s, 0, (float)(s * ph));
+
+            // PdfPig gives images, paths and text apart (not in drawing order): images go first, so a background
+            // image leaves the rest visible.
+            try
+            {
+                foreach (var image in page.GetImages())
+                {
+                    if (!image.TryGetPng(out var png))
+                    {
+                        continue;
+                    }
+                    using (var bmp = System.Drawing.Image.FromStream(new MemoryStream(png)))
+                    {
+                        var b = image.Bounds;
+                        var state = g.Save();
+                        g.TranslateTransform((float)b.Left, (float)b.Top);
+                        g.ScaleTransform(1, -1);
+                        g.DrawImage(bmp, 0, 0, (float)b.Width, (float)b.Height);
+                        g.Restore(state);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // Images PdfPig cannot decode are left out.
+            }
 
             try
             {
@@ -124,34 +138,10 @@ namespace QuickPDFDLL
                 // Pages whose paths PdfPig cannot follow still show their images and text.
             }
 
-            try
+            foreach (var block in TextBlocks(d, pageNumber))
             {
-                foreach (var image in page.GetImages())
-                {
-                    if (!image.TryGetPng(out var png))
-                    {
-                        continue;
-                    }
-                    using (var bmp = System.Drawing.Image.FromStream(new MemoryStream(png)))
-                    {
-                        var b = image.Bounds;
-                        var state = g.Save();
-                        g.TranslateTransform((float)b.Left, (float)b.Top);
-                        g.ScaleTransform(1, -1);
-                        g.DrawImage(bmp, 0, 0, (float)b.Width, (float)b.Height);
-                        g.Restore(state);
-                    }
-                }
-            }
-            catch (Exception)
-            {
-                // Images PdfPig cannot decode are left out.
-            }
-
-            foreach (var block in TextBlocks(d))
-            {
-                var bl = block.Corners[0];
-                var br = block.Corners[3];
+                var bl = space.ToDisplay(block.Corners[0]);
+                var br = space.ToDisplay(block.Corners[3]);
                 double angle = Math.Atan2(br.Y - bl.Y, br.X - bl.X) * 180 / Math.PI;
                 var state = g.Save();
                 g.TranslateTransform((float)bl.X, (float)bl.Y);

@@ -56,7 +56,7 @@ namespace QuickPDFDLL
                         sb.Append(b.Text).Append("\r\n");
                         continue;
                     }
-                    sb.Append('"').Append(b.Font.Replace("\"", "").Replace(",", " ")).Append("\",");
+                    sb.Append('"').Append(b.Font).Append("\",");
                     sb.Append(b.Color).Append(',');
                     sb.Append(b.Size.ToString("0.###", Inv));
                     foreach (var corner in b.Corners)
@@ -81,19 +81,107 @@ namespace QuickPDFDLL
             public string Font;
             public string Color;
             public double Size;
-            public XPoint[] Corners;
+            public XPoint[] Corners;    // PDF user space on the unrotated page
             public string Text;
+        }
+
+        /// <summary>A letter in PDF user space of the unrotated page (PdfPig reports positions as the page is displayed).</summary>
+        private sealed class Glyph
+        {
+            public string Value;
+            public string Font;
+            public double Size;
+            public XPoint Start;
+            public XPoint End;
+            public double Height;
+            public string Color;
+        }
+
+        /// <summary>Maps between PdfPig's displayed-page coordinates and PDF user space of the unrotated page.</summary>
+        private sealed class PigSpace
+        {
+            private readonly int rotation;
+            private readonly double x0, y0, w, h;
+
+            public PigSpace(Page page)
+            {
+                rotation = ((page.Rotation.Value % 360) + 360) % 360;
+                var mb = page.MediaBox.Bounds;
+                x0 = mb.Left;
+                y0 = mb.Bottom;
+                w = mb.Width;
+                h = mb.Height;
+            }
+
+            public double DisplayWidth => rotation % 180 == 0 ? w : h;
+
+            public double DisplayHeight => rotation % 180 == 0 ? h : w;
+
+            public XPoint ToPdf(double x, double y)
+            {
+                double u, v;
+                switch (rotation)
+                {
+                    case 90: u = w - y; v = x; break;
+                    case 180: u = w - x; v = h - y; break;
+                    case 270: u = y; v = h - x; break;
+                    default: u = x; v = y; break;
+                }
+                return new XPoint(u + x0, v + y0);
+            }
+
+            public XPoint ToDisplay(XPoint p)
+            {
+                double u = p.X - x0, v = p.Y - y0;
+                switch (rotation)
+                {
+                    case 90: return new XPoint(v, w - u);
+                    case 180: return new XPoint(w - u, h - v);
+                    case 270: return new XPoint(h - v, u);
+                    default: return new XPoint(u, v);
+                }
+            }
+        }
+
+        private static Glyph ToGlyph(Letter l, PigSpace space)
+        {
+            var start = space.ToPdf(l.StartBaseLine.X, l.StartBaseLine.Y);
+            var end = space.ToPdf(l.EndBaseLine.X, l.EndBaseLine.Y);
+            double dx = end.X - start.X, dy = end.Y - start.Y, len = Math.Sqrt(dx * dx + dy * dy);
+            double ux = len > 0.001 ? dx / len : 1, uy = len > 0.001 ? dy / len : 0;
+            double height = 0;
+            var r = l.GlyphRectangle;
+            foreach (var c in new[] { r.TopLeft, r.TopRight, r.BottomLeft, r.BottomRight })
+            {
+                var p = space.ToPdf(c.X, c.Y);
+                height = Math.Max(height, -(p.X - start.X) * uy + (p.Y - start.Y) * ux);
+            }
+            string color = "000000";
+            try
+            {
+                var rgb = l.Color?.ToRGBValues();
+                if (rgb.HasValue)
+                {
+                    color = string.Format(Inv, "{0:X2}{1:X2}{2:X2}", (int)Math.Round(rgb.Value.r * 255), (int)Math.Round(rgb.Value.g * 255), (int)Math.Round(rgb.Value.b * 255));
+                }
+            }
+            catch (Exception)
+            {
+                // Colour spaces PdfPig cannot turn into RGB are reported as black.
+            }
+            return new Glyph { Value = l.Value, Font = NormalizeFont(l.FontName), Size = l.PointSize, Start = start, End = end, Height = height, Color = color };
         }
 
         /// <summary>
         /// Groups the page's letters (PdfPig, in content order) into blocks: one font and size, one baseline, and no gap wider
         /// than about an em; a smaller gap without a space glyph becomes a space.
         /// </summary>
-        private static List<Block> TextBlocks(QDocument d)
+        private static List<Block> TextBlocks(QDocument d, int pageNumber = 0)
         {
-            var page = d.Pig.GetPage(d.Page);
+            var page = d.Pig.GetPage(pageNumber > 0 ? pageNumber : d.Page);
+            var space = new PigSpace(page);
             var result = new List<Block>();
-            var run = new List<Letter>();
+            var run = new List<Glyph>();
             var text = new StringBuilder();
             Action flush = () =>
             {
@@ -105,23 +193,24 @@ namespace QuickPDFDLL
                 run.Clear();
                 text.Clear();
             };
-            Letter prev = null;
-            foreach (var l in page.Letters)
+            Glyph prev = null;
+            foreach (var letter in page.Letters)
             {
-                if (l.Value == null || l.Value.Length == 0 || l.Value.Any(char.IsControl))
+                if (letter.Value == null || letter.Value.Length == 0 || letter.Value.Any(char.IsControl))
                 {
                     continue;
                 }
+                var l = ToGlyph(letter, space);
                 if (prev != null)
                 {
-                    double size = Math.Max(1, Math.Max(prev.PointSize, l.PointSize));
-                    double dx = prev.EndBaseLine.X - prev.StartBaseLine.X, dy = prev.EndBaseLine.Y - prev.StartBaseLine.Y;
+                    double size = Math.Max(1, Math.Max(prev.Size, l.Size));
+                    double dx = prev.End.X - prev.Start.X, dy = prev.End.Y - prev.Start.Y;
                     double len = Math.Sqrt(dx * dx + dy * dy);
                     double ux = len > 0.001 ? dx / len : 1, uy = len > 0.001 ? dy / len : 0;
-                    double gx = l.StartBaseLine.X - prev.EndBaseLine.X, gy = l.StartBaseLine.Y - prev.EndBaseLine.Y;
+                    double gx = l.Start.X - prev.End.X, gy = l.Start.Y - prev.End.Y;
                     double along = gx * ux + gy * uy;
                     double across = -gx * uy + gy * ux;
-                    bool sameRun = NormalizeFont(l.FontName) == NormalizeFont(prev.FontName) && Math.Abs(l.PointSize - prev.PointSize) < 0.05
+                    bool sameRun = l.Font == prev.Font && Math.Abs(l.Size - prev.Size) < 0.05
                         && Math.Abs(across) < size * 0.2 && along > -size * 0.5 && along < size;
                     if (!sameRun)
                     {
@@ -140,51 +229,34 @@ namespace QuickPDFDLL
             return result;
         }
 
-        private static Block MakeBlock(List<Letter> run, string text)
+        private static Block MakeBlock(List<Glyph> run, string text)
         {
             var first = run[0];
             var last = run[run.Count - 1];
-            double size = run.Max(x => x.PointSize);
-            double dx = last.EndBaseLine.X - first.StartBaseLine.X, dy = last.EndBaseLine.Y - first.StartBaseLine.Y;
+            double size = run.Max(x => x.Size);
+            double dx = last.End.X - first.Start.X, dy = last.End.Y - first.Start.Y;
             double len = Math.Sqrt(dx * dx + dy * dy);
             double ux = len > 0.001 ? dx / len : 1, uy = len > 0.001 ? dy / len : 0;
-            double height = size * 0.75;
-            if (Math.Abs(uy) < 0.001 && ux > 0)
+            // The block reaches up to its tallest glyph.
+            double height = run.Where(x => x.Value != " ").Select(x => x.Height).DefaultIfEmpty(0).Max();
+            if (height <= 0 || height > size * 2)
             {
-                // Horizontal text: the block reaches up to its tallest glyph.
-                var top = run.Where(x => x.Value != " ").Select(x => x.GlyphRectangle.Top).DefaultIfEmpty(first.StartBaseLine.Y + height).Max();
-                if (top > first.StartBaseLine.Y)
-                {
-                    height = top - first.StartBaseLine.Y;
-                }
+                height = size * 0.75;
             }
             double nx = -uy * height, ny = ux * height;
-            var bl = new XPoint(first.StartBaseLine.X, first.StartBaseLine.Y);
-            var br = new XPoint(last.EndBaseLine.X, last.EndBaseLine.Y);
-            string color = "000000";
-            try
-            {
-                var rgb = first.Color?.ToRGBValues();
-                if (rgb.HasValue)
-                {
-                    color = string.Format(Inv, "{0:X2}{1:X2}{2:X2}", (int)(rgb.Value.r * 255), (int)(rgb.Value.g * 255), (int)(rgb.Value.b * 255));
-                }
-            }
-            catch (Exception)
-            {
-                // Colour spaces PdfPig cannot turn into RGB are reported as black.
-            }
+            var bl = first.Start;
+            var br = new XPoint(first.Start.X + ux * len, first.Start.Y + uy * len);
             return new Block
             {
-                Font = NormalizeFont(first.FontName),
-                Color = color,
+                Font = first.Font,
+                Color = first.Color,
                 Size = size,
                 Corners = new[] { bl, new XPoint(bl.X + nx, bl.Y + ny), new XPoint(br.X + nx, br.Y + ny), br },
                 Text = text.Replace("\r", "").Replace("\n", " "),
             };
         }
 
-        /// <summary>A font's base name without the subset tag (ABCDEF+Arial-BoldMT becomes Arial-BoldMT).</summary>
+        /// <summary>A font's base name without the subset tag (ABCDEF+Arial-BoldMT becomes Arial-BoldMT, Arial,Bold becomes Arial Bold).</summary>
         private static string NormalizeFont(string name)
         {
             if (string.IsNullOrEmpty(name))
@@ -196,7 +268,12 @@ namespace QuickPDFDLL
                 name = name.Substring(1);
             }
             int plus = name.IndexOf('+');
-            return plus == 6 ? name.Substring(7) : name;
+            if (plus == 6)
+            {
+                name = name.Substring(7);
+            }
+            // Commas and quotes would break the CSV records of GetPageText.
+            return name.Replace(",", " ").Replace("\"", "");
         }
 
         /// <summary>Adds the fonts the document's pages use to the document's font list; returns how many fonts it has.</summary>
@@ -229,7 +306,7 @@ namespace QuickPDFDLL
         private QFont FontFromName(string baseFont)
         {
             var lower = baseFont.ToLowerInvariant();
-            var family = Regex.Replace(baseFont, @"[-,](Bold|Italic|Oblique|Regular|Roman|BoldItalic|BoldOblique|MT|PS|PSMT|Book|Medium)+.*$", "", RegexOptions.IgnoreCase);
+            var family = Regex.Replace(baseFont, @"[-, ](Bold|Italic|Oblique|Regular|Roman|BoldItalic|BoldOblique|MT|PS|PSMT|Book|Medium)+.*$", "", RegexOptions.IgnoreCase);
             family = Regex.Replace(family, @"(MT|PS|PSMT)$", "");
             family = Regex.Replace(family, "(?<=[a-z])(?=[A-Z])", " ");
             return new QFont
@@ -409,22 +486,23 @@ namespace QuickPDFDLL
             var anchor = QDocument.ToGfx(page, p.X, p.Y);
             var font = MakeFont(CurrentFont(d), d.TextSize);
             var brush = new XSolidBrush(d.TextColor);
-            using (var g = Graphics(d))
+            Draw(d, g =>
             {
                 if (Angle != 0)
                 {
                     g.RotateAtTransform(-Angle, anchor);
                 }
                 double y = anchor.Y;
-                foreach (var line in Text.Replace("\r\n", "\n").Split('\n'))
+                foreach (var logical in Text.Replace("\r\n", "\n").Split('\n'))
                 {
+                    var line = Bidi.Visual(logical);
                     double width = g.MeasureString(line, font).Width;
                     double x = anchor.X - (d.TextAlign == 1 ? width / 2 : d.TextAlign == 2 ? width : 0);
                     g.DrawString(line, font, brush, x, y, XStringFormats.BaseLineLeft);
                     DrawTextLines(g, d.Underline, d.TextColor, d.TextSize, x, y, width);
                     y += d.TextSize * 1.2;
                 }
-            }
+            });
             return 1;
         }
 
@@ -476,7 +554,8 @@ namespace QuickPDFDLL
             var box = QDocument.ToGfx(page, d.BoxToPdf(page, Left, Top, Width, Height));
             var baseFont = CurrentFont(d, d.HtmlFont);
             var runs = ParseHtml(HTMLText ?? "", d.TextSize, d.TextColor);
-            using (var g = Graphics(d))
+            bool rtl = Bidi.IsRtl(string.Concat(runs.Select(r => r.Text)));
+            Draw(d, g =>
             {
                 double x = box.X, lineTop = box.Y, lineHeight = 0;
                 var line = new List<Tuple<string, XFont, XColor, bool, double>>();
@@ -485,16 +564,19 @@ namespace QuickPDFDLL
                     double height = line.Count == 0 ? d.TextSize * 1.2 : line.Max(r => r.Item5 * 1.2);
                     if (lineTop + height <= box.Bottom + 0.01)
                     {
-                        double cx = box.X, baseline = lineTop + height / 1.2;
+                        // Right-to-left text is laid out from the right edge, each word in visual order.
+                        double cx = rtl ? box.Right : box.X, baseline = lineTop + height / 1.2;
                         foreach (var r in line)
                         {
-                            double w = g.MeasureString(r.Item1, r.Item2).Width;
-                            g.DrawString(r.Item1, r.Item2, new XSolidBrush(r.Item3), cx, baseline, XStringFormats.BaseLineLeft);
+                            var shown = rtl ? Bidi.Visual(r.Item1.Trim()) + (r.Item1.EndsWith(" ") ? " " : "") : r.Item1;
+                            double w = g.MeasureString(shown, r.Item2).Width;
+                            double wx = rtl ? cx - w : cx;
+                            g.DrawString(shown, r.Item2, new XSolidBrush(r.Item3), wx, baseline, XStringFormats.BaseLineLeft);
                             if (r.Item4)
                             {
-                                DrawTextLines(g, 1, r.Item3, r.Item5, cx, baseline, w);
+                                DrawTextLines(g, 1, r.Item3, r.Item5, wx, baseline, w);
                             }
-                            cx += w;
+                            cx = rtl ? cx - w : cx + w;
                         }
                     }
                     lineTop += height;
@@ -532,7 +614,7 @@ namespace QuickPDFDLL
                 {
                     flushLine(false);
                 }
-            }
+            });
             return 1;
         }
 

@@ -23,7 +23,9 @@ namespace QuickPDFDLL
     {
         public int Id;
         public byte[] Data;
-        public XImage Image;
+        public XImage Image;        // netstandard2.0: drawn by PDFsharp
+        public byte[] Rgb;          // .NET Framework: zlib-compressed RGB samples
+        public byte[] Alpha;        // .NET Framework: zlib-compressed alpha samples, null when opaque
         public int PixelWidth;
         public int PixelHeight;
         public double DpiX = 72;
@@ -33,10 +35,6 @@ namespace QuickPDFDLL
     /// <summary>Creates and opens PDFsharp documents with the write options this runtime needs.</summary>
     internal static class Pdfs
     {
-        // Mono's DeflateStream writes nothing on Flush, and PDFsharp takes the compressed bytes after a Flush, so
-        // streams it compresses come out truncated there: under Mono new streams are written uncompressed.
-        private static readonly bool noCompression = Type.GetType("Mono.Runtime") != null;
-
         public static PdfDocument New()
         {
             return Prepare(new PdfDocument());
@@ -52,13 +50,15 @@ namespace QuickPDFDLL
             return Prepare(PdfReader.Open(stream, password, mode));
         }
 
+        /// <summary>
+        /// PDFsharp 6.2.4 takes its compressed bytes after DeflateStream.Flush: under Mono that leaves the streams empty,
+        /// elsewhere it leaves out the zlib checksum. New streams are therefore written uncompressed (images on
+        /// .NET Framework are compressed here, see AddImage); streams read from a file keep their encoding.
+        /// </summary>
         private static PdfDocument Prepare(PdfDocument pdf)
         {
-            if (noCompression)
-            {
-                pdf.Options.NoCompression = true;
-                pdf.Options.CompressContentStreams = false;
-            }
+            pdf.Options.NoCompression = true;
+            pdf.Options.CompressContentStreams = false;
             return pdf;
         }
     }

@@ -19,6 +19,13 @@ namespace QuickPDFDLL
             public bool Italic;
             public string Path;
             public byte[] Data;
+            public bool Plain;
+        }
+
+        private static bool IsPlainStyle(string subfamily)
+        {
+            var plain = new[] { "", "regular", "normal", "book", "roman", "bold", "italic", "oblique", "bold italic", "bold oblique", "bolditalic", "boldoblique" };
+            return plain.Contains(subfamily.Trim());
         }
 
         private static readonly object sync = new object();
@@ -99,7 +106,7 @@ namespace QuickPDFDLL
                 {
                     try
                     {
-                        var names = ReadNames(File.ReadAllBytes(file));
+                        var names = ReadNames(file);
                         if (names != null)
                         {
                             Register(names.Item1, names.Item2, file, null);
@@ -132,17 +139,21 @@ namespace QuickPDFDLL
                 Data = data,
             };
             face.Key = family + "|" + (face.Bold ? "B" : "") + (face.Italic ? "I" : "") + "|" + (path ?? ("mem" + (++added)));
+            face.Plain = IsPlainStyle(sub);
             if (!families.TryGetValue(family, out var list))
             {
                 list = new List<Face>();
                 families[family] = list;
             }
-            // Only the first face of a style (regular, bold, italic, bold italic) is kept per family.
-            if (!list.Any(f => f.Bold == face.Bold && f.Italic == face.Italic) || data != null)
+            // One face per style (regular, bold, italic, bold italic) and family: plain weights (Regular, Bold, ...) win
+            // over others (Light, Condensed, ...), and fonts added from files win over installed ones.
+            var old = list.FirstOrDefault(f => f.Bold == face.Bold && f.Italic == face.Italic);
+            if (old == null || data != null || (face.Plain && !old.Plain))
             {
-                if (data != null)
+                if (old != null)
                 {
-                    list.RemoveAll(f => f.Bold == face.Bold && f.Italic == face.Italic);
+                    // The old face stays resolvable by key: PDFsharp may already have resolved it.
+                    list.Remove(old);
                 }
                 list.Add(face);
                 faces[face.Key] = face;
@@ -241,28 +252,68 @@ namespace QuickPDFDLL
             }
         }
 
-        /// <summary>Reads (family, subfamily) from the name table of a TrueType file; null if it is none.</summary>
-        private static Tuple<string, string> ReadNames(byte[] b)
+        private static Tuple<string, string> ReadNames(string path)
         {
-            if (b.Length < 12)
+            using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
-                return null;
+                return ReadNames((offset, count) =>
+                {
+                    if (offset < 0 || count < 0 || offset + count > fs.Length)
+                    {
+                        throw new InvalidDataException();
+                    }
+                    var buffer = new byte[count];
+                    fs.Position = offset;
+                    int read = 0;
+                    while (read < count)
+                    {
+                        int n = fs.Read(buffer, read, count - read);
+                        if (n <= 0)
+                        {
+                            throw new InvalidDataException();
+                        }
+                        read += n;
+                    }
+                    return buffer;
+                });
             }
-            uint tag = U32(b, 0);
+        }
+
+        private static Tuple<string, string> ReadNames(byte[] data)
+        {
+            return ReadNames((offset, count) =>
+            {
+                if (offset < 0 || count < 0 || offset + count > data.Length)
+                {
+                    throw new InvalidDataException();
+                }
+                var buffer = new byte[count];
+                Array.Copy(data, offset, buffer, 0, count);
+                return buffer;
+            });
+        }
+
+        /// <summary>Reads (family, subfamily) from the name table of a TrueType file; null if it is none (or has no glyf outlines).</summary>
+        private static Tuple<string, string> ReadNames(Func<long, int, byte[]> read)
+        {
+            var head = read(0, 12);
+            uint tag = U32(head, 0);
             if (tag != 0x00010000 && tag != 0x74727565)
             {
                 return null;
             }
-            int tables = U16(b, 4);
-            int nameOffset = -1;
+            int tables = U16(head, 4);
+            var dir = read(12, tables * 16);
+            long nameOffset = -1;
+            int nameLength = 0;
             bool hasGlyf = false;
             for (int i = 0; i < tables; i++)
             {
-                int rec = 12 + i * 16;
-                var t = Encoding.ASCII.GetString(b, rec, 4);
+                var t = Encoding.ASCII.GetString(dir, i * 16, 4);
                 if (t == "name")
                 {
-                    nameOffset = (int)U32(b, rec + 8);
+                    nameOffset = U32(dir, i * 16 + 8);
+                    nameLength = (int)U32(dir, i * 16 + 12);
                 }
                 if (t == "glyf")
                 {
@@ -273,15 +324,16 @@ namespace QuickPDFDLL
             {
                 return null;
             }
-            int count = U16(b, nameOffset + 2);
-            int strings = nameOffset + U16(b, nameOffset + 4);
+            var b = read(nameOffset, nameLength);
+            int count = U16(b, 2);
+            int strings = U16(b, 4);
             var found = new Dictionary<int, string>();
             for (int i = 0; i < count; i++)
             {
-                int rec = nameOffset + 6 + i * 12;
+                int rec = 6 + i * 12;
                 int platform = U16(b, rec), encoding = U16(b, rec + 2), language = U16(b, rec + 4), nameId = U16(b, rec + 6);
                 int length = U16(b, rec + 8), offset = U16(b, rec + 10);
-                if (nameId != 1 && nameId != 2 && nameId != 16 && nameId != 17)
+                if ((nameId != 1 && nameId != 2 && nameId != 16 && nameId != 17) || strings + offset + length > b.Length)
                 {
                     continue;
                 }
