@@ -89,6 +89,8 @@ namespace Lanrolin.Process
                 }
 
                 Statics.QPDF.SelectDocument(document);
+                if (job.calveMex && ctl.Act)
+                    calveMex.PerformAction();
                 ctl.JobFile = Path.Combine(Path.GetDirectoryName(ctl.Path), ctl.JobNumber + ".Pdf");
                 ctl.PagesJob = Statics.QPDF.PageCount();
                 Statics.QPDF.SaveToFile(ctl.JobFile);
@@ -119,12 +121,22 @@ namespace Lanrolin.Process
                 ctl.Log.LogMessage(e.Message, e.Type);
                 ctl.calveMexAuth = new KeyValuePair<string, string>(e.UserID, e.ApplicationName);
                 ctl.Error = (JobControl.ErrorCode)calveMexHelper.calveMexError.Authorization_Needs_To_Validate;
+                // Kept for the iTaxer, which runs the job again once the user is authorised.
+                ctl.Save = true;
+                OnError(ctl, e.Message);
+            }
+            catch (calveMexNoEmergencyNumbers e)
+            {
+                ctl.Log.LogMessage(e.Message, e.Type);
+                ctl.Error = JobControl.ErrorCode.calveMexError;
+                // Kept for the iTaxer, which runs the job again when the connection returns.
+                ctl.Save = true;
                 OnError(ctl, e.Message);
             }
             catch (LanrolinException e)
             {
                 ctl.Log.LogMessage(e.Message, e.Type);
-                ctl.Error = e.Type == LogFile.MessageType.calveMex ? JobControl.ErrorCode.calveMexError : JobControl.ErrorCode.LanrolinError;
+                ctl.Error = JobControl.ErrorCode.LanrolinError;
                 OnError(ctl, e.Message);
             }
             catch (Exception e)

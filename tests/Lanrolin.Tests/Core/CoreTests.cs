@@ -47,7 +47,7 @@ namespace Lanrolin.Tests.Core
         [Fact]
         public void LogFilteredMessageSkipsTheTypesSettingsExclude()
         {
-            using (new TestJobs("LogTypes=" + (int)LogFile.MessageType.LogType.Script + "\r\n"))
+            using (new TestJobs("LogTypesToLog=" + (int)LogFile.MessageType.LogType.Script + "\r\n"))
             {
                 string path = Path.GetTempFileName();
                 var log = new LogFile(path);
@@ -93,7 +93,10 @@ namespace Lanrolin.Tests.Core
                 ini.WriteValue("General", "Count", "7");
                 ini.WriteValue("General", "Count", "8");
 
-                Assert.Equal("  spaced value  ", ini.ReadValue("general", "NAME"));
+                File.AppendAllText(path, "[Raw]\r\n  Padded =  \"  kept  \"  \r\n");
+
+                Assert.Equal("\"  spaced value  \"", ini.ReadValue("general", "NAME"));
+                Assert.Equal("  kept  ", ini.ReadValue("raw", "padded"));
                 Assert.Equal(8, ini.ReadInt32("General", "Count", 3));
                 Assert.Equal("", ini.ReadValue("General", "Missing"));
                 Assert.Equal(3, ini.ReadInt32("General", "Missing", 3));

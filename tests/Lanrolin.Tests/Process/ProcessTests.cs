@@ -14,10 +14,10 @@ namespace Lanrolin.Tests.Processing
             {
                 string archive = Path.Combine(jobs.Folder, "Archive");
                 string template = jobs.NewTemplate("Invoices",
-                    "<content type=\"simple\" page=\"1\" top=\"0\" left=\"0\" height=\"842\" width=\"595\">ACME</content>",
+                    "<content type=\"simple\" bidienabled=\"false\" page=\"1\" top=\"0\" left=\"0\" height=\"842\" width=\"595\">ACME</content>",
                     "<start>Job.JobName = \"Invoice \" &amp; Job.JobNumber</start><page>Page.DrawText 100, 100, \"Stamp \" &amp; Page.Number</page><finish/>", "archive");
                 File.WriteAllText(Statics.SettingsPath, File.ReadAllText(Statics.SettingsPath) +
-                    "[Templates]\r\n1=" + jobs.NewTemplate("Other", "<document type=\"simple\">nothing like it</document>", "<start/><page/><finish/>") +
+                    "[Templates]\r\n1=" + jobs.NewTemplate("Other", "<document type=\"simple\" bidienabled=\"false\">nothing like it</document>", "<start/><page/><finish/>") +
                     "\r\n2=" + template + "\r\n[Archive]\r\nDefaultPath=" + archive + "\r\n");
                 var job = jobs.NewJob("000007", "Invoice for ACME", "Page two");
 
