@@ -162,7 +162,7 @@ namespace Lanrolin.Process
             if (job.Archive)
                 ((WJOArchive)objects[WJOArchive.ObjectName]).PerformAction();
             if (job.Mail)
-                PerformMail(ctl, template, (WJOMail)objects[WJOMail.ObjectName]);
+                PerformMail(ctl, template, (WJOMail)objects[WJOMail.ObjectName], objects);
             if (job.DocCycle)
                 ((WJODocCycle)objects[WJODocCycle.ObjectName]).PerformAction(ctl, objects);
             if (job.DocServer)

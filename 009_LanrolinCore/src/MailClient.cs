@@ -90,6 +90,12 @@ namespace Lanrolin.Core
                             // "MailboxBusy: ...".
                             err = new Exception(Enum.GetName(typeof(System.Net.Mail.SmtpStatusCode), e.StatusCode) + ": " + e.Message, e);
                         }
+                        catch (Exception e)
+                        {
+                            // Any other error (e.g. an invalid host) would end the process from
+                            // this thread; it goes to the caller like the SMTP ones.
+                            err = e;
+                        }
                     }));
                     mailThread.IsBackground = true;
                     mailThread.Start();

@@ -218,11 +218,174 @@ namespace Lanrolin.Core
                         output.DonationData = new calveMexHelper.calveMexDonationReport();
                     }
                     return output;
-                });
+                }).ToList();
             }
             catch (Exception x)
             {
                 throw new LanrolinException("calveMex data validation failed! " + x.Message, LogFile.MessageType.calveMex);
+            }
+        }
+
+        /// <summary>
+        /// The job's calveMex action, run by the Process after the scripts while the job's PDF is the
+        /// selected document: every exported document gets its confirmation number (drawn where
+        /// SetConfirmationNumberTextParams says, then the external update and INI), and a document
+        /// without one is handled by the failure policies. Throws Lanrolin.Core.calveMexAuthenticationRequired
+        /// (OnNotAuthorized = HaltJob), calveMexNoEmergencyNumbers (OnNoEmergencyNumbers = HaltJob; both
+        /// after mailing the warning), calveMexGovErr (OnConfirmationError = ThrowError), and, once all
+        /// documents are done, calveMexRejected when a document's output is to be redirected.
+        /// </summary>
+        public void PerformAction()
+        {
+            var redirected = new List<string>();
+            foreach (var document in ExportData())
+            {
+                string failure = PerformDocument(document);
+                if (failure != null)
+                    redirected.Add(failure);
+            }
+            if (redirected.Count > 0)
+                throw new calveMexRejected(string.Join(" ", redirected));
+        }
+
+        /// <summary>
+        /// Returns null when the document is done, or the reason its output is to be redirected.
+        /// </summary>
+        private string PerformDocument(calveMexDataOutput document)
+        {
+            bool isDonation = calveMexHelper.IsDonation(document.type);
+            string documentId = isDonation ? document.DonationData.Donation_ID : document.InvoiceData.Invoice_ID;
+            string companyVat = isDonation ? document.DonationData.Charity_association_number : document.InvoiceData.Vat_Number;
+            string pages = " (pages " + document.PageStart + "-" + document.PageEnd + ")";
+
+            string app = string.IsNullOrEmpty(applicationName) ? calveMexHelper.GetApplicationNameByVat(companyVat) : applicationName;
+            if (string.IsNullOrEmpty(app))
+                throw new LanrolinException("calveMex ApplicationName was not set!", LogFile.MessageType.calveMex);
+            // The named user, or the application's users from the latest token on.
+            var users = !string.IsNullOrEmpty(userId) ? new List<string> { userId }
+                : calveMexHelper.GetUsers().Where(u => u.ApplicationName == app).OrderByDescending(u => u.TokenExpirationDate).Select(u => u.UserId).ToList();
+            if (users.Count == 0)
+                throw new LanrolinException("calveMex UserId was not set!", LogFile.MessageType.calveMex);
+
+            string user = users[0];
+            var (status, message, number) = Allocate(user, app, document, isDonation);
+            // A user without a valid token, or not allowed for the company, makes way for the next.
+            for (int next = 1; (status == 1004 || status == 2406) && next < users.Count; next++)
+                (status, message, number) = Allocate(users[next], app, document, isDonation);
+
+            if (status == 200 && number != "0")
+            {
+                Ctl.Log.LogMessage("calveMex: confirmation number " + number + " for " + documentId + pages + ".", LogFile.MessageType.calveMex);
+                DrawConfirmationNumber(document, number);
+                try
+                {
+                    if (HasUpdate(document.ExternalUpdateParams))
+                        document.ExecuteExternalUpdate(number, status, message);
+                    if (!string.IsNullOrWhiteSpace(document.ExternalIniParams.Path) && !string.IsNullOrWhiteSpace(document.ExternalIniParams.Section))
+                        document.ExecuteIniUpdate(number);
+                }
+                catch (Exception x) when (!(x is LanrolinException))
+                {
+                    throw new LanrolinException("calveMex external update failed for " + documentId + ": " + x.Message, x, LogFile.MessageType.calveMex);
+                }
+                return null;
+            }
+            if (status == 200)
+            {
+                Ctl.Log.LogMessage("calveMex: " + documentId + pages + ": " + message, LogFile.MessageType.calveMex);
+                if (document.ExternalUpdateParams.PerformOnSkip && HasUpdate(document.ExternalUpdateParams))
+                    document.ExecuteExternalUpdate("1", status, message);
+                return null;
+            }
+
+            string failure = "No confirmation number for " + documentId + pages + ": " + message + " (" + status + ").";
+            Ctl.Log.LogMessage("calveMex: " + failure, LogFile.MessageType.calveMex);
+            if (HasUpdate(document.ErrorUpdateParams))
+                document.ExecuteErrorUpdate("0", status, message);
+
+            switch (status)
+            {
+                case 1001:
+                case 1004:
+                case 2406:
+                    if (onNotAuthorized == NotAuthorizedHandling.HaltJob)
+                    {
+                        var account = calveMexHelper.GetUser(users[0], app);
+                        SendWarning(account?.WarningEmail, "calveMex authorization required",
+                            $"Job {Ctl.JobNumber} ({Ctl.JobName}) waits for user <b>{account?.UserName} ({users[0]})</b> to authorize application <b>{app}</b>: {message}");
+                        throw new Lanrolin.Core.calveMexAuthenticationRequired(message, users[0], account?.UserName ?? string.Empty, app, account?.WarningEmail ?? string.Empty);
+                    }
+                    if (!isDonation)
+                        calveMexHelper.SaveToUntransmitted(users[0], app, document.InvoiceData, document.ExternalUpdateParams.ConnectionString, document.ExternalUpdateParams.Provider, document.ExternalUpdateParams.Query);
+                    return null;
+                case 2000:
+                    if (onNoEmergencyNumbers == NoEmeregencyNumbersHandling.HaltJob)
+                    {
+                        string director = calveMexHelper.GetApplication(app)?.RefusalEmail;
+                        string text = "No connection to calveMex and no emergency numbers left for company " + companyVat + ".";
+                        SendWarning(director, "calveMex: no emergency numbers", $"Job {Ctl.JobNumber} ({Ctl.JobName}) waits: {text}");
+                        throw new calveMexNoEmergencyNumbers(text, companyVat, director ?? string.Empty);
+                    }
+                    if (!isDonation)
+                        calveMexHelper.SaveToUntransmitted(user, app, document.InvoiceData, document.ExternalUpdateParams.ConnectionString, document.ExternalUpdateParams.Provider, document.ExternalUpdateParams.Query);
+                    return null;
+                case 2005:
+                    return onInvoiceRejected == InvoiceRejectedHandling.RedirectDocumentOutput ? failure : null;
+                default:
+                    if (onApprovalError == ApprovalErrorHandling.ThrowError)
+                        throw new calveMexGovErr(failure);
+                    return onApprovalError == ApprovalErrorHandling.RedirectDocumentOutput ? failure : null;
+            }
+        }
+
+        /// <summary>
+        /// The allocation of one user: status (InvApprovalResponse.StatusCode), message and number.
+        /// </summary>
+        private (int, string, string) Allocate(string user, string app, calveMexDataOutput document, bool isDonation)
+        {
+            if (isDonation)
+            {
+                var donation = calveMexHelper.GetAllocation(user, app, document.DonationData, Ctl);
+                bool rejected = donation.Status == 200 && (donation.Confirmation_Number ?? "0").Trim('0').Length == 0;
+                return (rejected ? (int)InvApprovalResponse.StatusCode.Rejected : donation.Status, donation.Message, donation.Confirmation_Number);
+            }
+            var invoice = calveMexHelper.GetAllocation(user, app, document.InvoiceData, Ctl);
+            return (invoice.Status, invoice.Message, invoice.Status == 200 && (invoice.Confirmation_Number ?? "0").Trim('0').Length == 0 ? "0" : invoice.Confirmation_Number);
+        }
+
+        /// <summary>
+        /// Writes the number on each page whose text parameters were set, from the top-left corner.
+        /// </summary>
+        private static void DrawConfirmationNumber(calveMexDataOutput document, string number)
+        {
+            foreach (var text in document.TextParams.Values)
+            {
+                Statics.QPDF.SelectPage(text.page);
+                Statics.QPDF.SetOrigin(1);
+                double size = Statics.QPDF.GetTextSize();
+                if (text.fontSize > 0)
+                    Statics.QPDF.SetTextSize(text.fontSize);
+                Statics.QPDF.DrawRotatedText(text.posX, text.posY, 0, text.useShort && number.Length > 9 ? number.Substring(number.Length - 9) : number);
+                Statics.QPDF.SetTextSize(size);
+            }
+        }
+
+        private static bool HasUpdate(calveMexExternalUpdateParams update)
+        {
+            return !string.IsNullOrWhiteSpace(update.ConnectionString) && !string.IsNullOrWhiteSpace(update.Query);
+        }
+
+        private void SendWarning(string to, string subject, string html)
+        {
+            if (string.IsNullOrWhiteSpace(to))
+                return;
+            try
+            {
+                Mailer.SendMail(to, subject, html);
+            }
+            catch (Exception x)
+            {
+                Ctl.Log.LogMessage("calveMex: the warning to " + to + " was not sent: " + x.Message, LogFile.MessageType.Email);
             }
         }
 

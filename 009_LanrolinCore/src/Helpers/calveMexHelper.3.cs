@@ -117,11 +117,12 @@ namespace Lanrolin.Core.Helpers {
 
 		/// <summary>
 		/// Each service error passes the calveMex message type and a fixed message prefix to
-		/// LanrolinException.
+		/// LanrolinException. This one is kept for the callers that name it; the helpers throw Lanrolin.Core.calveMexAuthenticationRequired,
+		/// which this derives from, so a catch of that one takes both.
 		/// </summary>
-		public class calveMexAuthenticationRequired : LanrolinException {
+		public class calveMexAuthenticationRequired : Lanrolin.Core.calveMexAuthenticationRequired {
 			public calveMexAuthenticationRequired(string message = "")
-				: base("calveMex Authentication Required: " + message, LogFile.MessageType.calveMex) { }
+				: base(message, string.Empty, string.Empty, string.Empty, string.Empty) { }
 		}
 		public class calveMexNoConnection : LanrolinException {
 			public calveMexNoConnection()

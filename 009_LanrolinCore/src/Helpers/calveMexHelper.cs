@@ -21,7 +21,7 @@ namespace Lanrolin.Core.Helpers
             {
                 var user = GetUser(UserId, ApplicationName) ?? throw new LanrolinException("Unrecognized user '" + UserId + "' for application '" + ApplicationName + "'", LogFile.MessageType.calveMex);
                 if (user.Token == null)
-                    throw new calveMexAuthenticationRequired("");
+                    throw AuthenticationRequired(user, "No token for user '" + UserId + "'.");
                 var app = GetApplication(ApplicationName);
                 var calvemex = new calveMex(app.BaseURL, 5, 5);
                 try
@@ -76,7 +76,7 @@ namespace Lanrolin.Core.Helpers
             }
             catch (calvemexRefreshTokenInvalid)
             {
-                throw new calveMexAuthenticationRequired("");
+                throw AuthenticationRequired(UserId, ApplicationName, "The token could not be refreshed.");
             }
             catch (calveMexNotAcceptable)
             {
@@ -182,7 +182,8 @@ namespace Lanrolin.Core.Helpers
                         DonorIdentity = donation.Donor_identity,
                         DonationAmount = donation.Amount_in_NIS,
                         Timestamp = DateTime.Now,
-                        UserId = UserId
+                        UserId = UserId,
+                        ConfirmationNum = DARes.Confirmation_Number
                     });
                 }
 
@@ -217,7 +218,7 @@ namespace Lanrolin.Core.Helpers
             {
                 return DonationApprovalResponse.NoConnection();
             }
-            catch (calveMexAuthenticationRequired)
+            catch (Lanrolin.Core.calveMexAuthenticationRequired)
             {
                 return DonationApprovalResponse.NoToken(UserId);
             }
@@ -272,14 +273,16 @@ namespace Lanrolin.Core.Helpers
                         {
                             case 200:
                                 using (var dbCmd = SettingsDB.CreateCommand())
-                                    cmd.CommandText = string.Format("UPDATE calveMex_UnTransmitted SET [TransmittedAt]={0}{1:yyyy-MM-dd HH:mm:ss}{2}, [Success]={3} WHERE [ID]={4};",
+                                {
+                                    dbCmd.CommandText = string.Format("UPDATE calveMex_UnTransmitted SET [TransmittedAt]={0}{1:yyyy-MM-dd HH:mm:ss}{2}, [Success]={3} WHERE [ID]={4};",
                                     SettingsDBDateWrapper,
                                     DateTime.Now,
                                     SettingsDBDateWrapper,
                                     1,
                                     ID
                                     ).Replace("##", "NULL").Replace("'NULL'", "NULL");
-                                    cmd.ExecuteNonQuery();
+                                    dbCmd.ExecuteNonQuery();
+                                }
 
                                 if (!string.IsNullOrWhiteSpace(UpdateConnection) && !string.IsNullOrWhiteSpace(UpdateQuery))
                                     ExecuteExternalUpdate(res.Confirmation_Number, res.Status, res.Confirmation_Number, new calveMexInvoiceData(invData), new calveMexDonationReport(), UpdateConnection, UpdateProvider, UpdateQuery);
@@ -292,25 +295,29 @@ namespace Lanrolin.Core.Helpers
                                 break;
                             case 2005:
                                 using (var dbCmd = SettingsDB.CreateCommand())
-                                    cmd.CommandText = string.Format("UPDATE calveMex_UnTransmitted SET [TransmittedAt]={0}{1:yyyy-MM-dd HH:mm:ss}{2}, [Success]={3} WHERE [ID]={4};",
+                                {
+                                    dbCmd.CommandText = string.Format("UPDATE calveMex_UnTransmitted SET [TransmittedAt]={0}{1:yyyy-MM-dd HH:mm:ss}{2}, [Success]={3} WHERE [ID]={4};",
                                     SettingsDBDateWrapper,
                                     DateTime.Now, 
                                     SettingsDBDateWrapper,
                                     0,
                                     ID
                                    ).Replace("##", "NULL").Replace("'NULL'", "NULL");
-                                    cmd.ExecuteNonQuery();
+                                    dbCmd.ExecuteNonQuery();
+                                }
                                 break;
                             default:
                                 using (var dbCmd = SettingsDB.CreateCommand())
-                                    cmd.CommandText = string.Format("UPDATE calveMex_UnTransmitted SET [TransmittedAt]={0}{1:yyyy-MM-dd HH:mm:ss}{2}, [Success]={3} WHERE [ID]={4};",
+                                {
+                                    dbCmd.CommandText = string.Format("UPDATE calveMex_UnTransmitted SET [TransmittedAt]={0}{1:yyyy-MM-dd HH:mm:ss}{2}, [Success]={3} WHERE [ID]={4};",
                                     SettingsDBDateWrapper,
                                     DateTime.Now,
                                     SettingsDBDateWrapper,
                                     0,
                                     ID
                                     ).Replace("##", "NULL").Replace("'NULL'", "NULL");
-                                    cmd.ExecuteNonQuery();
+                                    dbCmd.ExecuteNonQuery();
+                                }
                                 break;
                         }
 
