@@ -49,5 +49,24 @@ namespace Lanrolin.Tests.Processing
                 Assert.StartsWith("Script error on Start script line 2:", message.Info);
             }
         }
+
+        [Fact]
+        public void ConvertsAPostScriptJobBeforeItsTemplateRuns()
+        {
+            using (var jobs = new TestJobs())
+            {
+                string template = jobs.NewTemplate("Any", "", "<start/><page/><finish/>");
+                File.AppendAllText(Statics.SettingsPath, "[Templates]\r\n1=" + template + "\r\n");
+                var job = jobs.NewJob("000009", "placeholder");
+                File.WriteAllText(job.OrgFile, "%!PS-Adobe-3.0\n/Helvetica findfont 24 scalefont setfont\n72 720 moveto (PostScript order 42) show showpage\n");
+
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.Equal(JobControl.ErrorCode.NoError, job.Error);
+                Assert.Equal(1, job.PagesJob);
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(job.JobFile))
+                    Assert.Contains("PostScript order 42", pdf.GetPage(1).Text);
+            }
+        }
     }
 }
