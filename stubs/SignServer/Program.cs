@@ -1,19 +1,24 @@
 // Stands in for the remote prosigner signing server that ValroTo (006) reaches through the client stand-in in
 // stubs/ProSigner. It checks API id/code against its accounts, keeps logins and sessions in memory and really signs
 // the PDF (a PKCS#7 signature in a visible field) with a self-signed certificate made at start.
+// It also stands in for the SmartSign signing server of Lanrolin.Core's DigitalSignature (method SmartSignServer),
+// whose protocol appears nowhere in the code: the client posts the PDF to /smartsign/<channel> and gets it back signed.
 // Start: dotnet bin/SignServer/SignServer.dll --port 5090 --account ID:CODE [--account ID:CODE ...] [--accounts FILE]
-// (FILE: one ID:CODE a line). It listens on 127.0.0.1 only. Routes, JSON in and out, errors as {message} with 4xx:
+// [--channel NAME ...] (FILE: one ID:CODE a line; NAME: a SmartSign channel it serves). It listens on 127.0.0.1 only.
+// Routes, JSON in and out, errors as {message} with 4xx:
 //   GET  /api/status                                  -> {status, version}
 //   POST /api/login {apiId, apiCode}                  -> {token}
 //   POST /api/session/open {token, reason, location, option}
 //   POST /api/sign {token, fileName, pdf (base64), reason, option, location, operationMode, format} -> {pdf}
 //   POST /api/session/close {token, reason}
 //   POST /api/logout {token}
+//   POST /smartsign/{channel} (body: the PDF)       -> the PDF with an invisible signature, reason "SmartSign <channel>"
 using System.Collections.Concurrent;
 using SignServer;
 
 int port = 0;
 var accounts = new Dictionary<string, string>();
+var channels = new HashSet<string>();
 for (int i = 0; i + 1 < args.Length; i += 2)
 {
     switch (args[i])
@@ -24,6 +29,9 @@ for (int i = 0; i + 1 < args.Length; i += 2)
         case "--account":
             AddAccount(args[i + 1]);
             break;
+        case "--channel":
+            channels.Add(args[i + 1]);
+            break;
         case "--accounts":
             foreach (string line in File.ReadAllLines(args[i + 1]))
             {
@@ -32,9 +40,9 @@ for (int i = 0; i + 1 < args.Length; i += 2)
             break;
     }
 }
-if (port <= 0 || accounts.Count == 0)
+if (port <= 0 || accounts.Count + channels.Count == 0)
 {
-    Console.Error.WriteLine("usage: SignServer --port N --account ID:CODE [--account ID:CODE ...] [--accounts FILE]");
+    Console.Error.WriteLine("usage: SignServer --port N --account ID:CODE [--account ID:CODE ...] [--accounts FILE] [--channel NAME ...]");
     return 1;
 }
 
@@ -114,6 +122,26 @@ app.MapPost("/api/session/close", (SessionRequest request) =>
 app.MapPost("/api/logout", (SessionRequest request) =>
 {
     return request.Token != null && logins.TryRemove(request.Token, out _) ? Results.Ok(new { }) : Error(401, "Unknown token");
+});
+
+app.MapPost("/smartsign/{channel}", async (string channel, HttpRequest request) =>
+{
+    if (!channels.Contains(channel))
+    {
+        return Error(404, "Unknown channel " + channel);
+    }
+    var pdf = new MemoryStream();
+    await request.Body.CopyToAsync(pdf);
+    try
+    {
+        byte[] signed = signer.Sign(pdf.ToArray(), new SigFormat(), "SmartSign " + channel, null);
+        Console.WriteLine($"SmartSign {channel}: signed {signed.Length} bytes");
+        return Results.Bytes(signed, "application/pdf");
+    }
+    catch (Exception ex)
+    {
+        return Error(400, "Unable to sign: " + ex.Message);
+    }
 });
 
 app.Start();

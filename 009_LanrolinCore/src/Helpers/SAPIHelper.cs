@@ -38,7 +38,7 @@ namespace Lanrolin.Core.Helpers
             // ArxDll is static, so only the first instance performs the load. The load is retried
             // on each construction until it succeeds.
             if ((ArxDll == null) && (GetArxDllPath() != ""))
-                ArxDll = System.Reflection.Assembly.Load(GetArxDllPath());
+                ArxDll = System.Reflection.Assembly.LoadFrom(GetArxDllPath());
         }
         public class SAPICrypt : SAPIHelper
         {
