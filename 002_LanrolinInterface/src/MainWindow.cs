@@ -538,7 +538,7 @@ namespace Lanrolin.Interface
                 p.StartInfo = new ProcessStartInfo()
                 {
                     FileName = "tar.exe",
-                    Arguments = "-caf \"" + zipFile + "\" -C \"" + Path.GetDirectoryName(Statics.SettingsPath) + "\" \"Settings.ini\" \"Template\\*\"\"",
+                    Arguments = "-caf \"" + zipFile + "\" -C \"" + Path.GetDirectoryName(Statics.SettingsPath) + "\" \"Settings.ini\" \"" + Path.Combine("Template", "*") + "\"",
                     UseShellExecute = false,
                     CreateNoWindow = true
                 };

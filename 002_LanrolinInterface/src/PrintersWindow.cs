@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Printing;
 using Lanrolin.Core;
-using Lanrolin.Core.Converter;
+using static Lanrolin.Core.Converter;
 
 namespace Lanrolin.Interface
 {

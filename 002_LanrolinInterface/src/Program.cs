@@ -26,16 +26,18 @@ namespace Lanrolin.Interface
                 var si = System.Configuration.ConfigurationManager.ConnectionStrings[0];
                 // Configuration elements are read-only once loaded. Clearing the private
                 // _bReadOnly flag lets the first connection string be rewritten at run time.
-                typeof(System.Configuration.ConfigurationElement).GetField("_bReadOnly", System.Reflection.BindingFlags.Instance
+                (typeof(System.Configuration.ConfigurationElement).GetField("_bReadOnly", System.Reflection.BindingFlags.Instance
                             | System.Reflection.BindingFlags.NonPublic)
+                    // Mono names the flag readOnly.
+                    ?? typeof(System.Configuration.ConfigurationElement).GetField("readOnly", BindingFlags.Instance | BindingFlags.NonPublic))
                 .SetValue(si, false);
 
 
                 // Points at SignPad.mdb beside the executing assembly, so for
                 // C:\Tools\Lanrolin.exe the source is C:\Tools\SignPad.mdb. It is set before any
                 // window opens.
-                si.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + Assembly.GetExecutingAssembly().Location.Substring(
-                                      0, Assembly.GetExecutingAssembly().Location.LastIndexOf('\\')) + "\\SignPad.mdb" + ";" + "Jet OLEDB:Engine Type=5";
+                si.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + Path.Combine(Path.GetDirectoryName(
+                                      Assembly.GetExecutingAssembly().Location), "SignPad.mdb") + ";" + "Jet OLEDB:Engine Type=5";
 
                 if (Settings.CustomAssemblyResolver)
                     AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;

@@ -116,6 +116,14 @@ namespace Lanrolin.Interface
             // settingsTemplates_TemplateSelected.
             this.settingsTemplates.SettingsChanged += Controls_SettingsChanged;
             this.settingsTemplates.TemplateSelected += new System.EventHandler(this.settingsTemplates_TemplateSelected);
+            // Adding, removing or moving a template renumbers the template nodes.
+            this.settingsTemplates.templateBindingSource.ListChanged += (s, e) =>
+            {
+                if (e.ListChangedType == System.ComponentModel.ListChangedType.ItemAdded || e.ListChangedType == System.ComponentModel.ListChangedType.ItemDeleted)
+                {
+                    FillTree();
+                }
+            };
             //
             //settingsMail
             //
@@ -664,6 +672,10 @@ namespace Lanrolin.Interface
         private void settingsTemplates_TemplateSelected(object sender, EventArgs e)
         {
             FillTree();
+            if (settingsTemplates.templateBindingSource.Position < 0)
+            {
+                return;
+            }
             var tvs = tvSelect.Nodes["tvnTemplates"].Nodes[settingsTemplates.templateBindingSource.Position];
             tvSelect.SelectedNode = tvs;
         }

@@ -224,7 +224,7 @@ namespace Lanrolin.Interface
 		private void SignPadWindow_Load(object sender, EventArgs e)
 		{
 			// E.g. C:\Lanrolin\Lanrolin.Interface.exe gives C:\Lanrolin\SignPad.mdb.
-			string lanrolinDir = (Assembly.GetExecutingAssembly().Location.Substring(0, Assembly.GetExecutingAssembly().Location.LastIndexOf('\\')) + @"\SignPad.mdb");
+			string lanrolinDir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SignPad.mdb");
 			//Dodamo jet oledb engine type, ker je na 64-bit windowsih default 4 in zato ne dela. Če se namesti Access Database Engine takrat bi 
 			//pa moralo bit notri 5. 
 			string mdbConnectionString = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + lanrolinDir + @";Jet OLEDB:Engine Type=5"; 

@@ -1,4 +1,4 @@
-using Lanrolin.Core.Converter;
+using static Lanrolin.Core.Converter;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Lanrolin.Core;
-using Lanrolin.Core.Interfaces;
 
 namespace Lanrolin.Interface.SettingsControls
 {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Lanrolin.Core;
-using Lanrolin.Core.MailClient;
+using static Lanrolin.Core.MailClient;
 
 namespace Lanrolin.Interface.SettingsControls
 {
@@ -104,8 +104,11 @@ namespace Lanrolin.Interface.SettingsControls
             Settings.MailGraphCertificateType = rdoClientSecret.Checked ? Settings.CertificateType.Secret : rdoCertStore.Checked ? Settings.CertificateType.FromStore : Settings.CertificateType.FromFile;
             // Store, thumbprint and file values are saved whatever the type, so switching back
             // restores them.
-            Settings.MailGraphCertifiacteStoreLocation = (System.Security.Cryptography.X509Certificates.StoreLocation)cmbCertStoreLocation.SelectedValue;
-            Settings.MailGraphCertifiacteStoreName = (System.Security.Cryptography.X509Certificates.StoreName)cmbCertStoreName.SelectedValue;
+            // A stored value that names no store selects nothing; it is then left as it is.
+            if (cmbCertStoreLocation.SelectedValue is System.Security.Cryptography.X509Certificates.StoreLocation location)
+                Settings.MailGraphCertifiacteStoreLocation = location;
+            if (cmbCertStoreName.SelectedValue is System.Security.Cryptography.X509Certificates.StoreName name)
+                Settings.MailGraphCertifiacteStoreName = name;
             Settings.MailGraphCertifiacteThumbprint = txtCertThumbprint.Text;
 
             Settings.MailGraphCertifiacteFile = txtCertFile.Text;
@@ -120,8 +123,8 @@ namespace Lanrolin.Interface.SettingsControls
             // follows the same rule as SaveSettings.
             info.GraphCertificate = (
                 rdoClientSecret.Checked ? Settings.CertificateType.Secret : rdoCertStore.Checked ? Settings.CertificateType.FromStore : Settings.CertificateType.FromFile,
-                (System.Security.Cryptography.X509Certificates.StoreLocation)cmbCertStoreLocation.SelectedValue,
-                (System.Security.Cryptography.X509Certificates.StoreName)cmbCertStoreName.SelectedValue,
+                cmbCertStoreLocation.SelectedValue as System.Security.Cryptography.X509Certificates.StoreLocation? ?? default,
+                cmbCertStoreName.SelectedValue as System.Security.Cryptography.X509Certificates.StoreName? ?? default,
                 txtCertThumbprint.Text,
                 txtCertFile.Text,
                 txtCertFilePassword.Text

@@ -80,7 +80,7 @@ namespace Lanrolin.Interface.SettingsControls
 
         private void btnPODTest_Click(object sender, EventArgs e)
         {
-            string assemblyPath = Path.GetDirectoryName(Lanrolin.Core.Statics.SettingsPath) + @"\Dlls\SmadarMobileDocumentsPuller.exe";
+            string assemblyPath = Path.Combine(Path.GetDirectoryName(Lanrolin.Core.Statics.SettingsPath), "Dlls", "SmadarMobileDocumentsPuller.exe");
             // Every argument is quoted so values with spaces stay single arguments; the test uses
             // the boxes' current text, not the saved settings.
             string assemblyArgumnets = $"\"test\" \"{this.txtPodUrl.Text}\" \"{this.txtPodUser.Text}\" \"{this.txtPodPassword.Text}\" \"{this.txtPodOrganization.Text}\" \"{Lanrolin.Core.Settings.ServicesCollectorFolder}\"";

@@ -30,7 +30,7 @@ namespace Lanrolin.Interface.SettingsControls
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsServicesMonitor));
-            this.scMonitor = new System.ServiceProcess.ServiceController();
+            this.scMonitor = new System.ServiceProcess.ServiceController("Lanrolin.Monitor");
             this.label1 = new System.Windows.Forms.Label();
             this.nudPeriodAmount = new System.Windows.Forms.NumericUpDown();
             this.cmbPeriodType = new System.Windows.Forms.ComboBox();
@@ -54,8 +54,6 @@ namespace Lanrolin.Interface.SettingsControls
             // 
             // scMonitor
             // 
-            this.scMonitor.MachineName = "localhost";
-            this.scMonitor.ServiceName = "Lanrolin.Monitor";
             // 
             // label1
             // 
@@ -154,10 +152,9 @@ namespace Lanrolin.Interface.SettingsControls
             // 
             // imgInstall
             // 
-            this.imgInstall.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgInstall.ImageStream")));
             this.imgInstall.TransparentColor = System.Drawing.Color.Transparent;
-            this.imgInstall.Images.SetKeyName(0, "Save32.png");
-            this.imgInstall.Images.SetKeyName(1, "SaveError32.png");
+            this.imgInstall.Images.Add("Save32.png", global::Lanrolin.Interface.Properties.Resources.Save32);
+            this.imgInstall.Images.Add("SaveError32.png", global::Lanrolin.Interface.Properties.Resources.SaveError32);
             // 
             // btnInstall
             // 

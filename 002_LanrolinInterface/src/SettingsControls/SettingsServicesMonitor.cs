@@ -8,6 +8,11 @@ namespace Lanrolin.Interface.SettingsControls
 {
     public partial class SettingsServicesMonitor : UserControl
     {
+        /// <summary>
+        /// False when the print queues could not be listed, so SaveSettings keeps Monitored.
+        /// </summary>
+        private bool printersListed = true;
+
         public SettingsServicesMonitor()
         {
             InitializeComponent();
@@ -49,26 +54,43 @@ namespace Lanrolin.Interface.SettingsControls
             // Clear first so that repeated loads do not duplicate rows.
             dgvPrinters.Rows.Clear();
 
-            EnumeratedPrintQueueTypes[] enumerationFlags = { EnumeratedPrintQueueTypes.Local };
             try
             {
-                LocalPrintServer localPrintServer = new LocalPrintServer();
-                PrintQueueCollection queueList = localPrintServer.GetPrintQueues(enumerationFlags);
-
-                foreach (PrintQueue printer in queueList)
-                {
-                    DataGridViewRow row = new DataGridViewRow();
-                    row.CreateCells(dgvPrinters);
-                    // Matching ignores case. Saved names with no local printer get no row, so they
-                    // are dropped on the next save.
-                    row.Cells[0].Value = (Core.Settings.Monitored.Contains(printer.Name, StringComparer.OrdinalIgnoreCase));
-                    row.Cells[1].Value = printer.Name;
-                    dgvPrinters.Rows.Add(row);
-                }
+                AddLocalPrinters();
+                printersListed = true;
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                // System.Printing (WPF's print queues) is not on this system: no printer rows,
+                // and the saved list is left as it is.
+                printersListed = false;
             }
             catch (Exception)
             {
                 MessageBox.Show("Error loading Printers. Check if Print Spooler Service is running before continuing");
+            }
+        }
+
+        /// <summary>
+        /// Kept apart because the runtime loads System.Printing when it compiles this method, so a
+        /// missing assembly fails the call here, where LoadSettings catches it.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void AddLocalPrinters()
+        {
+            EnumeratedPrintQueueTypes[] enumerationFlags = { EnumeratedPrintQueueTypes.Local };
+            LocalPrintServer localPrintServer = new LocalPrintServer();
+            PrintQueueCollection queueList = localPrintServer.GetPrintQueues(enumerationFlags);
+
+            foreach (PrintQueue printer in queueList)
+            {
+                DataGridViewRow row = new DataGridViewRow();
+                row.CreateCells(dgvPrinters);
+                // Matching ignores case. Saved names with no local printer get no row, so they
+                // are dropped on the next save.
+                row.Cells[0].Value = (Core.Settings.Monitored.Contains(printer.Name, StringComparer.OrdinalIgnoreCase));
+                row.Cells[1].Value = printer.Name;
+                dgvPrinters.Rows.Add(row);
             }
         }
 
@@ -82,6 +104,10 @@ namespace Lanrolin.Interface.SettingsControls
             Core.Settings.ServicesMonitorUploader = chkUploader.Checked;
             Core.Settings.ServicesMonitoriTaxer = chkiTaxer.Checked;
 
+            if (!printersListed)
+            {
+                return;
+            }
             List<string> monitorList = new List<string>();
             foreach (DataGridViewRow row in dgvPrinters.Rows)
             {

@@ -160,8 +160,8 @@ namespace Lanrolin.Interface.SettingsControls
             // pbValid
             // 
             this.pbValid.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.pbValid.Image = ((System.Drawing.Image)(resources.GetObject("pbValid.Image")));
-            this.pbValid.InitialImage = ((System.Drawing.Image)(resources.GetObject("pbValid.InitialImage")));
+            this.pbValid.Image = global::Lanrolin.Interface.Properties.Resources.Secure.ToBitmap();
+            this.pbValid.InitialImage = null;
             this.pbValid.Location = new System.Drawing.Point(493, 4);
             this.pbValid.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
             this.pbValid.Name = "pbValid";

@@ -338,7 +338,7 @@ namespace Lanrolin.Interface.SettingsControls
             // 
             // tsmiMKeyContent
             // 
-            this.tsmiMKeyContent.Image = ((System.Drawing.Image)(resources.GetObject("tsmiMKeyContent.Image")));
+            this.tsmiMKeyContent.Image = global::Lanrolin.Interface.Properties.Resources.KeyContent16;
             this.tsmiMKeyContent.Name = "tsmiMKeyContent";
             this.tsmiMKeyContent.Size = new System.Drawing.Size(235, 46);
             this.tsmiMKeyContent.Text = "Content";
@@ -377,7 +377,7 @@ namespace Lanrolin.Interface.SettingsControls
             // tsmiKeyContent
             // 
             this.tsmiKeyContent.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tsmiKeyContent.Image = ((System.Drawing.Image)(resources.GetObject("tsmiKeyContent.Image")));
+            this.tsmiKeyContent.Image = global::Lanrolin.Interface.Properties.Resources.KeyContent16;
             this.tsmiKeyContent.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tsmiKeyContent.Name = "tsmiKeyContent";
             this.tsmiKeyContent.Size = new System.Drawing.Size(23, 22);
@@ -756,14 +756,13 @@ namespace Lanrolin.Interface.SettingsControls
             // scriptImages
             // 
             this.scriptImages.ColorDepth = System.Windows.Forms.ColorDepth.Depth8Bit;
-            this.scriptImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("scriptImages.ImageStream")));
             this.scriptImages.TransparentColor = System.Drawing.Color.Transparent;
-            this.scriptImages.Images.SetKeyName(0, "Keyword16.png");
-            this.scriptImages.Images.SetKeyName(1, "Function16.png");
-            this.scriptImages.Images.SetKeyName(2, "Class16.png");
-            this.scriptImages.Images.SetKeyName(3, "Method16.png");
-            this.scriptImages.Images.SetKeyName(4, "Property16.png");
-            this.scriptImages.Images.SetKeyName(5, "Script16.png");
+            this.scriptImages.Images.Add("Keyword16.png", global::Lanrolin.Interface.Properties.Resources.Keyword16);
+            this.scriptImages.Images.Add("Function16.png", global::Lanrolin.Interface.Properties.Resources.Function16);
+            this.scriptImages.Images.Add("Class16.png", global::Lanrolin.Interface.Properties.Resources.Class16);
+            this.scriptImages.Images.Add("Method16.png", global::Lanrolin.Interface.Properties.Resources.Method16);
+            this.scriptImages.Images.Add("Property16.png", global::Lanrolin.Interface.Properties.Resources.Property16);
+            this.scriptImages.Images.Add("Script16.png", global::Lanrolin.Interface.Properties.Resources.Script16);
             // 
             // ttScript
             // 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using Lanrolin.Core;
-using Lanrolin.Core.LanrolinJobObject;
+using static Lanrolin.Core.LanrolinJobObject;
 using System.ComponentModel;
 using System.Collections.Generic;
 using FastColoredTextBoxNS;

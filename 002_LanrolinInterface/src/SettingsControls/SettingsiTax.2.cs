@@ -16,7 +16,7 @@ namespace Lanrolin.Interface.SettingsControls
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             this.imgInstall = new System.Windows.Forms.ImageList(this.components);
             this.ofdDBPath = new System.Windows.Forms.OpenFileDialog();
-            this.sciTaxer = new System.ServiceProcess.ServiceController();
+            this.sciTaxer = new System.ServiceProcess.ServiceController("Lanrolin.iTaxer");
             this.tabPageEmergencyNumbers = new System.Windows.Forms.TabPage();
             this.dgvEmergencyNumbers = new System.Windows.Forms.DataGridView();
             this.dgvcENCompanyName = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -191,10 +191,9 @@ namespace Lanrolin.Interface.SettingsControls
             // 
             // imgInstall
             // 
-            this.imgInstall.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgInstall.ImageStream")));
             this.imgInstall.TransparentColor = System.Drawing.Color.Transparent;
-            this.imgInstall.Images.SetKeyName(0, "Save32.png");
-            this.imgInstall.Images.SetKeyName(1, "SaveError32.png");
+            this.imgInstall.Images.Add("Save32.png", global::Lanrolin.Interface.Properties.Resources.Save32);
+            this.imgInstall.Images.Add("SaveError32.png", global::Lanrolin.Interface.Properties.Resources.SaveError32);
             // 
             // ofdDBPath
             // 
@@ -202,7 +201,6 @@ namespace Lanrolin.Interface.SettingsControls
             // 
             // sciTaxer
             // 
-            this.sciTaxer.ServiceName = "Lanrolin.iTaxer";
             // 
             // tabPageEmergencyNumbers
             // 
@@ -1801,5 +1799,143 @@ namespace Lanrolin.Interface.SettingsControls
             this.ResumeLayout(false);
 
         }
+
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.ImageList imgInstall;
+        private System.Windows.Forms.OpenFileDialog ofdDBPath;
+        private System.ServiceProcess.ServiceController sciTaxer;
+        private System.Windows.Forms.TabPage tabPageEmergencyNumbers;
+        private System.Windows.Forms.DataGridView dgvEmergencyNumbers;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcENCompanyName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcENCompanyVatNummber;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcENNumUsers;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcENNumAvailableEmergencyNumbers;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcENUsedEmergencyNumbers;
+        private System.Windows.Forms.TabPage tabPageUsers;
+        private System.Windows.Forms.Panel pblUsersBottom;
+        private System.Windows.Forms.Panel pnlUsersTop;
+        private System.Windows.Forms.TableLayoutPanel tblUsers;
+        private System.Windows.Forms.DataGridView dgvAssignedApplications;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcAssignedAppName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcCompanyName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcVatNum;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcTokenExpiration;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcLastConnection;
+        private System.Windows.Forms.DataGridViewButtonColumn dgvcBtnConnect;
+        private System.Windows.Forms.Panel subpnlUserDetails;
+        private System.Windows.Forms.Label lblUSerId;
+        private System.Windows.Forms.TextBox txtUserId;
+        private System.Windows.Forms.Label lblEmail;
+        private System.Windows.Forms.Label lblUserName;
+        private System.Windows.Forms.Button btnTestUserEmail;
+        private System.Windows.Forms.TextBox txtUserEmail;
+        private System.Windows.Forms.TextBox txtUserName;
+        private System.Windows.Forms.DataGridView dgvAvailableApplications;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcAvailableAppName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvcAvailableAppCompName;
+        private System.Windows.Forms.Panel panel2;
+        private System.Windows.Forms.Button btnRefresh;
+        private System.Windows.Forms.Button btnUnassignApp;
+        private System.Windows.Forms.Button btnAssignApp;
+        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Button btnImportExport;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Button btnDeleteUser;
+        private System.Windows.Forms.ComboBox cmbUsers;
+        private System.Windows.Forms.TabPage tabPageApplications;
+        private System.Windows.Forms.Panel pnlApplicationsBottom;
+        private System.Windows.Forms.Button btnImportApplications;
+        private System.Windows.Forms.Panel pnlApplicationsTop;
+        private System.Windows.Forms.TableLayoutPanel tblApplications;
+        private System.Windows.Forms.Panel tblpnlApplicationsRight;
+        private System.Windows.Forms.Button btnChangeApplicationScope;
+        private System.Windows.Forms.Label lblApplicationScope;
+        private System.Windows.Forms.TextBox txtApplicationScope;
+        private System.Windows.Forms.Label lblApplicationBaseURL;
+        private System.Windows.Forms.TextBox txtApplicationBaseURL;
+        private System.Windows.Forms.NumericUpDown nudApplicationAuthPort;
+        private System.Windows.Forms.Label lblApplicationAuthPort;
+        private System.Windows.Forms.Label lblApplicationClientSecret;
+        private System.Windows.Forms.TextBox txtApplicationClientSecret;
+        private System.Windows.Forms.Label lblApplicationClientID;
+        private System.Windows.Forms.TextBox txtApplicationClientID;
+        private System.Windows.Forms.Panel tblpnlApplicationsLeft;
+        private System.Windows.Forms.Label lblApplicationName;
+        private System.Windows.Forms.TextBox txtApplicationName;
+        private System.Windows.Forms.Button btnTestApplicationEmail;
+        private System.Windows.Forms.Label lblApplicationEmail;
+        private System.Windows.Forms.TextBox txtApplicationEmail;
+        private System.Windows.Forms.Label lblCompanyVatNumber;
+        private System.Windows.Forms.TextBox txtCompanyVatNumber;
+        private System.Windows.Forms.Label lblCompanyName;
+        private System.Windows.Forms.TextBox txtCompanyName;
+        private System.Windows.Forms.Panel tblpnlApplicationBottom;
+        private System.Windows.Forms.Button btnGetEmergencyNumbers;
+        private System.Windows.Forms.Button btnDeleteApplication;
+        private System.Windows.Forms.ComboBox cmbApplications;
+        private System.Windows.Forms.TabPage tabPageGeneral;
+        private System.Windows.Forms.Panel pnlGeneralBottom;
+        private System.Windows.Forms.Button btnStatistics;
+        private System.Windows.Forms.Button btnPCN874;
+        private System.Windows.Forms.Panel pnlGeneralTop;
+        private System.Windows.Forms.Panel panel3;
+        private System.Windows.Forms.CheckBox chkSaveJson;
+        private System.Windows.Forms.Label lblDelay;
+        private System.Windows.Forms.NumericUpDown nudDelayMilliseconds;
+        private System.Windows.Forms.Label lblTransmitAttempts;
+        private System.Windows.Forms.NumericUpDown nudAttempts;
+        private System.Windows.Forms.NumericUpDown nudMinimumVatAmount;
+        private System.Windows.Forms.CheckBox chkUseVatAmountPCN;
+        private System.Windows.Forms.Label lblVatRate;
+        private System.Windows.Forms.NumericUpDown nudVatRate;
+        private System.Windows.Forms.Label lblMinSum;
+        private System.Windows.Forms.NumericUpDown nudMinSum;
+        private System.Windows.Forms.GroupBox grpCertificate;
+        private System.Windows.Forms.ComboBox cmbCertStoreLocation;
+        private System.Windows.Forms.ComboBox cmbCertStoreName;
+        private System.Windows.Forms.Label lblCertThumbprint;
+        private System.Windows.Forms.TextBox txtCertThumbprint;
+        private System.Windows.Forms.RadioButton rdoCertStore;
+        private System.Windows.Forms.RadioButton rdoCertSelfSigned;
+        private System.Windows.Forms.Label lblCertFilePass;
+        private System.Windows.Forms.RadioButton rdoCertFile;
+        private System.Windows.Forms.TextBox txtCertFile;
+        private System.Windows.Forms.Button btnBrowseCert;
+        private System.Windows.Forms.TextBox txtCertFilePassword;
+        private System.Windows.Forms.GroupBox grpInvoicesDB;
+        private System.Windows.Forms.TextBox txtInvoicesDBConnection;
+        private System.Windows.Forms.RadioButton rdoInvoicesDBConnection;
+        private System.Windows.Forms.RadioButton rdoInvoicesDBPath;
+        private System.Windows.Forms.TextBox txtInvoicesDBPath;
+        private System.Windows.Forms.Button btnConnectInvoicesDB;
+        private System.Windows.Forms.Button btnBrowseInvoicesDB;
+        private System.Windows.Forms.GroupBox grpService;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.NumericUpDown nudTokensRefreshInterval;
+        private System.Windows.Forms.CheckBox chkRefreshTokens;
+        private System.Windows.Forms.NumericUpDown nudPort;
+        private System.Windows.Forms.Label lblPort;
+        private System.Windows.Forms.Button btnStop;
+        private System.Windows.Forms.Button btnInstall;
+        private System.Windows.Forms.Button btnPlay;
+        private System.Windows.Forms.TextBox txtStatus;
+        private System.Windows.Forms.Label lblStatus;
+        private System.Windows.Forms.GroupBox grpSettingsDb;
+        private System.Windows.Forms.TextBox txtSettingsDBConnection;
+        private System.Windows.Forms.Label lblSettingsDBPass;
+        private System.Windows.Forms.RadioButton rdoSettingsDBConnection;
+        private System.Windows.Forms.RadioButton rdoSettingsDBPath;
+        private System.Windows.Forms.TextBox txtSettingsDBPath;
+        private System.Windows.Forms.Button btnConnectSettingsDB;
+        private System.Windows.Forms.Button btnBrowseSettingsDB;
+        private System.Windows.Forms.TextBox txtSettingsDBPassword;
+        private System.Windows.Forms.TabControl tabControl;
+        private System.Windows.Forms.OpenFileDialog ofdCSV;
+        private System.Windows.Forms.OpenFileDialog ofdCert;
+        private System.Windows.Forms.BindingSource applicationsBindingSource;
+        private System.Windows.Forms.BindingSource usersBindingSource;
+        private System.Windows.Forms.CheckBox chkBulkEnabled;
+        private System.Windows.Forms.NumericUpDown nudBulkThreshold;
     }
 }

@@ -4,6 +4,10 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Net.Mail;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using System.ServiceProcess;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
@@ -14,7 +18,569 @@ namespace Lanrolin.Interface.SettingsControls
 {
     public partial class SettingsiTax : UserControl
     {
+        public event EventHandler SettingsChanged;
+
+        /// <summary>
+        /// Names of deleted applications and user/application pairs whose tokens were deleted or
+        /// unassigned; their rows are removed from the calveMex database on save.
+        /// </summary>
+        private readonly List<string> appsMarkedForDeletion = new List<string>();
+        private readonly List<(string usName, string appName)> tokensMarkedForDeletion = new List<(string usName, string appName)>();
+
+        private readonly TokenImportExportWindow importExportWindow = new TokenImportExportWindow();
+
+        /// <summary>
+        /// Null when the calveMex settings database opened on load; otherwise why it did not. The
+        /// applications, users and emergency-number tabs need it.
+        /// </summary>
+        private string databaseError;
+
+        public SettingsiTax()
+        {
+            InitializeComponent();
+
+            cmbCertStoreLocation.DataSource = Enum.GetValues(typeof(StoreLocation));
+            cmbCertStoreName.DataSource = Enum.GetValues(typeof(StoreName));
+
+            // Slot 0 of both lists is the blank "new" entry (see pnlApplications_Validated and
+            // txtUserId_Validated).
+            applicationsBindingSource.DataSource = new BindingList<ApplicationSettings> { ApplicationSettings.Init() };
+            cmbApplications.DataSource = applicationsBindingSource;
+            cmbApplications.DisplayMember = "DisplayName";
+            cmbApplications.ValueMember = "ApplicationName";
+            txtApplicationName.DataBindings.Add("Text", applicationsBindingSource, "ApplicationName");
+            txtApplicationClientID.DataBindings.Add("Text", applicationsBindingSource, "ApplicationID");
+            txtApplicationClientSecret.DataBindings.Add("Text", applicationsBindingSource, "ApplicationSecret");
+            txtCompanyName.DataBindings.Add("Text", applicationsBindingSource, "CompanyName");
+            txtCompanyVatNumber.DataBindings.Add("Text", applicationsBindingSource, "CompanyVatNumber");
+            txtApplicationEmail.DataBindings.Add("Text", applicationsBindingSource, "RefusalEmail");
+            txtApplicationBaseURL.DataBindings.Add("Text", applicationsBindingSource, "BaseURL");
+            txtApplicationScope.DataBindings.Add("Text", applicationsBindingSource, "Scope");
+            nudApplicationAuthPort.DataBindings.Add("Value", applicationsBindingSource, "RedirectPort");
+
+            usersBindingSource.DataSource = new BindingList<UserSettings> { new UserSettings() };
+            cmbUsers.DataSource = usersBindingSource;
+            cmbUsers.DisplayMember = "DisplayName";
+            cmbUsers.ValueMember = "UserId";
+            txtUserId.DataBindings.Add("Text", usersBindingSource, "UserId");
+            txtUserName.DataBindings.Add("Text", usersBindingSource, "UserName");
+            txtUserEmail.DataBindings.Add("Text", usersBindingSource, "WarningEmail");
+            dgvAssignedApplications.AutoGenerateColumns = false;
+            dgvAssignedApplications.DataSource = new BindingSource(usersBindingSource, "UserApps");
+
+            // The General tab edits Settings directly; the application and user fields count as
+            // changes only when typed (Modified), not when the bindings fill them.
+            SettingsPage.WireChanges(tabPageGeneral, FireSettingsChanged);
+            foreach (TextBox text in new[] { txtApplicationName, txtApplicationClientID, txtApplicationClientSecret, txtCompanyName, txtCompanyVatNumber, txtApplicationEmail, txtApplicationBaseURL, txtUserName, txtUserEmail })
+            {
+                text.TextChanged += (s, e) =>
+                {
+                    if (((TextBox)s).Modified)
+                    {
+                        FireSettingsChanged(s, e);
+                    }
+                };
+            }
+            nudMinSum.ValueChanged += (s, e) => ShowMinimumVatAmount();
+            nudVatRate.ValueChanged += (s, e) => ShowMinimumVatAmount();
+        }
+
+        public void LoadSettings()
+        {
+            LoadGeneral();
+
+            appsMarkedForDeletion.Clear();
+            tokensMarkedForDeletion.Clear();
+            BindingList<ApplicationSettings> applications = new BindingList<ApplicationSettings> { ApplicationSettings.Init() };
+            BindingList<UserSettings> users = new BindingList<UserSettings> { new UserSettings() };
+            dgvEmergencyNumbers.Rows.Clear();
+            try
+            {
+                List<calveMexHelper.calveMexApplication> apps = calveMexHelper.GetApplications().ToList();
+                List<calveMexHelper.calveMexUser> appUsers = calveMexHelper.GetUsers().ToList();
+                foreach (calveMexHelper.calveMexApplication app in apps)
+                {
+                    applications.Add(ApplicationSettings.Load(app));
+                }
+                // One entry per user id, with one assigned application per stored row.
+                foreach (var rows in appUsers.GroupBy(u => u.UserId))
+                {
+                    UserSettings user = new UserSettings { UserId = rows.Key, UserName = rows.First().UserName ?? string.Empty, WarningEmail = rows.First().WarningEmail ?? string.Empty };
+                    foreach (calveMexHelper.calveMexUser row in rows)
+                    {
+                        calveMexHelper.calveMexApplication app = apps.FirstOrDefault(a => a.ApplicationName == row.ApplicationName);
+                        user.UserApps.Add(new UserApp(row.ApplicationName, app?.CompanyName ?? string.Empty, app?.CompanyVatNumber ?? string.Empty, row.TokenExpirationDate, row.LastConnection));
+                    }
+                    users.Add(user);
+                }
+                FillEmergencyNumbers(apps, appUsers);
+
+                chkSaveJson.Checked = calveMexHelper.SaveJson;
+                SettingsPage.SetValue(nudAttempts, calveMexHelper.NumTries);
+                SettingsPage.SetValue(nudDelayMilliseconds, calveMexHelper.DelayMilliseconds);
+                databaseError = null;
+            }
+            catch (Exception ex)
+            {
+                databaseError = ex.Message;
+            }
+            try
+            {
+                SettingsPage.SetValue(nudMinSum, calveMexHelper.GetMinimumSum());
+            }
+            catch (Exception)
+            {
+            }
+
+            applicationsBindingSource.DataSource = applications;
+            usersBindingSource.DataSource = users;
+            cmbApplications.SelectedIndex = -1;
+            cmbUsers.SelectedIndex = -1;
+            UpdateStatus();
+        }
+
+        public void SaveSettings()
+        {
+            SaveGeneral();
+            if (databaseError != null)
+            {
+                return;
+            }
+
+            calveMexHelper.SaveJson = chkSaveJson.Checked;
+            calveMexHelper.NumTries = (int)nudAttempts.Value;
+            calveMexHelper.DelayMilliseconds = (int)nudDelayMilliseconds.Value;
+
+            // Pushes a field still being edited into its entry.
+            applicationsBindingSource.EndEdit();
+            usersBindingSource.EndEdit();
+            foreach (ApplicationSettings app in applicationsBindingSource.Cast<ApplicationSettings>().Skip(1).Where(a => !string.IsNullOrWhiteSpace(a.ApplicationName)))
+            {
+                calveMexHelper.UpsertApplication(new calveMexHelper.calveMexApplication
+                {
+                    ApplicationName = app.ApplicationName,
+                    ApplicationId = app.ApplicationId,
+                    ApplicationSecret = app.ApplicationSecret,
+                    RefusalEmail = app.RefusalEmail,
+                    CompanyName = app.CompanyName,
+                    CompanyVatNumber = app.CompanyVatNumber,
+                    RedirectPort = app.RedirectPort,
+                    BaseURL = app.BaseURL,
+                    Scope = app.Scope
+                });
+            }
+            foreach (string name in appsMarkedForDeletion)
+            {
+                CallCalveMex("DeleteApplication", name);
+            }
+            foreach (UserSettings user in usersBindingSource.Cast<UserSettings>().Skip(1).Where(u => !string.IsNullOrWhiteSpace(u.UserId)))
+            {
+                foreach (UserApp app in user.UserApps)
+                {
+                    // Token and dates stay as stored; only the name and warning address change here.
+                    calveMexHelper.calveMexUser stored = calveMexHelper.GetUser(user.UserId, app.ApplicationName) ?? new calveMexHelper.calveMexUser { UserId = user.UserId, ApplicationName = app.ApplicationName };
+                    stored.UserName = user.UserName;
+                    stored.WarningEmail = user.WarningEmail;
+                    calveMexHelper.UpsertUser(stored);
+                }
+            }
+            foreach ((string userId, string appName) in tokensMarkedForDeletion)
+            {
+                CallCalveMex("DeleteUser", userId, appName);
+            }
+            appsMarkedForDeletion.Clear();
+            tokensMarkedForDeletion.Clear();
+        }
+
+        private void FireSettingsChanged(object sender, EventArgs e)
+        {
+            SettingsChanged?.Invoke(sender, e);
+        }
+
+#region GENERAL TabPage
+        private void LoadGeneral()
+        {
+            rdoSettingsDBPath.Checked = Core.Settings.calveMexSettingsDBType == Core.Settings.DBType.Path;
+            rdoSettingsDBConnection.Checked = Core.Settings.calveMexSettingsDBType != Core.Settings.DBType.Path;
+            txtSettingsDBPath.Text = Core.Settings.calveMexSettingsDB;
+            txtSettingsDBPassword.Text = Core.Settings.calveMexSettingsDBPassword;
+            txtSettingsDBConnection.Text = Core.Settings.calveMexSettingsDBConnection;
+
+            rdoInvoicesDBPath.Checked = Core.Settings.calveMexInvoicesDBType == Core.Settings.DBType.Path;
+            rdoInvoicesDBConnection.Checked = Core.Settings.calveMexInvoicesDBType != Core.Settings.DBType.Path;
+            txtInvoicesDBPath.Text = Core.Settings.calveMexInvoicesDBPath;
+            txtInvoicesDBConnection.Text = Core.Settings.calveMexInvoicesDBConnection;
+
+            SettingsPage.SetValue(nudPort, Core.Settings.iTaxerPort);
+            chkRefreshTokens.Checked = Core.Settings.iTaxerAutoRefreshTokens;
+            SettingsPage.SetValue(nudTokensRefreshInterval, Core.Settings.iTaxerRefreshInterval);
+
+            rdoCertSelfSigned.Checked = Core.Settings.iTaxerCertificateType == Core.Settings.CertificateType.SelfSigned;
+            rdoCertFile.Checked = Core.Settings.iTaxerCertificateType == Core.Settings.CertificateType.File;
+            rdoCertStore.Checked = Core.Settings.iTaxerCertificateType == Core.Settings.CertificateType.Store;
+            cmbCertStoreLocation.SelectedItem = Core.Settings.iTaxerCertifiacteStoreLocation;
+            cmbCertStoreName.SelectedItem = Core.Settings.iTaxerCertifiacteStoreName;
+            txtCertThumbprint.Text = Core.Settings.iTaxerCertifiacteThumbprint;
+            txtCertFile.Text = Core.Settings.iTaxerCertifiacteFile;
+            txtCertFilePassword.Text = Core.Settings.iTaxerCertifiacteFilePass;
+        }
+
+        /// <summary>
+        /// A changed port or certificate only takes effect when the iTaxer restarts, so that is
+        /// flagged for it.
+        /// </summary>
+        private void SaveGeneral()
+        {
+            SaveDatabaseSettings();
+
+            Core.Settings.CertificateType certificateType = rdoCertFile.Checked ? Core.Settings.CertificateType.File : rdoCertStore.Checked ? Core.Settings.CertificateType.Store : Core.Settings.CertificateType.SelfSigned;
+            if (Core.Settings.iTaxerPort != (int)nudPort.Value || Core.Settings.iTaxerCertificateType != certificateType ||
+                Core.Settings.iTaxerCertifiacteThumbprint != txtCertThumbprint.Text || Core.Settings.iTaxerCertifiacteFile != txtCertFile.Text)
+            {
+                Core.Settings.iTaxerRequiresRestart = true;
+            }
+            Core.Settings.iTaxerPort = (int)nudPort.Value;
+            Core.Settings.iTaxerAutoRefreshTokens = chkRefreshTokens.Checked;
+            Core.Settings.iTaxerRefreshInterval = (int)nudTokensRefreshInterval.Value;
+
+            Core.Settings.iTaxerCertificateType = certificateType;
+            if (cmbCertStoreLocation.SelectedItem is StoreLocation location)
+            {
+                Core.Settings.iTaxerCertifiacteStoreLocation = location;
+            }
+            if (cmbCertStoreName.SelectedItem is StoreName name)
+            {
+                Core.Settings.iTaxerCertifiacteStoreName = name;
+            }
+            Core.Settings.iTaxerCertifiacteThumbprint = txtCertThumbprint.Text;
+            Core.Settings.iTaxerCertifiacteFile = txtCertFile.Text;
+            Core.Settings.iTaxerCertifiacteFilePass = txtCertFilePassword.Text;
+        }
+
+        private void SaveDatabaseSettings()
+        {
+            Core.Settings.calveMexSettingsDBType = rdoSettingsDBPath.Checked ? Core.Settings.DBType.Path : Core.Settings.DBType.ConnectionString;
+            Core.Settings.calveMexSettingsDB = txtSettingsDBPath.Text;
+            Core.Settings.calveMexSettingsDBPassword = txtSettingsDBPassword.Text;
+            Core.Settings.calveMexSettingsDBConnection = txtSettingsDBConnection.Text;
+
+            Core.Settings.calveMexInvoicesDBType = rdoInvoicesDBPath.Checked ? Core.Settings.DBType.Path : Core.Settings.DBType.ConnectionString;
+            Core.Settings.calveMexInvoicesDBPath = txtInvoicesDBPath.Text;
+            Core.Settings.calveMexInvoicesDBConnection = txtInvoicesDBConnection.Text;
+        }
+
+        /// <summary>
+        /// The VAT due on an invoice of the minimum sum.
+        /// </summary>
+        private void ShowMinimumVatAmount()
+        {
+            SettingsPage.SetValue(nudMinimumVatAmount, Math.Round(nudMinSum.Value * nudVatRate.Value, 2));
+        }
+
+        /// <summary>
+        /// One row per application's company: users assigned, unused emergency numbers, and numbers
+        /// used but not yet reported.
+        /// </summary>
+        private void FillEmergencyNumbers(List<calveMexHelper.calveMexApplication> apps, List<calveMexHelper.calveMexUser> users)
+        {
+            var waiting = calveMexHelper.GetWaitingToTransmit().ToList();
+            foreach (calveMexHelper.calveMexApplication app in apps)
+            {
+                string vat = (app.CompanyVatNumber ?? string.Empty).TrimStart('0');
+                dgvEmergencyNumbers.Rows.Add(
+                    app.CompanyName,
+                    app.CompanyVatNumber,
+                    users.Count(u => u.ApplicationName == app.ApplicationName),
+                    calveMexHelper.GetEmergencyNumberCount(app.CompanyVatNumber),
+                    waiting.Where(g => (g.Key ?? string.Empty).TrimStart('0') == vat).Sum(g => g.Count()));
+            }
+        }
+
+        private void btnPCN874_Click(object sender, EventArgs e)
+        {
+            using (PCNFileEditor editor = new PCNFileEditor())
+            {
+                editor.ShowDialog(this);
+            }
+        }
+
+        private void btnStatistics_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                IEnumerable<calveMexHelper.calveMexUsageStatistics> statistics = (IEnumerable<calveMexHelper.calveMexUsageStatistics>)CallCalveMex("GetUsageStatistics");
+                using (UsageStatisticsWindow window = new UsageStatisticsWindow(statistics))
+                {
+                    window.ShowDialog(this);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "Usage statistics could not be read:\n\n" + ex.Message, "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void btnBrowseCert_Click(object sender, EventArgs e)
+        {
+            if (ofdCert.ShowDialog(this) == DialogResult.OK)
+            {
+                txtCertFile.Text = ofdCert.FileName;
+            }
+        }
+
+        /// <summary>
+        /// The file need not exist: the calveMex code creates a missing database.
+        /// </summary>
+        private void btnBrowseSettingsDB_Click(object sender, EventArgs e)
+        {
+            ofdDBPath.CheckFileExists = false;
+            if (ofdDBPath.ShowDialog(this) == DialogResult.OK)
+            {
+                txtSettingsDBPath.Text = ofdDBPath.FileName;
+                rdoSettingsDBPath.Checked = true;
+            }
+        }
+
+        private void btnBrowseInvoicesDB_Click(object sender, EventArgs e)
+        {
+            ofdDBPath.CheckFileExists = false;
+            if (ofdDBPath.ShowDialog(this) == DialogResult.OK)
+            {
+                txtInvoicesDBPath.Text = ofdDBPath.FileName;
+                rdoInvoicesDBPath.Checked = true;
+            }
+        }
+
+        /// <summary>
+        /// Saves the database choice, then reads the applications through it; on success the tabs
+        /// that need the database are filled again.
+        /// </summary>
+        private void btnConnectSettingsDB_Click(object sender, EventArgs e)
+        {
+            SaveDatabaseSettings();
+            try
+            {
+                int count = calveMexHelper.GetApplications().Count();
+                MessageBox.Show(this, "Connection OK!\n\n" + count + " applications found.", "calveMex Settings DB", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                LoadSettings();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "Connection failed:\n\n" + ex.Message, "calveMex Settings DB", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Saves the database choice, drops the open connection and looks an invoice up through the
+        /// new one.
+        /// </summary>
+        private void btnConnectInvoicesDB_Click(object sender, EventArgs e)
+        {
+            SaveDatabaseSettings();
+            try
+            {
+                calveMexHelper.CloseInvoicesDB();
+                calveMexHelper.FindInvoice("0", "0", "0", false, null, null);
+                MessageBox.Show(this, "Connection OK!", "calveMex Invoices DB", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "Connection failed:\n\n" + ex.Message, "calveMex Invoices DB", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void UpdateStatus()
+        {
+            SettingsPage.UpdateStatus(sciTaxer, txtStatus, btnInstall);
+        }
+
+        private void btnInstall_Click(object sender, EventArgs e)
+        {
+            SettingsPage.InstallOrUninstall(this, sciTaxer, "Lanrolin.iTaxer", "Lanrolin iTaxer", Path.Combine("iTaxer", "Lanrolin.iTaxer.exe"), txtStatus, btnInstall);
+        }
+
+        private void btnPlay_Click(object sender, EventArgs e)
+        {
+            SettingsPage.StartOrStop(this, sciTaxer, "Lanrolin.iTaxer", true, txtStatus, btnInstall);
+            Core.Settings.iTaxerRequiresRestart = false;
+        }
+
+        private void btnStop_Click(object sender, EventArgs e)
+        {
+            SettingsPage.StartOrStop(this, sciTaxer, "Lanrolin.iTaxer", false, txtStatus, btnInstall);
+        }
+
+        private void txtStatus_MouseEnter(object sender, EventArgs e)
+        {
+            UpdateStatus();
+        }
+
+        private void SettingsiTaxGeneral_VisibleChanged(object sender, EventArgs e)
+        {
+            if (tabControl.Visible)
+            {
+                UpdateStatus();
+            }
+        }
+
+        /// <summary>
+        /// The applications, users and emergency-number tabs open only when the calveMex settings
+        /// database could be read.
+        /// </summary>
+        private void tabControl_Selecting(object sender, TabControlCancelEventArgs e)
+        {
+            if (e.TabPage != tabPageGeneral && databaseError != null)
+            {
+                e.Cancel = true;
+                MessageBox.Show(this, "The calveMex settings database could not be opened:\n\n" + databaseError + "\n\nCheck the Settings DB on the General tab.", "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// Whether the iTaxer answers: its service runs, or (where there is no service manager) its
+        /// /health address replies.
+        /// </summary>
+        private bool ServiceIsRunning
+        {
+            get
+            {
+                try
+                {
+                    sciTaxer.Refresh();
+                    return sciTaxer.Status == ServiceControllerStatus.Running;
+                }
+                catch (Exception)
+                {
+                }
+                try
+                {
+                    HttpClientHandler handler = new HttpClientHandler { ServerCertificateCustomValidationCallback = (_, __, ___, ____) => true };
+                    using (HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(3) })
+                    {
+                        return client.GetAsync($"https://localhost:{Core.Settings.iTaxerPort}/health").Result.IsSuccessStatusCode;
+                    }
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sends a plain message with the saved mail settings.
+        /// </summary>
+        private bool TestEmail(string to, string subject, string body)
+        {
+            try
+            {
+                MailClient.MailClientInfo info = new MailClient.MailClientInfo
+                {
+                    Method = Core.Settings.MailMethod,
+                    SMTPHost = Core.Settings.MailSMTPHost,
+                    SMTPPort = Core.Settings.MailSMTPPort,
+                    SMTPSSL = Core.Settings.MailSMTPSSL,
+                    SMTPAuthentication = Core.Settings.MailSMTPAuthentication,
+                    SMTPUsername = Core.Settings.MailSMTPUsername,
+                    SMTPPassword = Core.Settings.MailSMTPPassword,
+                    SMTPTimeout = Core.Settings.MailSMTPTimeout,
+                    MSTenantId = Core.Settings.MailMSTenantId,
+                    MSClientId = Core.Settings.MailMSClientId,
+                    UseClientId = Core.Settings.MailMSUseClientId,
+                    GraphClientSecret = Core.Settings.MailGraphClientSecret,
+                    GraphCertificate = (Core.Settings.MailGraphCertificateType, Core.Settings.MailGraphCertifiacteStoreLocation, Core.Settings.MailGraphCertifiacteStoreName,
+                        Core.Settings.MailGraphCertifiacteThumbprint, Core.Settings.MailGraphCertifiacteFile, Core.Settings.MailGraphCertifiacteFilePass)
+                };
+                string from = string.IsNullOrWhiteSpace(Core.Settings.MailDefaultFrom) ? WJOMail.DefaultFrom : Core.Settings.MailDefaultFrom;
+                using (MailMessage message = new MailMessage(from, to, subject, body))
+                {
+                    MailClient.Send(info, message);
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Calls a calveMexHelper member that Lanrolin.Core does not declare yet (deleting an
+        /// application or a user's application, reading the usage statistics). Until it does, the
+        /// call fails with NotSupportedException naming the member.
+        /// </summary>
+        private static object CallCalveMex(string name, params object[] args)
+        {
+            MethodInfo method = typeof(calveMexHelper).GetMethod(name, BindingFlags.Public | BindingFlags.Static, null, args.Select(a => a.GetType()).ToArray(), null);
+            if (method == null)
+            {
+                throw new NotSupportedException("calveMexHelper." + name + " is not in Lanrolin.Core yet.");
+            }
+            try
+            {
+                return method.Invoke(null, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+#endregion
+
 #region APPLICATIONS TabPage
+        /// <summary>
+        /// Slot 0 is the blank entry for a new application: its name, client id and URL can be
+        /// typed there and are unbound until the entry is committed (pnlApplications_Validated), so
+        /// the duplicate checks compare the typed text with the real entries only. Existing
+        /// applications keep those three fixed.
+        /// </summary>
+        private void CmbApplications_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            int index = cmbApplications.SelectedIndex;
+            pnlApplicationsTop.Enabled = index >= 0;
+            btnDeleteApplication.Enabled = index > 0;
+            btnChangeApplicationScope.Enabled = index > 0;
+            btnGetEmergencyNumbers.Enabled = index > 0;
+            if (index == 0)
+            {
+                foreach (TextBox text in new[] { txtApplicationName, txtApplicationClientID })
+                {
+                    if (text.DataBindings["Text"] != null)
+                    {
+                        text.DataBindings.Remove(text.DataBindings["Text"]);
+                    }
+                    text.Text = string.Empty;
+                }
+            }
+            else if (index > 0)
+            {
+                if (txtApplicationName.DataBindings["Text"] == null)
+                {
+                    txtApplicationName.DataBindings.Add("Text", applicationsBindingSource, "ApplicationName");
+                }
+                if (txtApplicationClientID.DataBindings["Text"] == null)
+                {
+                    txtApplicationClientID.DataBindings.Add("Text", applicationsBindingSource, "ApplicationID");
+                }
+            }
+            txtApplicationName.ReadOnly = index != 0;
+            txtApplicationClientID.ReadOnly = index != 0;
+            txtApplicationBaseURL.ReadOnly = index != 0;
+        }
+
+        /// <summary>
+        /// The iTaxer listens on every application's port, so a port typed here needs its restart.
+        /// Values the binding brings in on a selection are not changes.
+        /// </summary>
+        private void nudApplicationAuthPort_ValueChanged(object sender, EventArgs e)
+        {
+            if (nudApplicationAuthPort.ContainsFocus && cmbApplications.SelectedIndex > 0)
+            {
+                Lanrolin.Core.Settings.iTaxerRequiresRestart = true;
+                FireSettingsChanged(sender, e);
+            }
+        }
+
         private void pnlApplications_Validated(object sender, EventArgs e)
         {
             if (cmbApplications.SelectedIndex == 0)
@@ -584,6 +1150,68 @@ namespace Lanrolin.Interface.SettingsControls
                     // the imported token.
                     btnRefresh_Click(sender, e);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Stores the user's row for the application at once, so the authorization that usually
+        /// follows finds it.
+        /// </summary>
+        private void Assign(string userId, string applicationName)
+        {
+            UserSettings user = (UserSettings)usersBindingSource.Current;
+            ApplicationSettings app = applicationsBindingSource.Cast<ApplicationSettings>().Skip(1).FirstOrDefault(a => a.ApplicationName == applicationName);
+            try
+            {
+                calveMexHelper.calveMexUser stored = calveMexHelper.GetUser(userId, applicationName) ?? new calveMexHelper.calveMexUser { UserId = userId, ApplicationName = applicationName };
+                stored.UserName = user.UserName;
+                stored.WarningEmail = user.WarningEmail;
+                calveMexHelper.UpsertUser(stored);
+                tokensMarkedForDeletion.RemoveAll(ua => ua.usName == userId && ua.appName == applicationName);
+                user.UserApps.Add(new UserApp(applicationName, app?.CompanyName ?? string.Empty, app?.CompanyVatNumber ?? string.Empty, stored.TokenExpirationDate, stored.LastConnection));
+                usersBindingSource.ResetCurrentItem();
+                FireSettingsChanged(this, EventArgs.Empty);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "The application could not be assigned:\n\n" + ex.Message, "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// The user's row (and token) for the application is deleted on save.
+        /// </summary>
+        private void UnAssign(string userId, string applicationName)
+        {
+            UserSettings user = (UserSettings)usersBindingSource.Current;
+            user.UserApps.RemoveAll(a => a.ApplicationName == applicationName);
+            tokensMarkedForDeletion.Add((userId, applicationName));
+            usersBindingSource.ResetCurrentItem();
+            FireSettingsChanged(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Opens the authority's sign-in page for the application. Its answer comes back to the
+        /// iTaxer at the application's redirect address, and the iTaxer stores the token for the
+        /// user and application named here (Settings.iTaxerUserId / iTaxerApplicationName).
+        /// </summary>
+        private void Authorize(string userId, string applicationName)
+        {
+            calveMexHelper.calveMexApplication application = calveMexHelper.GetApplication(applicationName);
+            if (application == null)
+            {
+                MessageBox.Show(this, "Save the application settings before authorizing.", "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            Lanrolin.Core.Settings.iTaxerUserId = userId;
+            Lanrolin.Core.Settings.iTaxerApplicationName = applicationName;
+            try
+            {
+                System.Diagnostics.Process.Start(application.AuthUrl);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(this, "Open this address in a browser to authorize:\n\n" + application.AuthUrl, "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
         #endregion
