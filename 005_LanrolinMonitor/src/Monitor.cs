@@ -1,6 +1,7 @@
 using System;
 using System.Configuration.Install;
 using System.Diagnostics;
+using System.IO;
 using System.Printing;
 using System.ServiceProcess;
 using System.Threading.Tasks;
@@ -76,7 +77,15 @@ namespace Lanrolin.Monitor
             {
                 log.LogMessage("Checking Processors", LogFile.MessageType.ProccessStep);
             }
-            CheckProccessors();
+            try
+            {
+                CheckProccessors();
+            }
+            catch (FileNotFoundException ex)
+            {
+                // System.Printing (print queues) is missing on Mono; the other checks still run.
+                log.LogMessage("Print processors not checked: " + ex.Message, LogFile.MessageType.System);
+            }
             if (Settings.ServicesMonitorDetailed)
             {
                 log.LogMessage("Checking Collector", LogFile.MessageType.ProccessStep);
@@ -145,7 +154,7 @@ namespace Lanrolin.Monitor
             try
             {
                 ServiceController sc = new ServiceController(ProcessName);
-                switch (sc.Status)
+                switch (GetStatus(sc))
                 {
                     case ServiceControllerStatus.Running:
                     case ServiceControllerStatus.StartPending:
@@ -230,6 +239,22 @@ namespace Lanrolin.Monitor
         }
 
         /// <summary>
+        /// Mono has no service manager (ServiceController throws NotImplementedException there): the
+        /// state is then unknown and taken as running, so the lifesign decides.
+        /// </summary>
+        private static ServiceControllerStatus GetStatus(ServiceController sc)
+        {
+            try
+            {
+                return sc.Status;
+            }
+            catch (NotImplementedException)
+            {
+                return ServiceControllerStatus.Running;
+            }
+        }
+
+        /// <summary>
         /// Any exception, timeout or non-success status from GET /health counts as unhealthy.
         /// </summary>
         private bool iTaxerHealthCheck()
@@ -290,7 +315,7 @@ namespace Lanrolin.Monitor
                 try
                 {
                     ServiceController sc = new ServiceController("Lanrolin.iTaxer");
-                    switch (sc.Status)
+                    switch (GetStatus(sc))
                     {
                         case ServiceControllerStatus.Running:
                         case ServiceControllerStatus.StartPending:

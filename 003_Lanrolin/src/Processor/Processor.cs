@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.ServiceProcess;
 using System.Timers;
 using Lanrolin.Core;
@@ -81,7 +82,9 @@ namespace Lanrolin.Processor
         private void CheckFiles()
         {
             //Cicla i files *.CTL che sono available
-            foreach (var item in Directory.EnumerateFiles(Settings.SpoolFolder, "*.ctl", SearchOption.TopDirectoryOnly))
+            // Extension compared without case: the mask alone is case-sensitive on Linux, and the
+            // spool holds both ".ctl" (Collector) and ".Ctl" control files.
+            foreach (var item in Directory.EnumerateFiles(Settings.SpoolFolder, "*", SearchOption.TopDirectoryOnly).Where(f => Path.GetExtension(f).Equals(".ctl", StringComparison.OrdinalIgnoreCase)))
             {
                 // Only control files whose General/Error key is empty are picked up; one marked
                 // with an error is skipped on every later tick.
@@ -200,7 +203,7 @@ namespace Lanrolin.Processor
         private int CheckRunningProcesses()
         {
             //trova i processi attivi
-            var processes = Process.GetProcessesByName("Lanrolin.Process");
+            var processes = GetProcessesByName("Lanrolin.Process");
             //Se è impostato un timeout di errore:
             if (Settings.ServicesProcessorJobTimeout > 0)
             {
@@ -222,6 +225,42 @@ namespace Lanrolin.Processor
 
             //restituisci il numero processi in esecuzione
             return processes.Length;
+        }
+
+        /// <summary>
+        /// Mono names every managed program's process after the runtime ("mono-sgen"), so there the
+        /// program is found by the file its command line runs. Mono's Process.Start returns before
+        /// the child has finished exec: a child of this service still showing this service's own
+        /// command line, or none while exec swaps it, is a process just started.
+        /// </summary>
+        private static Process[] GetProcessesByName(string name)
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+                return Process.GetProcessesByName(name);
+            int self = Process.GetCurrentProcess().Id;
+            string own = ReadProc(self, "cmdline");
+            return Process.GetProcesses().Where(p =>
+            {
+                string commandLine = ReadProc(p.Id, "cmdline");
+                if (commandLine.Split('\0').Take(2).Any(a => Path.GetFileNameWithoutExtension(a).Equals(name, StringComparison.OrdinalIgnoreCase)))
+                    return true;
+                if (p.Id == self || (commandLine != own && commandLine != ""))
+                    return false;
+                string stat = ReadProc(p.Id, "stat");
+                return stat.Contains(")") && stat.Substring(stat.LastIndexOf(')') + 1).Trim().Split(' ')[1] == self.ToString();
+            }).ToArray();
+        }
+
+        private static string ReadProc(int pid, string file)
+        {
+            try
+            {
+                return File.ReadAllText("/proc/" + pid + "/" + file);
+            }
+            catch
+            {
+                return "";
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -15,6 +15,7 @@ using Lanrolin.Core.Helpers;
 using static Lanrolin.Core.Helpers.calveMexHelper;
 
 using Settings = Lanrolin.Core.Settings;
+using calveMexAuthenticationRequired = Lanrolin.Core.calveMexAuthenticationRequired;
 
 namespace Lanrolin.iTaxer.Controllers;
 

@@ -1,5 +1,6 @@
 using Extentions;
 using Quartz;
+using Lanrolin.Core;
 using Lanrolin.Core.Helpers;
 
 namespace Lanrolin.iTaxer.Workers

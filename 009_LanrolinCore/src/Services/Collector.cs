@@ -170,9 +170,12 @@ namespace Lanrolin.Core.Services
             List<string> files = new List<string>();
             foreach (string filetype in Settings.ServicesCollectorFiletype.Split(','))
             {
+                // The mask matches whole names without case, as on Windows; on Linux the
+                // file-system mask alone is case-sensitive ("*.pdf" would miss "SCAN.PDF").
+                Regex mask = new Regex("^" + Regex.Escape(filetype.Trim()).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase);
                 files.AddRange(Directory.EnumerateFiles(Path.Combine(Settings.ServicesCollectorFolder),
-                    $"{filetype}",
-                    Settings.ServicesCollectorSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly));
+                    "*",
+                    Settings.ServicesCollectorSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly).Where(f => mask.IsMatch(Path.GetFileName(f))));
             }
 
             foreach (string file in files)
@@ -414,12 +417,12 @@ namespace Lanrolin.Core.Services
             {
                 // Arguments are wrapped in double quotes with no escaping, so a setting that
                 // contains a quote breaks the command line.
-                string command = "\"" + Path.GetDirectoryName(Statics.SettingsPath) + "\\Dlls\\SyletorMobileDocumentsPuller.exe\" " +
+                string command = "\"" + Path.Combine(Path.GetDirectoryName(Statics.SettingsPath), "Dlls", "SyletorMobileDocumentsPuller.exe") + "\" " +
                 "\"run\" \"" + Settings.ServicesCollectorPODUrl + "\" \"" + Settings.ServicesCollectorPODUser + "\" \"" + Settings.ServicesCollectorPODPassword +
                 "\" \"" + Settings.ServicesCollectorPODOrganization + "\" \"" + Path.Combine(Settings.ServicesCollectorFolder, Settings.ServicesCollectorPODSubdir) + "\"";
                 if (Settings.ServicesCollectorDetailed)
                     this.log.LogMessage("Running command: " + (string.IsNullOrEmpty(Settings.ServicesCollectorPODPassword) ? command : command.Replace(Settings.ServicesCollectorPODPassword, "****")), LogFile.MessageType.ProccessStep);
-                ExecuteCmd.ExecuteSync(command, Path.GetDirectoryName(Statics.SettingsPath) + "\\Dlls");
+                ExecuteCmd.ExecuteSync(command, Path.Combine(Path.GetDirectoryName(Statics.SettingsPath), "Dlls"));
             }
             catch (Exception ex)
             {
@@ -482,7 +485,7 @@ namespace Lanrolin.Core.Services
                     // masks, so mail that only carries other file types saves nothing.
                     foreach (EAGetMail.Attachment oAttachment in oMail.Attachments.Where(a => Settings.ServicesCollectorFiletype.Split(',').Any(m => FitsMask(a.Name, m))))
                     {
-                        string attAdress = $"{folder}\\{Path.GetFileName(oAttachment.Name)}";
+                        string attAdress = Path.Combine(folder, Path.GetFileName(oAttachment.Name));
                         if (File.Exists(attAdress))
                         {
                             var fileTry = 0;

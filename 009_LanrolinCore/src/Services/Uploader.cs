@@ -202,13 +202,17 @@ namespace Lanrolin.Core.Services
                 var jobId = file.Substring(0, file.IndexOf("("));
                 var pagesRange = file.Substring(file.IndexOf("(") + 1).Replace(")", "").Replace("-", " - ");
 
+                // Lanrolin.Process names control files ".Ctl", the Collector ".ctl".
                 var ctlFilePath = Settings.SpoolFolder + Path.DirectorySeparatorChar + jobId + ".ctl";
-                JobControl jobControl = new JobControl(ctlFilePath);
+                if (!File.Exists(ctlFilePath))
+                    ctlFilePath = Path.ChangeExtension(ctlFilePath, ".Ctl");
+                JobControl jobControl = null;
                 LogFile ctlLog;
                 // A missing or unreadable control file only disables per-job logging. The job
                 // control is then not passed to the helper either.
                 try
                 {
+                    jobControl = new JobControl(ctlFilePath);
                     ctlLog = jobControl.Log;
                 }
                 catch
