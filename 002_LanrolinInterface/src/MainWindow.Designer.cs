@@ -829,7 +829,7 @@ namespace Lanrolin.Interface
             // fswSpool
             // 
             this.fswSpool.EnableRaisingEvents = true;
-            this.fswSpool.Filter = "*.Ctl";
+            this.fswSpool.Filter = "*.?tl";
             this.fswSpool.SynchronizingObject = this;
             this.fswSpool.Changed += new System.IO.FileSystemEventHandler(this.fswSpool_Awake);
             this.fswSpool.Created += new System.IO.FileSystemEventHandler(this.fswSpool_Awake);

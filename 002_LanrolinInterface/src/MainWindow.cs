@@ -92,7 +92,7 @@ namespace Lanrolin.Interface
 
             // Any control file that cannot be parsed aborts the whole refresh with a
             // LanrolinException that names the file.
-            foreach (string ctl in Directory.EnumerateFiles(Core.Settings.SpoolFolder, @"*.Ctl"))
+            foreach (string ctl in Directory.EnumerateFiles(Core.Settings.SpoolFolder, @"*.?tl"))
             {
                 try
                 {

@@ -59,7 +59,7 @@ namespace Lanrolin.Interface
             }
 
             var found = new HashSet<int>();
-            foreach (string ctl in Directory.EnumerateFiles(Core.Settings.SpoolFolder, "*.Ctl"))
+            foreach (string ctl in Directory.EnumerateFiles(Core.Settings.SpoolFolder, "*.?tl"))
             {
                 JobControl job;
                 try { job = new JobControl(ctl); }

@@ -207,7 +207,7 @@ namespace Lanrolin.Process
             if (!ctl.Save)
                 jobs.Add(ctl);
             if (Settings.DeleteIfOlder > 0)
-                foreach (string file in Directory.GetFiles(Path.GetDirectoryName(ctl.Path), "*.Ctl"))
+                foreach (string file in Directory.GetFiles(Path.GetDirectoryName(ctl.Path), "*.?tl"))
                 {
                     var old = new JobControl(file);
                     if (file != ctl.Path && !old.Save && old.SpoolDateTime < DateTime.Now.AddDays(-Settings.DeleteIfOlder))
