@@ -416,7 +416,7 @@ namespace Lanrolin.Tests.Interface
                     {
                         "CREATE TABLE Docs (DocID AUTOINCREMENT PRIMARY KEY, Path Text(255), Status Text(50), PadIP Text(50), Port INTEGER, PadStatus Text(50))",
                         "CREATE TABLE Sigs (SigID AUTOINCREMENT PRIMARY KEY, DocID INTEGER, Page INTEGER, X DOUBLE, Y DOUBLE, W DOUBLE, H DOUBLE, Mandatory YESNO)",
-                        "INSERT INTO Docs (Path, Status, PadIP, Port, PadStatus) VALUES ('/spool/000001.Pdf', 'Waiting', '10.0.0.7', 9100, 'Online')",
+                        "INSERT INTO Docs (Path, Status, PadIP, Port, PadStatus) VALUES ('/spool/000001.Pdf', 'Waiting', '127.0.0.1', 9100, 'Online')",
                         "INSERT INTO Sigs (DocID, Page, X, Y, W, H, Mandatory) VALUES (1, 2, 100.5, 200, 150, 40, 1)",
                         "INSERT INTO Sigs (DocID, Page, X, Y, W, H, Mandatory) VALUES (1, 3, 50, 60, 70, 80, 0)"
                     })
