@@ -96,6 +96,8 @@ namespace Lanrolin.Process
                 Statics.QPDF.SaveToFile(ctl.JobFile);
                 Statics.QPDF.RemoveDocument(document);
                 ((WJOEmbeddedData)objects[WJOEmbeddedData.ObjectName]).DoEmbedData(ctl.JobFile, 1, 0);
+                // The actions work on the job document as saved, selected.
+                Statics.QPDF.LoadFromFile(ctl.JobFile, "");
 
                 ctl.ActionPrint = job.Print;
                 ctl.ActionSign = job.Sign;
@@ -163,6 +165,8 @@ namespace Lanrolin.Process
                 ((WJOArchive)objects[WJOArchive.ObjectName]).PerformAction();
             if (job.Mail)
                 PerformMail(ctl, template, (WJOMail)objects[WJOMail.ObjectName], objects);
+            if (job.POD)
+                ((WJOPOD)objects[WJOPOD.ObjectName]).PerformAction(ctl, objects);
             if (job.DocCycle)
                 ((WJODocCycle)objects[WJODocCycle.ObjectName]).PerformAction(ctl, objects);
             if (job.DocServer)

@@ -906,6 +906,10 @@ namespace Lanrolin.Core
             // This is a process-wide setting. It raises the concurrent HTTP connection limit for
             // every endpoint, not just the signing service.
             ServicePointManager.DefaultConnectionLimit = 100;
+            // The ranges come from the job's document as the Process saved it after the scripts.
+            if (Statics.QPDF.LoadFromFile(Ctl.JobFile, "") == 0)
+                throw new LanrolinException("Can't load job file \"" + Ctl.JobFile + "\"", LogFile.MessageType.QuickPDF);
+            int jobDocument = Statics.QPDF.SelectedDocument();
             var iter = DocCycles.GetEnumerator();
             // The first MoveNext always succeeds, because the constructor adds the page-1 cycle
             // and nothing in this class removes it for good.
@@ -927,6 +931,7 @@ namespace Lanrolin.Core
             // it.
             PerformSingle(Ctl, key, Statics.QPDF.PageCount(), val, scriptObjects);
             Settings.ServicesProcessorLifesign = DateTime.Now;
+            Statics.QPDF.RemoveDocument(jobDocument);
             Ctl.Log.LogMessage("DocCycle Finished.", LogFile.MessageType.ProccessStep);
         }
 

@@ -50,8 +50,7 @@ namespace Lanrolin.Core
                 Company = Settings.DocServerCompany,
                 Username = Settings.DocServerUsername,
                 Password = Settings.DocServerPassword,
-                Name = Ctl.JobName,
-                FileName = Path.GetFileName(Ctl.JobFile)
+                Name = Ctl.JobName
             };
         }
 
@@ -97,6 +96,9 @@ namespace Lanrolin.Core
         /// </summary>
         public DocServerHelper.DocumentModel PerformAction()
         {
+            // The job file is named only after the scripts, when the Process saves it.
+            if (info.FileName == "")
+                info.FileName = Path.GetFileName(Ctl.JobFile);
             return PerformSingle(Ctl, Ctl.JobFile, info);
         }
 

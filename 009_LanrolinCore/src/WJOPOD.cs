@@ -563,6 +563,94 @@ namespace Lanrolin.Core
             }
         }
 
+        /// <summary>
+        /// The POD action: every POD range goes to its POD service as a document, with its metadata, supply dates
+        /// and order number, and then its barcodes. The page-keyed PODs run from their start page to the page
+        /// before the next one (the last to the end of the job), then the NewJob ranges follow in the order they
+        /// were added. A range whose file name is "nopod" is not delivered; an empty file name becomes
+        /// "&lt;job&gt;(&lt;start&gt;-&lt;end&gt;).pdf". Errors stop the job when Settings.PODStopOnError is set; otherwise they
+        /// are logged and the next range goes on.
+        /// </summary>
+        public void PerformAction(JobControl Ctl, Dictionary<string, LanrolinJobObject> scriptObjects)
+        {
+            Ctl.Log.LogMessage("Starting POD.", LogFile.MessageType.ProccessStep);
+            // The job's document as the Process saved it after the scripts.
+            if (Statics.QPDF.LoadFromFile(Ctl.JobFile, "") == 0)
+                throw new LanrolinException("Can't load job file \"" + Ctl.JobFile + "\"", LogFile.MessageType.QuickPDF);
+            int document = Statics.QPDF.SelectedDocument();
+            try
+            {
+                int pageCount = Statics.QPDF.PageCount();
+                var ranges = new List<PODJob>();
+                for (int i = 0; i < pods.Count; i++)
+                    ranges.Add(new PODJob { Start = pods.Keys[i], End = i + 1 < pods.Count ? pods.Keys[i + 1] - 1 : pageCount, Info = pods.Values[i] });
+                ranges.AddRange(jobs);
+                foreach (PODJob range in ranges)
+                {
+                    PerformSingle(Ctl, range, document, scriptObjects);
+                    Settings.ServicesProcessorLifesign = DateTime.Now;
+                }
+            }
+            finally
+            {
+                Statics.QPDF.RemoveDocument(document);
+            }
+            Ctl.Log.LogMessage("POD Finished.", LogFile.MessageType.ProccessStep);
+        }
+
+        private void PerformSingle(JobControl Ctl, PODJob job, int document, Dictionary<string, LanrolinJobObject> scriptObjects)
+        {
+            PODInfo info = job.Info;
+            string range = job.Start + (job.Start == job.End ? "" : "-" + job.End);
+            if (info.Filename == DoNotPOD)
+            {
+                Ctl.Log.LogMessage("POD skips pages " + range + ".", LogFile.MessageType.ProccessStep);
+                return;
+            }
+            if (!Ctl.Act)
+            {
+                Ctl.Log.LogMessage("POD skipped for test run.", LogFile.MessageType.ProccessStep);
+                return;
+            }
+            Ctl.Log.LogMessage("POD sending pages " + range, LogFile.MessageType.ProccessStep);
+            try
+            {
+                string tempfile = System.IO.Path.Combine(Settings.SpoolFolder, Ctl.JobNumber + ".pod.pdf");
+                try
+                {
+                    if (Statics.QPDF.ExtractPageRanges(range) == 0)
+                        throw new LanrolinException("Can't extract range from job: \"" + range + "\"", LogFile.MessageType.QuickPDF);
+                    int extracted = Statics.QPDF.SelectedDocument();
+                    Statics.QPDF.SaveToFile(tempfile);
+                    Statics.QPDF.RemoveDocument(extracted);
+                }
+                finally
+                {
+                    Statics.QPDF.SelectDocument(document);
+                }
+                ((WJOEmbeddedData)scriptObjects[WJOEmbeddedData.ObjectName]).DoEmbedData(tempfile, job.Start, job.End);
+                string filedata = Convert.ToBase64String(System.IO.File.ReadAllBytes(tempfile));
+                System.IO.File.Delete(tempfile);
+
+                string filename = string.IsNullOrEmpty(info.Filename) ? Ctl.JobNumber + "(" + job.Start + "-" + job.End + ").pdf" : info.Filename;
+                var client = PODHelper.ApiClient.ConnectWithRetries(info.Url, info.User, info.Password, info.Usertype, info.Organization, Ctl);
+                var created = client.CreateDocument(filename, info.PathType, info.Path, filedata, info.Metadata, info.SupplyDateFrom, info.SupplyDateTo, info.OrderNumber ?? "");
+                Ctl.Log.LogMessage("POD document " + filename + " created with id " + created.document_id, LogFile.MessageType.ProccessStep);
+                if (info.Barcodes.Count > 0)
+                {
+                    // An error answer still parses into a BarcodeResponse, whose message then starts with the HTTP error.
+                    var barcodes = client.AddBarcode(created.document_id, info.Barcodes);
+                    Ctl.Log.LogMessage("POD barcodes: " + barcodes.message, LogFile.MessageType.ProccessStep);
+                }
+            }
+            catch (Exception ex)
+            {
+                if (Settings.PODStopOnError)
+                    throw new LanrolinException("POD Error! " + ex.Message, LogFile.MessageType.POD);
+                Ctl.Log.LogMessage("POD Error! " + ex.Message, LogFile.MessageType.POD);
+            }
+        }
+
     }
 
 }
