@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Lanrolin.Core;
@@ -185,47 +184,28 @@ namespace Lanrolin.Tests.WebServices
             }
         }
 
-        /// <summary>
-        /// The wizard as the Process runs it after the scripts, in this process: the job's document is the selected
-        /// one (Lanrolin.Process removes it before the actions, so there the wizard would see an empty page).
-        /// </summary>
         [Fact]
         public void WizardDocumentGoesToDocServerWithItsRecipients()
         {
             using (var jobs = new TestJobs())
             {
+                // Pages 1-2 are one document, page 3 is ignored; the recipients go on the document's first page.
+                UseTemplate(jobs,
+                    "<start/><page>Wizard.Page = Page.Number\r\n" +
+                    "If Page.Number &lt; 3 Then Wizard.Id = \"INV-\" &amp; Job.JobNumber Else Wizard.Id = \"WizardIgnore\"\r\n" +
+                    "Wizard.Sign.Enabled = False\r\n" +
+                    "Wizard.Archive.Enabled = False</page>" +
+                    "<finish>Wizard.Page = 1\r\n" +
+                    "Wizard.DocServer.AddRecipient \"carol@example.com\"\r\n" +
+                    "Wizard.DocServer.AddRecipient \"dave@example.com\", 2\r\n" +
+                    "Wizard.DocServer.AddMetadata \"Kind\", \"Wizard\"\r\n" +
+                    "Wizard.DocServer.Message = \"From the wizard\"</finish><afterwizard/>", "wizard");
                 server.Configure();
                 var job = jobs.NewJob("000046", "Wizard page one", "Wizard page two", "Wizard letter");
-                var wizard = new WJOWizard(job);
-                // As a page script sets it: pages 1-2 are one document, page 3 is ignored.
-                for (int page = 1; page <= 3; page++)
-                {
-                    wizard.Page = page;
-                    wizard.Id = page < 3 ? "INV-000046" : "WizardIgnore";
-                    wizard.Sign.Enabled = false;
-                    wizard.Archive.Enabled = false;
-                }
-                wizard.Page = 1;
-                wizard.DocServer.AddRecipient("carol@example.com", 0);
-                wizard.DocServer.AddRecipient("dave@example.com", 2);
-                wizard.DocServer.AddMetadata("Kind", "Wizard");
-                wizard.DocServer.Message = "From the wizard";
-                var objects = new Dictionary<string, LanrolinJobObject>
-                {
-                    [WJOEmbeddedData.ObjectName] = new WJOEmbeddedData(job),
-                    [WJODocServer.ObjectName] = new WJODocServer(job)
-                };
-                Assert.Equal(1, Statics.QPDF.LoadFromFile(job.OrgFile, ""));
-                int document = Statics.QPDF.SelectedDocument();
-                try
-                {
-                    wizard.PerformAction(job, objects, "");
-                }
-                finally
-                {
-                    Statics.QPDF.RemoveDocument(document);
-                }
 
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.True(job.Error == JobControl.ErrorCode.NoError, Log(job));
                 JToken sent = Assert.Single(server.DocServerDocuments("INV-000046"));
                 Assert.Equal("INV-000046.pdf", (string)sent["File"]);
                 Assert.Equal("From the wizard", (string)sent["Message"]);
@@ -238,40 +218,32 @@ namespace Lanrolin.Tests.WebServices
             }
         }
 
-        /// <summary>A spooled job whose document the Process has already saved as &lt;number&gt;.Pdf, and the objects POD needs.</summary>
-        private static (JobControl Job, WJOPOD Pod, Dictionary<string, LanrolinJobObject> Objects) PodJob(TestJobs jobs, string number, params string[] pages)
-        {
-            var job = jobs.NewJob(number, pages);
-            job.JobFile = Path.Combine(jobs.Spool, number + ".Pdf");
-            TestJobs.MakePdf(job.JobFile, pages);
-            var objects = new Dictionary<string, LanrolinJobObject> { [WJOEmbeddedData.ObjectName] = new WJOEmbeddedData(job) };
-            return (job, new WJOPOD(job), objects);
-        }
-
         [Fact]
         public void PodJobCreatesItsDocumentsWithMetadataAndBarcodes()
         {
             using (var jobs = new TestJobs())
             {
+                // Pages 1-2, 3 and 4 (not delivered).
+                UseTemplate(jobs,
+                    "<start>POD.Filename = \"order-1001.pdf\"\r\n" +
+                    "POD.OrderNumber = \"1001\"\r\n" +
+                    "POD.AddMetadata \"customer\", \"ACME \"\"North\"\"\"\r\n" +
+                    "POD.AddMetadata \"route\", \"7\"\r\n" +
+                    "POD.AddBarcode \"7290001000017\", 2, \"front desk\"\r\n" +
+                    "POD.AddBarcode \"7290001000024\", 1\r\n" +
+                    "POD.SetSupplyDate \"2026-05-01\", \"yyyy-MM-dd\", \"08:00:00\", \"12:30:00\"\r\n" +
+                    "POD.New 3\r\n" +
+                    "POD.Filename = \"order-1002.pdf\"\r\n" +
+                    "POD.Path = \"South\"\r\n" +
+                    "POD.OrderNumber = \"1002\"\r\n" +
+                    "POD.New 4\r\n" +
+                    "POD.Filename = \"nopod\"</start><page/><finish/>", "pod");
                 server.Configure();
-                var (job, pod, objects) = PodJob(jobs, "000047", "Order 1001 sheet", "Order 1001 terms", "Order 1002 sheet", "Internal cover");
-                // As a template script sets it: pages 1-2, 3 and 4 (not delivered).
-                pod.Filename = "order-1001.pdf";
-                pod.OrderNumber = "1001";
-                pod.AddMetadata("customer", "ACME \"North\"");
-                pod.AddMetadata("route", "7");
-                pod.AddBarcode("7290001000017", 2, "front desk");
-                pod.AddBarcode("7290001000024", 1);
-                pod.SetSupplyDate("2026-05-01", "yyyy-MM-dd", "08:00:00", "12:30:00");
-                pod.New(3);
-                pod.Filename = "order-1002.pdf";
-                pod.Path = "South";
-                pod.OrderNumber = "1002";
-                pod.New(4);
-                pod.Filename = WJOPOD.DoNotPOD;
+                var job = jobs.NewJob("000047", "Order 1001 sheet", "Order 1001 terms", "Order 1002 sheet", "Internal cover");
 
-                pod.PerformAction(job, objects);
+                Assert.Equal(0, TestJobs.RunProcess(job));
 
+                Assert.True(job.Error == JobControl.ErrorCode.NoError, Log(job));
                 var (first, firstFile) = Assert.Single(server.PodDocuments("order-1001"));
                 Assert.Equal("Folder:North:1001", first["path_type"] + ":" + first["path"] + ":" + first["order_number"]);
                 Assert.Equal("customer=ACME \"North\";route=7", string.Join(";", first["metadatas"].Select(m => m["metadata_key"] + "=" + m["metadata_value"])));
@@ -298,27 +270,20 @@ namespace Lanrolin.Tests.WebServices
         {
             using (var jobs = new TestJobs())
             {
+                UseTemplate(jobs,
+                    "<start>POD.Filename = \"nowhere-\" &amp; Job.JobNumber &amp; \".pdf\"\r\n" +
+                    "POD.Path = \"West\"\r\n" +
+                    "POD.New 2\r\n" +
+                    "POD.Filename = \"delivered-\" &amp; Job.JobNumber &amp; \".pdf\"</start><page/><finish/>", "pod");
                 server.Configure();
                 Settings.PODStopOnError = stopOnError;
-                var (job, pod, objects) = PodJob(jobs, stopOnError ? "000048" : "000049", "Nowhere sheet", "Order sheet");
-                pod.Filename = "nowhere-" + job.JobNumber + ".pdf";
-                pod.Path = "West";
-                pod.New(2);
-                pod.Filename = "delivered-" + job.JobNumber + ".pdf";
+                var job = jobs.NewJob(stopOnError ? "000048" : "000049", "Nowhere sheet", "Order sheet");
 
-                if (stopOnError)
-                {
-                    var e = Assert.Throws<LanrolinException>(() => pod.PerformAction(job, objects));
-                    Assert.Equal(LogFile.MessageType.POD, e.Type);
-                    Assert.Contains("Folder path \"West\" does not exist.", e.Message);
-                    Assert.Empty(server.PodDocuments("delivered-" + job.JobNumber));
-                }
-                else
-                {
-                    pod.PerformAction(job, objects);
-                    Assert.Contains(job.Log.GetMessages(), m => m.Type == LogFile.MessageType.POD && m.Info.Contains("Folder path \"West\" does not exist."));
-                    Assert.Single(server.PodDocuments("delivered-" + job.JobNumber));
-                }
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.True(job.Error == (stopOnError ? JobControl.ErrorCode.LanrolinError : JobControl.ErrorCode.NoError), Log(job));
+                Assert.Contains("Folder path \"West\" does not exist.", job.Log.GetMessages().Last(m => m.Type == LogFile.MessageType.POD).Info);
+                Assert.Equal(stopOnError ? 0 : 1, server.PodDocuments("delivered-" + job.JobNumber).Count);
                 Assert.Empty(server.PodDocuments("nowhere-" + job.JobNumber));
             }
         }
