@@ -116,10 +116,11 @@ namespace Lanrolin.Interface
             // settingsTemplates_TemplateSelected.
             this.settingsTemplates.SettingsChanged += Controls_SettingsChanged;
             this.settingsTemplates.TemplateSelected += new System.EventHandler(this.settingsTemplates_TemplateSelected);
-            // Adding, removing or moving a template renumbers the template nodes.
+            // Adding, removing or moving a template (a reset) renumbers the template nodes.
             this.settingsTemplates.templateBindingSource.ListChanged += (s, e) =>
             {
-                if (e.ListChangedType == System.ComponentModel.ListChangedType.ItemAdded || e.ListChangedType == System.ComponentModel.ListChangedType.ItemDeleted)
+                if (e.ListChangedType == System.ComponentModel.ListChangedType.ItemAdded || e.ListChangedType == System.ComponentModel.ListChangedType.ItemDeleted ||
+                    e.ListChangedType == System.ComponentModel.ListChangedType.Reset)
                 {
                     FillTree();
                 }
@@ -401,7 +402,13 @@ namespace Lanrolin.Interface
             this.tvSelect.DrawNode += (s, e) =>
             {
                 e.DrawDefault = true;
-                e.Node.ForeColor = e.State == TreeNodeStates.Selected ? System.Drawing.Color.White : System.Drawing.Color.Black;
+                // Set only on a change: setting it repaints the node, and on Mono that would paint
+                // it again without end.
+                var color = e.State == TreeNodeStates.Selected ? System.Drawing.Color.White : System.Drawing.Color.Black;
+                if (e.Node.ForeColor != color)
+                {
+                    e.Node.ForeColor = color;
+                }
             };
         }
 

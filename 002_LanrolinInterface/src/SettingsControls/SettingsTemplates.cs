@@ -166,7 +166,7 @@ namespace Lanrolin.Interface.SettingsControls
             if (templateBindingSource.Position >= 0)
             {
                 unreadable.Remove((Template)templateBindingSource.Current);
-                templateBindingSource.RemoveCurrent();
+                ChangeList(() => templateBindingSource.RemoveCurrent());
                 FireSettingsChanged(this, e);
             }
         }
@@ -193,10 +193,31 @@ namespace Lanrolin.Interface.SettingsControls
                 return;
             }
             Template template = (Template)templateBindingSource.Current;
-            templateBindingSource.RemoveAt(from);
-            templateBindingSource.Insert(to, template);
+            ChangeList(() =>
+            {
+                templateBindingSource.RemoveAt(from);
+                templateBindingSource.Insert(to, template);
+            });
             templateBindingSource.Position = to;
             FireSettingsChanged(this, e);
+        }
+
+        /// <summary>
+        /// Removes or moves templates with one list reset in place of item events: the template
+        /// page's keys grid, bound through this source, mishandles a removed item on Mono.
+        /// </summary>
+        private void ChangeList(Action change)
+        {
+            templateBindingSource.RaiseListChangedEvents = false;
+            try
+            {
+                change();
+            }
+            finally
+            {
+                templateBindingSource.RaiseListChangedEvents = true;
+                templateBindingSource.ResetBindings(false);
+            }
         }
 
         private void btnEdit_Click(object sender, EventArgs e)

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Mail;
-using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceProcess;
 using System.Windows.Forms;
@@ -169,10 +168,6 @@ namespace Lanrolin.Interface.SettingsControls
                     Scope = app.Scope
                 });
             }
-            foreach (string name in appsMarkedForDeletion)
-            {
-                CallCalveMex("DeleteApplication", name);
-            }
             foreach (UserSettings user in usersBindingSource.Cast<UserSettings>().Skip(1).Where(u => !string.IsNullOrWhiteSpace(u.UserId)))
             {
                 foreach (UserApp app in user.UserApps)
@@ -184,12 +179,24 @@ namespace Lanrolin.Interface.SettingsControls
                     calveMexHelper.UpsertUser(stored);
                 }
             }
-            foreach ((string userId, string appName) in tokensMarkedForDeletion)
+            // Deleted entries stay marked if their rows could not be removed.
+            try
             {
-                CallCalveMex("DeleteUser", userId, appName);
+                foreach ((string userId, string appName) in tokensMarkedForDeletion.ToList())
+                {
+                    calveMexHelper.DeleteUser(userId, appName);
+                    tokensMarkedForDeletion.Remove((userId, appName));
+                }
+                foreach (string name in appsMarkedForDeletion.ToList())
+                {
+                    calveMexHelper.DeleteApplication(name);
+                    appsMarkedForDeletion.Remove(name);
+                }
             }
-            appsMarkedForDeletion.Clear();
-            tokensMarkedForDeletion.Clear();
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "Deleted users or applications could not be removed:\n\n" + ex.Message, "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void FireSettingsChanged(object sender, EventArgs e)
@@ -308,7 +315,7 @@ namespace Lanrolin.Interface.SettingsControls
         {
             try
             {
-                IEnumerable<calveMexHelper.calveMexUsageStatistics> statistics = (IEnumerable<calveMexHelper.calveMexUsageStatistics>)CallCalveMex("GetUsageStatistics");
+                IEnumerable<calveMexHelper.calveMexUsageStatistics> statistics = calveMexHelper.GetUsageStatistics();
                 using (UsageStatisticsWindow window = new UsageStatisticsWindow(statistics))
                 {
                     window.ShowDialog(this);
@@ -503,28 +510,6 @@ namespace Lanrolin.Interface.SettingsControls
                 return false;
             }
         }
-
-        /// <summary>
-        /// Calls a calveMexHelper member that Lanrolin.Core does not declare yet (deleting an
-        /// application or a user's application, reading the usage statistics). Until it does, the
-        /// call fails with NotSupportedException naming the member.
-        /// </summary>
-        private static object CallCalveMex(string name, params object[] args)
-        {
-            MethodInfo method = typeof(calveMexHelper).GetMethod(name, BindingFlags.Public | BindingFlags.Static, null, args.Select(a => a.GetType()).ToArray(), null);
-            if (method == null)
-            {
-                throw new NotSupportedException("calveMexHelper." + name + " is not in Lanrolin.Core yet.");
-            }
-            try
-            {
-                return method.Invoke(null, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
 #endregion
 
 #region APPLICATIONS TabPage
@@ -682,11 +667,13 @@ namespace Lanrolin.Interface.SettingsControls
                 }
                 else
                 {
+                    // The new entry itself (slot 0) is not compared: on Mono a removed binding
+                    // still writes the typed text into it.
                     // Names and client ids are compared with exact, case-sensitive equality, so
                     // entries differing only in letter case are accepted. A duplicate name returns
                     // early, so only one error is shown.
                     if (!string.IsNullOrWhiteSpace(txtApplicationName.Text) &&
-                        applicationsBindingSource.Cast<ApplicationSettings>().Any(a => a.ApplicationName == txtApplicationName.Text))
+                        applicationsBindingSource.Cast<ApplicationSettings>().Skip(1).Any(a => a.ApplicationName == txtApplicationName.Text))
                     {
                         MessageBox.Show("An Application with the same Name already exists!", "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         e.Cancel = true;
@@ -694,7 +681,7 @@ namespace Lanrolin.Interface.SettingsControls
                     }
 
                     if (!string.IsNullOrWhiteSpace(txtApplicationClientID.Text) &&
-                        applicationsBindingSource.Cast<ApplicationSettings>().Any(a => a.ApplicationId == txtApplicationClientID.Text))
+                        applicationsBindingSource.Cast<ApplicationSettings>().Skip(1).Any(a => a.ApplicationId == txtApplicationClientID.Text))
                     {
                         MessageBox.Show("An Application with the same Client ID already exists!", "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         e.Cancel = true;
@@ -946,7 +933,7 @@ namespace Lanrolin.Interface.SettingsControls
                     txtUserId.DataBindings.Remove(txtUserId.DataBindings["Text"]);//remove text binding
                 }
                 // The id match is exact and case-sensitive.
-                if (!string.IsNullOrWhiteSpace(txtUserId.Text) && usersBindingSource.Cast<UserSettings>().Any(u => u.UserId.Equals(txtUserId.Text)))
+                if (!string.IsNullOrWhiteSpace(txtUserId.Text) && usersBindingSource.Cast<UserSettings>().Skip(1).Any(u => u.UserId.Equals(txtUserId.Text)))
                 {
                     e.Cancel = true;
                     MessageBox.Show("A User with the same UserId already exists!", "calveMex Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -139,6 +139,49 @@ namespace Lanrolin.Core.Helpers
         }
 
         /// <summary>
+        /// Removes the application and the users registered under it.
+        /// </summary>
+        public static void DeleteApplication(string applicationName)
+        {
+            using (var cmd = Command(SettingsDB, "DELETE FROM calveMex_Users WHERE [ApplicationName]=?;", applicationName))
+                cmd.ExecuteNonQuery();
+            using (var cmd = Command(SettingsDB, "DELETE FROM calveMex_Applications WHERE [ApplicationName]=?;", applicationName))
+                cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// Removes a user's registration (and token) under one application.
+        /// </summary>
+        public static void DeleteUser(string userId, string applicationName)
+        {
+            using (var cmd = Command(SettingsDB, "DELETE FROM calveMex_Users WHERE [UserId]=? AND [ApplicationName]=?;", userId, applicationName))
+                cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// The usage counters, one row per month.
+        /// </summary>
+        public static IEnumerable<calveMexUsageStatistics> GetUsageStatistics()
+        {
+            var statistics = new List<calveMexUsageStatistics>();
+            using (var cmd = Command(SettingsDB, "SELECT [Month], [TransmittedInvoiceData], [CheckedInvoiceDataWithoutTransmiting], [ReusedExistingConfirmationNumber], " +
+                "[CheckedVendConfirmationNumber], [TransmittedDonationData], [ReusedExistingDonationConfirmationNumber] FROM calveMex_UsageStatistics ORDER BY [Month];"))
+            using (var reader = cmd.ExecuteReader())
+                while (reader.Read())
+                    statistics.Add(new calveMexUsageStatistics
+                    {
+                        Month = reader.IsDBNull(0) ? "" : Convert.ToDateTime(reader[0]).ToString("yyyy-MM"),
+                        TransmittedInvoiceData = reader.IsDBNull(1) ? 0 : Convert.ToInt32(reader[1]),
+                        CheckedInvoiceDataWithoutTransmiting = reader.IsDBNull(2) ? 0 : Convert.ToInt32(reader[2]),
+                        ReusedExistingConfirmationNumber = reader.IsDBNull(3) ? 0 : Convert.ToInt32(reader[3]),
+                        CheckedVendConfirmationNumber = reader.IsDBNull(4) ? 0 : Convert.ToInt32(reader[4]),
+                        TransmittedDonationData = reader.IsDBNull(5) ? 0 : Convert.ToInt32(reader[5]),
+                        ReusedExistingDonationConfirmationNumber = reader.IsDBNull(6) ? 0 : Convert.ToInt32(reader[6])
+                    });
+            return statistics;
+        }
+
+        /// <summary>
         /// A new scope makes every token of the application invalid, so they are removed.
         /// </summary>
         public static void ChangeApplicationScope(string applicationName, string scope)
