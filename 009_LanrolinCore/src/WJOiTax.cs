@@ -238,9 +238,11 @@ namespace Lanrolin.Core
         public void PerformAction()
         {
             var redirected = new List<string>();
-            foreach (var document in ExportData())
+            var documents = ExportData().ToList();
+            var answers = MultiAllocate(documents);
+            foreach (var document in documents)
             {
-                string failure = PerformDocument(document);
+                string failure = PerformDocument(document, answers);
                 if (failure != null)
                     redirected.Add(failure);
             }
@@ -251,24 +253,16 @@ namespace Lanrolin.Core
         /// <summary>
         /// Returns null when the document is done, or the reason its output is to be redirected.
         /// </summary>
-        private string PerformDocument(calveMexDataOutput document)
+        private string PerformDocument(calveMexDataOutput document, Dictionary<string, (int, string, string)> answers)
         {
             bool isDonation = calveMexHelper.IsDonation(document.type);
             string documentId = isDonation ? document.DonationData.Donation_ID : document.InvoiceData.Invoice_ID;
             string companyVat = isDonation ? document.DonationData.Charity_association_number : document.InvoiceData.Vat_Number;
             string pages = " (pages " + document.PageStart + "-" + document.PageEnd + ")";
 
-            string app = string.IsNullOrEmpty(applicationName) ? calveMexHelper.GetApplicationNameByVat(companyVat) : applicationName;
-            if (string.IsNullOrEmpty(app))
-                throw new LanrolinException("calveMex ApplicationName was not set!", LogFile.MessageType.calveMex);
-            // The named user, or the application's users from the latest token on.
-            var users = !string.IsNullOrEmpty(userId) ? new List<string> { userId }
-                : calveMexHelper.GetUsers().Where(u => u.ApplicationName == app).OrderByDescending(u => u.TokenExpirationDate).Select(u => u.UserId).ToList();
-            if (users.Count == 0)
-                throw new LanrolinException("calveMex UserId was not set!", LogFile.MessageType.calveMex);
-
+            var (app, users) = Account(companyVat);
             string user = users[0];
-            var (status, message, number) = Allocate(user, app, document, isDonation);
+            var (status, message, number) = !isDonation && answers.TryGetValue(documentId, out var answer) ? answer : Allocate(user, app, document, isDonation);
             // A user without a valid token, or not allowed for the company, makes way for the next.
             for (int next = 1; (status == 1004 || status == 2406) && next < users.Count; next++)
                 (status, message, number) = Allocate(users[next], app, document, isDonation);
@@ -336,6 +330,52 @@ namespace Lanrolin.Core
                         throw new calveMexGovErr(failure);
                     return onApprovalError == ApprovalErrorHandling.RedirectDocumentOutput ? failure : null;
             }
+        }
+
+        /// <summary>
+        /// The company's application (the one set, or the one of its VAT number) and its users: the
+        /// named user, or the application's users from the latest token on.
+        /// </summary>
+        private (string, List<string>) Account(string companyVat)
+        {
+            string app = string.IsNullOrEmpty(applicationName) ? calveMexHelper.GetApplicationNameByVat(companyVat) : applicationName;
+            if (string.IsNullOrEmpty(app))
+                throw new LanrolinException("calveMex ApplicationName was not set!", LogFile.MessageType.calveMex);
+            var users = !string.IsNullOrEmpty(userId) ? new List<string> { userId }
+                : calveMexHelper.GetUsers().Where(u => u.ApplicationName == app).OrderByDescending(u => u.TokenExpirationDate).Select(u => u.UserId).ToList();
+            if (users.Count == 0)
+                throw new LanrolinException("calveMex UserId was not set!", LogFile.MessageType.calveMex);
+            return (app, users);
+        }
+
+        /// <summary>
+        /// Bulk approval (calveMexHelper.MultiApproval): a company's invoices, when more than the
+        /// threshold (MultiApprovalThreshold, or the settings' when not set), go in one multi-invoice
+        /// approval call. Answers by invoice ID; an invoice without one (not sent, or the call failed
+        /// as a whole) is allocated on its own.
+        /// </summary>
+        private Dictionary<string, (int, string, string)> MultiAllocate(List<calveMexDataOutput> documents)
+        {
+            var answers = new Dictionary<string, (int, string, string)>();
+            if (!calveMexHelper.MultiApproval)
+                return answers;
+            int threshold = bulkInvoicesThreshold >= 0 ? bulkInvoicesThreshold : calveMexHelper.MultiApprovalThreshold;
+            foreach (var company in documents.Where(d => !calveMexHelper.IsDonation(d.type)).Select(d => d.InvoiceData)
+                .GroupBy(i => i.Invoice_ID).Select(g => g.First()).GroupBy(i => i.Vat_Number).Where(g => g.Count() > threshold))
+            {
+                var (app, users) = Account(company.Key);
+                var response = calveMexHelper.GetMultiAllocation(users[0], app, company, Ctl);
+                if (response.calveMexError != null || response.IsErrorInMain)
+                {
+                    Ctl.Log.LogMessage("calveMex: multi approval failed (" + (response.calveMexError?.Message ?? response.Status.ToString()) + "); the invoices go one by one.", LogFile.MessageType.calveMex);
+                    continue;
+                }
+                foreach (var sent in response.Success.Concat(response.AlreadySent).Where(m => (m.confirmation_number ?? "0").Trim('0').Length > 0))
+                    answers[sent.invoice_id] = (200, "Approved in multi approval.", sent.confirmation_number);
+                foreach (var error in response.Errors.Where(e => !answers.ContainsKey(e.invoice_id)))
+                    answers[error.invoice_id] = (error.code, error.message, "0");
+            }
+            return answers;
         }
 
         /// <summary>

@@ -117,6 +117,10 @@ namespace Lanrolin.Interface.SettingsControls
                 chkSaveJson.Checked = calveMexHelper.SaveJson;
                 SettingsPage.SetValue(nudAttempts, calveMexHelper.NumTries);
                 SettingsPage.SetValue(nudDelayMilliseconds, calveMexHelper.DelayMilliseconds);
+                SettingsPage.SetValue(nudVatRate, (decimal)calveMexHelper.VatRate);
+                chkUseVatAmountPCN.Checked = calveMexHelper.UseVatAmountForPCN874;
+                chkBulkEnabled.Checked = calveMexHelper.MultiApproval;
+                SettingsPage.SetValue(nudBulkThreshold, calveMexHelper.MultiApprovalThreshold);
                 databaseError = null;
             }
             catch (Exception ex)
@@ -149,6 +153,10 @@ namespace Lanrolin.Interface.SettingsControls
             calveMexHelper.SaveJson = chkSaveJson.Checked;
             calveMexHelper.NumTries = (int)nudAttempts.Value;
             calveMexHelper.DelayMilliseconds = (int)nudDelayMilliseconds.Value;
+            calveMexHelper.VatRate = (double)nudVatRate.Value;
+            calveMexHelper.UseVatAmountForPCN874 = chkUseVatAmountPCN.Checked;
+            calveMexHelper.MultiApproval = chkBulkEnabled.Checked;
+            calveMexHelper.MultiApprovalThreshold = (int)nudBulkThreshold.Value;
 
             // Pushes a field still being edited into its entry.
             applicationsBindingSource.EndEdit();

@@ -62,6 +62,26 @@ namespace Lanrolin.Core.Helpers
         /// </summary>
         public static bool iTaxerRESTApiDetailedLog { get => GetSetting("iTaxerRESTApiDetailedLog", false); set => SetSetting("iTaxerRESTApiDetailedLog", value); }
 
+        /// <summary>
+        /// The VAT rate as a fraction (0.18 is 18%); VAT on the minimum sum is the minimum VAT amount.
+        /// </summary>
+        public static double VatRate { get => GetSetting("VatRate", 0.18); set => SetSetting("VatRate", value); }
+
+        /// <summary>
+        /// Whether a PCN874 line needs a confirmation number by its VAT against the minimum VAT amount
+        /// (the minimum sum times VatRate) rather than by its sum before VAT, so exempt parts of the
+        /// line do not count.
+        /// </summary>
+        public static bool UseVatAmountForPCN874 { get => GetSetting("UseVatAmountForPCN874", false); set => SetSetting("UseVatAmountForPCN874", value); }
+
+        /// <summary>
+        /// Whether a job with more invoices of one company than MultiApprovalThreshold sends them in one
+        /// multi-invoice approval call.
+        /// </summary>
+        public static bool MultiApproval { get => GetSetting("MultiApproval", false); set => SetSetting("MultiApproval", value); }
+
+        public static int MultiApprovalThreshold { get => GetSetting("MultiApprovalThreshold", 10); set => SetSetting("MultiApprovalThreshold", value); }
+
         #endregion
 
         #region Users and applications
@@ -344,7 +364,7 @@ namespace Lanrolin.Core.Helpers
                     IncrementStat_ReusedExistingConfirmationNumber();
                     return new InvApprovalResponse { Status = 200, Message = "Already Sent", Confirmation_Number = existing.ConfirmationNum };
                 }
-                if (!IsRequiredToTransmit(invoice.Payment_Amount, invoice.VAT_Amount, invoice.Customer_Vat_Number))
+                if (!IsRequired(invoice.Payment_Amount, invoice.VAT_Amount, invoice.Customer_Vat_Number))
                 {
                     IncrementStat_CheckedInvoiceDataWithoutTransmiting();
                     return new InvApprovalResponse { Status = 200, Message = "No confirmation number is required for this invoice.", Confirmation_Number = "0" };
@@ -516,9 +536,90 @@ namespace Lanrolin.Core.Helpers
         /// An invoice needs a confirmation number when it charges VAT, its sum before VAT reaches the
         /// minimum sum, and its counterpart has a VAT number.
         /// </summary>
-        internal static bool IsRequiredToTransmit(double beforeVat, double vat, string vatNumber)
+        private static bool IsRequired(double beforeVat, double vat, string vatNumber)
         {
             return Math.Abs(vat) > 0 && Math.Abs(beforeVat) >= GetMinimumSum() && VatKey(vatNumber).Length > 0;
+        }
+
+        /// <summary>
+        /// The rule for a PCN874 line (UpdatePCN874): with UseVatAmountForPCN874 its VAT is compared with
+        /// the minimum VAT amount (the minimum sum times VatRate, as the settings page shows it).
+        /// </summary>
+        internal static bool IsRequiredToTransmit(double beforeVat, double vat, string vatNumber)
+        {
+            if (!UseVatAmountForPCN874)
+                return IsRequired(beforeVat, vat, vatNumber);
+            return Math.Abs(vat) > 0 && Math.Abs(vat) >= Math.Round(GetMinimumSum() * VatRate, 2) && VatKey(vatNumber).Length > 0;
+        }
+
+        /// <summary>
+        /// Confirmation numbers for invoices of one company in one multi-invoice approval call. Invoices
+        /// with a stored number come back in AlreadySent; invoices that need none are not sent and have
+        /// no answer. Approved invoices are stored as by GetAllocation.
+        /// </summary>
+        public static MultiInvApprovalResponse GetMultiAllocation(string UserId, string ApplicationName, IEnumerable<calveMexInvoiceData> invoices, JobControl Ctl = null)
+        {
+            string job = Ctl == null ? string.Empty : " [JobNumber: " + Ctl.JobNumber + "]";
+            try
+            {
+                var alreadySent = new List<MultiInvApprovalResponse.InvApprovalMessage>();
+                var send = new List<calveMexInvoiceData>();
+                foreach (var invoice in invoices)
+                {
+                    var existing = FindInvoice(invoice.Invoice_ID, invoice.Vat_Number, invoice.Customer_Vat_Number, false, null, null);
+                    if (existing != null && IsConfirmationNumber(existing.ConfirmationNum))
+                    {
+                        IncrementStat_ReusedExistingConfirmationNumber();
+                        alreadySent.Add(new MultiInvApprovalResponse.InvApprovalMessage { invoice_id = invoice.Invoice_ID, confirmation_number = existing.ConfirmationNum, approved = true });
+                    }
+                    else if (IsRequired(invoice.Payment_Amount, invoice.VAT_Amount, invoice.Customer_Vat_Number))
+                        send.Add(invoice);
+                }
+                var none = new MultiInvoiceApprovalResponse { status = 200, message = new MultiInvoiceMessage { errors = new InvoiceErrorMessage[0], success = new InvoiceApprovalMessage[0] } };
+                if (send.Count == 0)
+                    return new MultiInvApprovalResponse(none, alreadySent);
+
+                var user = GetUser(UserId, ApplicationName);
+                if (user == null)
+                    return MultiInvApprovalResponse.NoUser(UserId, ApplicationName);
+                if (user.Token == null)
+                    return MultiInvApprovalResponse.NoToken(UserId);
+                var app = GetApplication(ApplicationName);
+                var calvemex = new calveMex(app.BaseURL, NumTries, DelayMilliseconds);
+                Log(user, app, 0, "Getting Confirmation Numbers for " + send.Count + " invoices in one multi approval" + job);
+                var response = CallWithToken(user, token => calvemex.GetMultiInvoiceAprrovalAsync(token, send.Select(i => i.invoiceData),
+                    SpoolJsonFile(Ctl, "calveMex.GetMultiInvoiceAprrovalAsync.request.json"),
+                    SpoolJsonFile(Ctl, "calveMex.GetMultiInvoiceAprrovalAsync.response.json")));
+                response.message.errors = (response.message.errors ?? none.message.errors).ToList();
+                response.message.success = (response.message.success ?? none.message.success).ToList();
+                Log(user, app, response.status == 200 ? 0 : response.status, $"multi approval response ({response.status}): {response.message.success.Count()} approved, {response.message.errors.Count()} not." + job);
+                foreach (var approved in response.message.success.Where(m => IsConfirmationNumber(m.confirmation_number)))
+                {
+                    IncrementStat_TransmittedInvoiceData();
+                    SaveInvoice(send.First(i => i.Invoice_ID == approved.invoice_id), UserId, approved.confirmation_number, calveMexInvoiceRecord.ConfirmationTypes.Online);
+                }
+                return new MultiInvApprovalResponse(response, alreadySent);
+            }
+            catch (Exception ex) when (ex is Lanrolin.Core.calveMexAuthenticationRequired || ex is calveMexUnauthorized || ex is calvemexRefreshTokenInvalid)
+            {
+                return MultiInvApprovalResponse.NoToken(UserId);
+            }
+            catch (calveMexNotAcceptable)
+            {
+                return MultiInvApprovalResponse.UserNotAllowedForVat(UserId, invoices.FirstOrDefault()?.Vat_Number);
+            }
+            catch (calveMexRetriesExceeded)
+            {
+                return MultiInvApprovalResponse.NoConnection();
+            }
+            catch (ixviRo.calveMexError ex)
+            {
+                return MultiInvApprovalResponse.TaxGovError(Describe(ex));
+            }
+            catch (Exception ex)
+            {
+                return MultiInvApprovalResponse.UnknownError(ex.Message);
+            }
         }
 
         public static bool IsDonation(calveMexDocumentType type)

@@ -110,8 +110,12 @@ namespace Lanrolin.Tests.CalveMex
         /// </summary>
         private WJOiTax Job(string number, calveMexInvoiceData invoice)
         {
-            var calveMex = new WJOiTax(jobs.NewJob(number, "Invoice " + invoice.Invoice_Reference_Number));
-            calveMex.Page = 1;
+            return Fill(new WJOiTax(jobs.NewJob(number, "Invoice " + invoice.Invoice_Reference_Number)), 1, invoice);
+        }
+
+        private static WJOiTax Fill(WJOiTax calveMex, int page, calveMexInvoiceData invoice)
+        {
+            calveMex.Page = page;
             calveMex.Invoice_Type = (int)calveMexDocumentType.TaxInvoice;
             calveMex.Invoice_ID = invoice.Invoice_ID;
             calveMex.Vat_Number = invoice.Vat_Number;
@@ -275,6 +279,52 @@ namespace Lanrolin.Tests.CalveMex
             Assert.Equal(1004, GetAllocation("alice", App, Invoice("N-2")).Status);
             Assert.Null(GetUser("alice", App).Token);
             Assert.Throws<Lanrolin.Core.calveMexAuthenticationRequired>(() => GetInvoiceDetails("alice", App, "123456789", 513999999, 514000001, null));
+        }
+
+        [Fact]
+        public void PcnLinesNeedANumberByTheirVatWhenTheSettingsSaySo()
+        {
+            int min = GetMinimumSum();
+            // Line 1: half of it taxable (VAT on half the minimum sum); line 2: fully taxable.
+            string Sale(int reference, int vat, int beforeVat) => "S513999999" + DateTime.Today.ToString("yyyyMMdd") + "0000" +
+                reference.ToString().PadLeft(9, '0') + vat.ToString().PadLeft(9, '0') + "+" + beforeVat.ToString().PadLeft(10, '0') + "000000000";
+            byte[] pcn = System.Text.Encoding.ASCII.GetBytes(string.Join("\r\n", "O" + CompanyVat + "202501",
+                Sale(1, (int)(min * 0.09), 2 * min), Sale(2, (int)Math.Ceiling(min * 0.18), min), "X" + CompanyVat) + "\r\n");
+            string[] Incomplete() => UpdatePCN874(pcn).Incomplete.Select(t => t.ReferenceNumber).ToArray();
+
+            Assert.Equal(new[] { "1", "2" }, Incomplete());
+            UseVatAmountForPCN874 = true;
+            Assert.Equal(new[] { "2" }, Incomplete());
+            VatRate = 0.09;
+            Assert.Equal(new[] { "1", "2" }, Incomplete());
+        }
+
+        [Fact]
+        public void BulkApprovalSendsTheJobsInvoicesInOneCall()
+        {
+            SignIn("alice");
+            MultiApproval = true;
+            MultiApprovalThreshold = 1;
+            SaveJson = true;
+            var stored = Invoice("M-1");
+            string storedNumber = GetAllocation("alice", App, stored).Confirmation_Number;
+            var fresh = Invoice("M-2");
+            var calveMex = Fill(Fill(new WJOiTax(jobs.NewJob("000106", "M-1", "M-2")), 1, stored), 2, fresh);
+            string ini = Path.Combine(jobs.Folder, "bulk.ini");
+            calveMex.Page = 1;
+            calveMex.SetExternalIni(ini, "calveMex");
+            calveMex.Page = 2;
+            calveMex.SetExternalIni(ini, "calveMex");
+
+            calveMex.PerformAction();
+
+            string freshNumber = FindInvoice(fresh.Invoice_ID, CompanyVat, null, false, null, null).ConfirmationNum;
+            Assert.Matches(@"^\d{9,30}$", freshNumber);
+            Assert.Equal(storedNumber, new IniFile(ini).ReadValue("calveMex", "1"));
+            Assert.Equal(freshNumber, new IniFile(ini).ReadValue("calveMex", "2"));
+            string request = File.ReadAllText(Path.Combine(Settings.SpoolFolder, "000106.calveMex.GetMultiInvoiceAprrovalAsync.request.json"));
+            Assert.Contains(fresh.Invoice_ID, request);
+            Assert.DoesNotContain(stored.Invoice_ID, request);
         }
 
         /// <summary>
