@@ -82,9 +82,9 @@ namespace Lanrolin.Processor
         private void CheckFiles()
         {
             //Cicla i files *.CTL che sono available
-            // Extension compared without case: the mask alone is case-sensitive on Linux, and the
-            // spool holds both ".ctl" (Collector) and ".Ctl" control files.
-            foreach (var item in Directory.EnumerateFiles(Settings.SpoolFolder, "*", SearchOption.TopDirectoryOnly).Where(f => Path.GetExtension(f).Equals(".ctl", StringComparison.OrdinalIgnoreCase)))
+            // The spool holds both ".ctl" (Collector) and ".Ctl" control files, and the mask is
+            // case-sensitive on Linux.
+            foreach (var item in Directory.EnumerateFiles(Settings.SpoolFolder, "*.?tl", SearchOption.TopDirectoryOnly))
             {
                 // Only control files whose General/Error key is empty are picked up; one marked
                 // with an error is skipped on every later tick.
