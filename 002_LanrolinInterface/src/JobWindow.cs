@@ -220,11 +220,6 @@ namespace Lanrolin.Interface
 
         private void JobWindow_Load(object sender, EventArgs e)
         {
-            // The constructor runs DrawFile before Load, so docID is the document it loaded. Its
-            // bitmap is already copied into pdfImage.
-            Statics.QPDF.ClosePath();
-            Statics.QPDF.RemoveDocument(docID);
-
             Location = Properties.Settings.Default.JobWindowLocation;
             // A window closed while minimised reports -32000, so fall back to a visible position.
             if (Location.X == -32000) Location = new Point(100, 100);
@@ -244,6 +239,11 @@ namespace Lanrolin.Interface
 
         private void JobWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // docID is the document the last DrawFile loaded; it stays selected while the window is
+            // open, so the region text is read from the page shown.
+            Statics.QPDF.ClosePath();
+            Statics.QPDF.RemoveDocument(docID);
+
             Properties.Settings.Default.JobWindowLocation = Location;
             Properties.Settings.Default.JobWindowMaximized = (WindowState == FormWindowState.Maximized);
             // When maximised or minimised, RestoreBounds holds the normal size to save.
