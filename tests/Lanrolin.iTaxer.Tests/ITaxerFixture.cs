@@ -42,8 +42,6 @@ namespace Lanrolin.iTaxer.Tests
         public string Spool => Path.Combine(Work, "Spool");
         /// <summary>Each start of Settings.ProcessPath (a recorder script) adds its arguments here.</summary>
         public string StartedFile => Path.Combine(Work, "started.txt");
-        /// <summary>The settings database as it was before any sign-in: applications and users, no tokens.</summary>
-        public string AppsOnlyDb => Path.Combine(Work, "apps-only.mdb");
         public int RedirectPort { get; private set; }
 
         public TaxApiProcess TaxApi { get; private set; } = null!;
@@ -109,11 +107,15 @@ namespace Lanrolin.iTaxer.Tests
                 calveMexHelper.UpsertUser(new calveMexHelper.calveMexUser { UserId = "alice", ApplicationName = name, UserName = "Alice", WarningEmail = "alice@test.example" });
             }
             calveMexHelper.UpsertUser(new calveMexHelper.calveMexUser { UserId = "bob", ApplicationName = App, UserName = "Bob", WarningEmail = "bob@test.example" });
-            File.Copy(Settings.calveMexSettingsDB, AppsOnlyDb);
 
+            // The program's own Kestrel: HTTPS on iTaxerPort with a self-signed certificate.
+            Settings.iTaxerPort = Paths.FreePort();
+            Settings.iTaxerCertificateType = Settings.CertificateType.SelfSigned;
             Host = new Factory(Log);
-            Anonymous = Host.CreateClient();
-            SignedIn = Host.CreateClient();
+            Host.UseKestrel();
+            Host.StartServer();
+            Anonymous = HttpsClient();
+            SignedIn = HttpsClient();
             SignedIn.DefaultRequestHeaders.Add(TestSignInHandler.Header, "tester");
 
             // alice signs in for both companies through AuthController's AppSettings mode.
@@ -124,6 +126,14 @@ namespace Lanrolin.iTaxer.Tests
                 if (!response.IsSuccessStatusCode)
                     throw new InvalidOperationException($"alice's sign-in for {app} failed: " + await response.Content.ReadAsStringAsync());
             }
+        }
+
+        private static HttpClient HttpsClient()
+        {
+            return new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = (request, certificate, chain, errors) => true })
+            {
+                BaseAddress = new Uri($"https://localhost:{Settings.iTaxerPort}")
+            };
         }
 
         public async Task<IScheduler> SchedulerAsync() => await Host.Services.GetRequiredService<ISchedulerFactory>().GetScheduler();

@@ -9,7 +9,7 @@ namespace Lanrolin.iTaxer.Tests
     public class StartTests(ITaxerFixture fixture)
     {
         [Fact]
-        public async Task HealthAnswersInTheTestHost()
+        public async Task HealthAnswersOverHttpsOnTheConfiguredPort()
         {
             var response = await fixture.Anonymous.GetAsync("/health");
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
@@ -44,7 +44,8 @@ namespace Lanrolin.iTaxer.Tests
             settings.WriteValue("calveMex", "Log", Path.Combine(run, "Lanrolin.calveMex.log"));
             settings.WriteValue("General", "SpoolFolder", Path.Combine(run, "Spool"));
             Directory.CreateDirectory(Path.Combine(run, "Spool"));
-            File.Copy(fixture.AppsOnlyDb, Path.Combine(run, "calveMexSettings.mdb"));
+            // Empty databases: no application, so no redirect port is taken from the test host.
+            File.WriteAllBytes(Path.Combine(run, "calveMexSettings.mdb"), new byte[0]);
             File.WriteAllBytes(Path.Combine(run, "calveMexInvoices.mdb"), new byte[0]);
 
             using var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{Path.Combine(run, "Lanrolin.iTaxer.dll")}\"")
