@@ -27,24 +27,7 @@ namespace Lanrolin.Core.Helpers
                 message.Body = html;
                 message.IsBodyHtml = true;
 
-                var info = new MailClient.MailClientInfo
-                {
-                    Method = Settings.MailMethod,
-                    SMTPHost = Settings.MailSMTPHost,
-                    SMTPPort = Settings.MailSMTPPort,
-                    SMTPSSL = Settings.MailSMTPSSL,
-                    SMTPAuthentication = Settings.MailSMTPAuthentication,
-                    SMTPUsername = Settings.MailSMTPUsername,
-                    SMTPPassword = Settings.MailSMTPPassword,
-                    SMTPTimeout = Settings.MailSMTPTimeout,
-                    MSClientId = Settings.MailMSClientId,
-                    MSTenantId = Settings.MailMSTenantId,
-                    UseClientId = Settings.MailMSUseClientId,
-                    GraphClientSecret = Settings.MailGraphClientSecret,
-                    GraphCertificate = (Settings.MailGraphCertificateType, Settings.MailGraphCertifiacteStoreLocation, Settings.MailGraphCertifiacteStoreName,
-                        Settings.MailGraphCertifiacteThumbprint, Settings.MailGraphCertifiacteFile, Settings.MailGraphCertifiacteFilePass)
-                };
-                MailClient.Send(info, message);
+                MailClient.Send(WJOMail.SettingsInfo(), message);
             }
         }
     }
