@@ -29,6 +29,18 @@ namespace Lanrolin.Tests
         public static string BinFolder => Path.GetDirectoryName(Statics.SettingsPath);
 
         /// <summary>
+        /// A loopback port with nothing listening on it.
+        /// </summary>
+        public static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
         /// A PDF with one page per text.
         /// </summary>
         public static void MakePdf(string path, params string[] pages)

@@ -109,7 +109,7 @@ namespace Lanrolin.Tests.Mail
         [InlineData(false)]
         public void AnUnreachableServerGoesToTheFailArchive(bool failArchive)
         {
-            using (var jobs = new TestJobs(MailSettings(SmtpSink.FreePort()).Replace("Retries=0", "Retries=1")))
+            using (var jobs = new TestJobs(MailSettings(TestJobs.FreePort()).Replace("Retries=0", "Retries=1")))
             {
                 string archive = Path.Combine(jobs.Folder, "Failed");
                 string template = jobs.NewTemplate("Unreachable", "", Scripts(

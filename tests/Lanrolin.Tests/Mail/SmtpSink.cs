@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using MimeKit;
@@ -21,7 +20,7 @@ namespace Lanrolin.Tests.Mail
 
         public SmtpSink()
         {
-            Port = FreePort();
+            Port = TestJobs.FreePort();
             maildir = Path.Combine(Path.GetTempPath(), "lanrolin-smtp-" + Guid.NewGuid().ToString("N"));
             var start = new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:" + Port + " -c aiosmtpd.handlers.Mailbox \"" + maildir + "\"")
             {
@@ -47,17 +46,6 @@ namespace Lanrolin.Tests.Mail
 
         public int Port { get; }
 
-        /// <summary>
-        /// A loopback port with nothing listening on it.
-        /// </summary>
-        public static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
 
         /// <summary>
         /// The stored messages, oldest first; X-RcptTo holds the envelope recipients.

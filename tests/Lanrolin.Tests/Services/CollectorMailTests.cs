@@ -34,8 +34,8 @@ namespace Lanrolin.Tests.Services
             ServiceScope.Run("chmod", "1777 \"" + Path.Combine(Dir, "home") + "\"");
             ServiceScope.Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=localhost -keyout \"" + Path.Combine(Dir, "key.pem") + "\" -out \"" + Path.Combine(Dir, "cert.pem") + "\"");
             File.WriteAllText(Path.Combine(Dir, "users"), User + ":{PLAIN}" + Password + "\n");
-            ImapPort = FreePort();
-            Pop3Port = FreePort();
+            ImapPort = TestJobs.FreePort();
+            Pop3Port = TestJobs.FreePort();
             // As root the mail processes run as nobody; otherwise everything runs as the caller.
             string uid = ServiceScope.Run("id", "-u").Trim();
             string userName = ServiceScope.Run("id", "-un").Trim();
@@ -109,14 +109,6 @@ namespace Lanrolin.Tests.Services
             return client;
         }
 
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
 
         private static bool Listens(int port)
         {

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using iTextSharp.text.pdf;
 using Lanrolin.Core;
@@ -27,7 +25,7 @@ namespace Lanrolin.Tests.Signing
         {
             string dll = Path.Combine(TestJobs.BinFolder, "SignServer", "SignServer.dll");
             Assert.True(File.Exists(dll), dll + " is missing: build stubs/SignServer first");
-            Port = FreePort();
+            Port = TestJobs.FreePort();
             var started = new ManualResetEventSlim();
             server = new Process
             {
@@ -55,7 +53,7 @@ namespace Lanrolin.Tests.Signing
         public string Url => "http://127.0.0.1:" + Port + "/";
 
         /// <summary>A loopback port where nothing listens.</summary>
-        public int DownPort { get; } = FreePort();
+        public int DownPort { get; } = TestJobs.FreePort();
 
         public void Dispose()
         {
@@ -67,14 +65,6 @@ namespace Lanrolin.Tests.Signing
             server.Dispose();
         }
 
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
     }
 
     public class SigningTests : IClassFixture<SigningServerFixture>, IDisposable

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
@@ -38,7 +37,7 @@ namespace Lanrolin.Tests.WebServices
             string dll = Path.Combine(Path.GetDirectoryName(Statics.SettingsPath), "WebServices", "WebServices.dll");
             if (!File.Exists(dll))
                 throw new FileNotFoundException("Build stubs/WebServices first (the test project builds it).", dll);
-            int port = FreePort();
+            int port = TestJobs.FreePort();
             process = Process.Start(new ProcessStartInfo("dotnet",
                 "\"" + dll + "\" --port " + port +
                 " --doccycle " + CycleUser + ":" + CyclePassword + ":" + Company +
@@ -173,14 +172,6 @@ namespace Lanrolin.Tests.WebServices
             }
         }
 
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
 
         public void Dispose()
         {
