@@ -29,6 +29,18 @@ namespace Lanrolin.Tests
         public static string BinFolder => Path.GetDirectoryName(Statics.SettingsPath);
 
         /// <summary>
+        /// calveMexHelper keeps its database connections open; a test that points it at its own
+        /// files closes them first and last.
+        /// </summary>
+        public static void CloseCalveMexDatabases()
+        {
+            Lanrolin.Core.Helpers.calveMexHelper.CloseInvoicesDB();
+            var field = typeof(Lanrolin.Core.Helpers.calveMexHelper).GetField("settings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            (field.GetValue(null) as IDisposable)?.Dispose();
+            field.SetValue(null, null);
+        }
+
+        /// <summary>
         /// A loopback port with nothing listening on it.
         /// </summary>
         public static int FreePort()

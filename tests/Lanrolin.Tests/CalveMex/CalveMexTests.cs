@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using Lanrolin.Core;
 using Lanrolin.Core.Helpers;
 using Lanrolin.Tests.IxviRo;
@@ -26,7 +25,7 @@ namespace Lanrolin.Tests.CalveMex
         public CalveMexTests(TaxApiServer server)
         {
             this.server = server;
-            CloseDatabases();
+            TestJobs.CloseCalveMexDatabases();
             jobs = new TestJobs();
             Settings.calveMexSettingsDBType = Settings.DBType.Path;
             Settings.calveMexSettingsDB = Path.Combine(jobs.Folder, "calveMexSettings.mdb");
@@ -40,19 +39,8 @@ namespace Lanrolin.Tests.CalveMex
 
         public void Dispose()
         {
-            CloseDatabases();
+            TestJobs.CloseCalveMexDatabases();
             jobs.Dispose();
-        }
-
-        /// <summary>
-        /// The helper keeps its connections open; each test starts on its own files.
-        /// </summary>
-        private static void CloseDatabases()
-        {
-            CloseInvoicesDB();
-            var field = typeof(calveMexHelper).GetField("settings", BindingFlags.NonPublic | BindingFlags.Static);
-            (field.GetValue(null) as IDisposable)?.Dispose();
-            field.SetValue(null, null);
         }
 
         private static void SetBaseUrl(string url)
@@ -348,7 +336,7 @@ namespace Lanrolin.Tests.CalveMex
             SignIn("alice");
             var invoice = Invoice("P-1");
             UseCalveMexTemplate(invoice);
-            CloseDatabases();
+            TestJobs.CloseCalveMexDatabases();
             var job = jobs.NewJob("000104", "Invoice P-1");
 
             Assert.Equal(0, TestJobs.RunProcess(job));
@@ -364,7 +352,7 @@ namespace Lanrolin.Tests.CalveMex
         {
             UpsertUser(new calveMexUser { UserId = "alice", ApplicationName = App, UserName = "Alice", WarningEmail = "" });
             UseCalveMexTemplate(Invoice("P-2"));
-            CloseDatabases();
+            TestJobs.CloseCalveMexDatabases();
             var job = jobs.NewJob("000105", "Invoice P-2");
 
             Assert.Equal(0, TestJobs.RunProcess(job));

@@ -29,7 +29,7 @@ namespace Lanrolin.Tests.SettingsPages
             File.WriteAllText(Statics.SettingsPath, "[General]\r\nSpoolFolder=" + Path.Combine(Folder, "Spool") + "\r\n");
             // The program fills in every default at its start.
             Settings.Initialize();
-            CloseDatabases();
+            TestJobs.CloseCalveMexDatabases();
             Settings.calveMexSettingsDBType = Settings.DBType.Path;
             Settings.calveMexSettingsDB = Path.Combine(Folder, "calveMexSettings.mdb");
             Settings.calveMexInvoicesDBType = Settings.DBType.Path;
@@ -40,7 +40,7 @@ namespace Lanrolin.Tests.SettingsPages
 
         public void Dispose()
         {
-            CloseDatabases();
+            TestJobs.CloseCalveMexDatabases();
             if (savedIni != null)
             {
                 File.WriteAllText(Statics.SettingsPath, savedIni);
@@ -52,17 +52,6 @@ namespace Lanrolin.Tests.SettingsPages
             catch (IOException)
             {
             }
-        }
-
-        /// <summary>
-        /// calveMexHelper keeps its database connections open; each test starts on its own files.
-        /// </summary>
-        private static void CloseDatabases()
-        {
-            calveMexHelper.CloseInvoicesDB();
-            FieldInfo field = typeof(calveMexHelper).GetField("settings", BindingFlags.NonPublic | BindingFlags.Static);
-            (field.GetValue(null) as IDisposable)?.Dispose();
-            field.SetValue(null, null);
         }
 
         /// <summary>
