@@ -8,8 +8,6 @@ namespace Lanrolin.Core.Helpers
     /// </summary>
     public static class Mailer
     {
-        private static readonly char[] Separators = { ',', ';', ' ' };
-
         /// <summary>
         /// Sends an HTML message to one or more addresses (separated by ',', ';' or ' ') from the
         /// default sender, through MailClient with the Settings mail method and server.
@@ -19,7 +17,7 @@ namespace Lanrolin.Core.Helpers
             using (var message = new MailMessage())
             {
                 message.From = new MailAddress(string.IsNullOrWhiteSpace(Settings.MailDefaultFrom) ? WJOMail.DefaultFrom : Settings.MailDefaultFrom);
-                foreach (string address in (to ?? string.Empty).Split(Separators, StringSplitOptions.RemoveEmptyEntries))
+                foreach (string address in WJOMail.SplitAddresses(to ?? string.Empty))
                     message.To.Add(new MailAddress(address));
                 if (message.To.Count == 0)
                     throw new LanrolinException("No address to send \"" + subject + "\" to.", LogFile.MessageType.Email);
