@@ -7,6 +7,7 @@ using Lanrolin.Core;
 using Lanrolin.Interface.Properties;
 using System.Linq;
 using System.ServiceProcess;
+using Settings = Lanrolin.Interface.Properties.Settings;
 
 namespace Lanrolin.Interface
 {
@@ -220,21 +221,21 @@ namespace Lanrolin.Interface
 
         private void JobWindow_Load(object sender, EventArgs e)
         {
-            Location = Properties.Settings.Default.JobWindowLocation;
+            Location = Settings.Default.JobWindowLocation;
             // A window closed while minimised reports -32000, so fall back to a visible position.
             if (Location.X == -32000) Location = new Point(100, 100);
-            Size size = Properties.Settings.Default.JobWindowSize;
-            Size = Properties.Settings.Default.JobWindowSize;
+            Size size = Settings.Default.JobWindowSize;
+            Size = Settings.Default.JobWindowSize;
             // The saved size is applied first, so restoring from maximised returns to it.
-            if (Properties.Settings.Default.JobWindowMaximized) WindowState = FormWindowState.Maximized;
-            scSplitPanels.SplitterDistance = Properties.Settings.Default.JobWindowSplit;
+            if (Settings.Default.JobWindowMaximized) WindowState = FormWindowState.Maximized;
+            scSplitPanels.SplitterDistance = Settings.Default.JobWindowSplit;
 
-            dgvLog.Columns["colIcon"].Width = Properties.Settings.Default.JobWindowGridIcon;
-            dgvLog.Columns["colNumber"].Width = Properties.Settings.Default.JobWindowGridNo;
-            dgvLog.Columns["colCode"].Width = Properties.Settings.Default.JobWindowGridCode;
-            dgvLog.Columns["colEvent"].Width = Properties.Settings.Default.JobWindowGridEvent;
-            dgvLog.Columns["colDateTime"].Width = Properties.Settings.Default.JobWindowGridTime;
-            dgvLog.Columns["colInfo"].Width = Properties.Settings.Default.JobWindowGridInfo;
+            dgvLog.Columns["colIcon"].Width = Settings.Default.JobWindowGridIcon;
+            dgvLog.Columns["colNumber"].Width = Settings.Default.JobWindowGridNo;
+            dgvLog.Columns["colCode"].Width = Settings.Default.JobWindowGridCode;
+            dgvLog.Columns["colEvent"].Width = Settings.Default.JobWindowGridEvent;
+            dgvLog.Columns["colDateTime"].Width = Settings.Default.JobWindowGridTime;
+            dgvLog.Columns["colInfo"].Width = Settings.Default.JobWindowGridInfo;
         }
 
         private void JobWindow_FormClosing(object sender, FormClosingEventArgs e)
@@ -244,21 +245,21 @@ namespace Lanrolin.Interface
             Statics.QPDF.ClosePath();
             Statics.QPDF.RemoveDocument(docID);
 
-            Properties.Settings.Default.JobWindowLocation = Location;
-            Properties.Settings.Default.JobWindowMaximized = (WindowState == FormWindowState.Maximized);
+            Settings.Default.JobWindowLocation = Location;
+            Settings.Default.JobWindowMaximized = (WindowState == FormWindowState.Maximized);
             // When maximised or minimised, RestoreBounds holds the normal size to save.
-            if (WindowState == FormWindowState.Normal) Properties.Settings.Default.JobWindowSize = Size;
-            else Properties.Settings.Default.JobWindowSize = RestoreBounds.Size;
-            Properties.Settings.Default.JobWindowSplit = scSplitPanels.SplitterDistance;
+            if (WindowState == FormWindowState.Normal) Settings.Default.JobWindowSize = Size;
+            else Settings.Default.JobWindowSize = RestoreBounds.Size;
+            Settings.Default.JobWindowSplit = scSplitPanels.SplitterDistance;
 
-            Properties.Settings.Default.JobWindowGridIcon = dgvLog.Columns["colIcon"].Width;
-            Properties.Settings.Default.JobWindowGridNo = dgvLog.Columns["colNumber"].Width;
-            Properties.Settings.Default.JobWindowGridCode = dgvLog.Columns["colCode"].Width;
-            Properties.Settings.Default.JobWindowGridEvent = dgvLog.Columns["colEvent"].Width;
-            Properties.Settings.Default.JobWindowGridTime = dgvLog.Columns["colDateTime"].Width;
-            Properties.Settings.Default.JobWindowGridInfo = dgvLog.Columns["colInfo"].Width;
+            Settings.Default.JobWindowGridIcon = dgvLog.Columns["colIcon"].Width;
+            Settings.Default.JobWindowGridNo = dgvLog.Columns["colNumber"].Width;
+            Settings.Default.JobWindowGridCode = dgvLog.Columns["colCode"].Width;
+            Settings.Default.JobWindowGridEvent = dgvLog.Columns["colEvent"].Width;
+            Settings.Default.JobWindowGridTime = dgvLog.Columns["colDateTime"].Width;
+            Settings.Default.JobWindowGridInfo = dgvLog.Columns["colInfo"].Width;
 
-            Properties.Settings.Default.Save();
+            Settings.Default.Save();
         }
 
         private void tsbCnvFile_Click(object sender, EventArgs e)

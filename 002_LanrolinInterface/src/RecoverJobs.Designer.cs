@@ -26,7 +26,6 @@ namespace Lanrolin.Interface
         {
             this.label1 = new System.Windows.Forms.Label();
             this.txtNumbers = new System.Windows.Forms.TextBox();
-            this.chkErrors = new System.Windows.Forms.CheckBox();
             this.btnRecover = new System.Windows.Forms.Button();
             this.lstResults = new System.Windows.Forms.ListBox();
             this.btnClose = new System.Windows.Forms.Button();
@@ -49,15 +48,6 @@ namespace Lanrolin.Interface
             this.txtNumbers.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.txtNumbers.Size = new System.Drawing.Size(400, 60);
             this.txtNumbers.TabIndex = 1;
-            // 
-            // chkErrors
-            // 
-            this.chkErrors.AutoSize = true;
-            this.chkErrors.Location = new System.Drawing.Point(15, 96);
-            this.chkErrors.Name = "chkErrors";
-            this.chkErrors.TabIndex = 2;
-            this.chkErrors.Text = "Also every job that ended with an error";
-            this.chkErrors.UseVisualStyleBackColor = true;
             // 
             // btnRecover
             // 
@@ -105,7 +95,6 @@ namespace Lanrolin.Interface
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.lstResults);
             this.Controls.Add(this.btnRecover);
-            this.Controls.Add(this.chkErrors);
             this.Controls.Add(this.txtNumbers);
             this.Controls.Add(this.label1);
             this.ResumeLayout(false);
@@ -117,7 +106,6 @@ namespace Lanrolin.Interface
 
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.TextBox txtNumbers;
-        private System.Windows.Forms.CheckBox chkErrors;
         private System.Windows.Forms.Button btnRecover;
         private System.Windows.Forms.ListBox lstResults;
         private System.Windows.Forms.Button btnClose;

@@ -10,7 +10,7 @@ namespace Lanrolin.Interface
 {
     /// <summary>
     /// Processes spooled jobs again: the jobs with the numbers given (single numbers or ranges
-    /// such as 10-20), and optionally every job that ended with an error. Each job gets its own
+    /// such as 10-20). Each job gets its own
     /// Lanrolin.Process (Settings.ProcessPath "&lt;control file&gt;" -p), as the Process button starts it.
     /// </summary>
     public partial class RecoverJobs : Form
@@ -64,10 +64,8 @@ namespace Lanrolin.Interface
                 JobControl job;
                 try { job = new JobControl(ctl); }
                 catch (LanrolinException) { continue; }
-                bool listed = int.TryParse(job.JobNumber, out int number) && numbers.Contains(number);
-                bool failed = chkErrors.Checked && job.Error != JobControl.ErrorCode.NoError && job.Error != JobControl.ErrorCode.Converted;
-                if (!listed && !failed) continue;
-                if (listed) found.Add(number);
+                if (!int.TryParse(job.JobNumber, out int number) || !numbers.Contains(number)) continue;
+                found.Add(number);
                 try
                 {
                     new Process()

@@ -16,7 +16,6 @@ Directory.CreateDirectory(Settings.SpoolFolder);
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Host.UseWindowsService(o => o.ServiceName = "Lanrolin.iTaxer");
-builder.Host.UseSystemd();
 
 // HTTPS on the iTaxer port, and on each application's RedirectPort for the OAuth callback
 // (https://localhost:{RedirectPort}/auth, served by AuthController). Applications added later need

@@ -25,7 +25,7 @@ namespace Lanrolin.Core
         public static string GetPrinterPort(string printer)
         {
             if (!IsWindows)
-                return StandIn.Port(printer);
+                return PrinterStandIn.Port(printer);
             IntPtr info = GetPrinterInfo(printer, 0x8);
             try
             {
@@ -96,7 +96,7 @@ namespace Lanrolin.Core
         {
             if (!IsWindows)
             {
-                StandIn.SetPrintProcessor(printer, processor, datatype);
+                PrinterStandIn.SetPrintProcessor(printer, processor, datatype);
                 return;
             }
             const int PRINTER_ALL_ACCESS = 0xF000C;
@@ -131,7 +131,7 @@ namespace Lanrolin.Core
         {
             if (!IsWindows)
             {
-                StandIn.Print(printer, docName, data, extension);
+                PrinterStandIn.Print(printer, docName, data, extension);
                 return;
             }
             IntPtr handle = Open(printer, 0x8);
@@ -245,51 +245,5 @@ namespace Lanrolin.Core
         }
 
         #endregion
-
-        /// <summary>
-        /// The printers of a machine without the Windows spooler: stubs/Printer (see the class comment).
-        /// </summary>
-        private static class StandIn
-        {
-            private static string Folder => Path.GetDirectoryName(Statics.SettingsPath);
-
-            private static IniFile List => new IniFile(Path.Combine(Folder, "Printers.ini"));
-
-            public static string Port(string printer)
-            {
-                string port = string.IsNullOrEmpty(printer) ? "" : List.ReadString(printer, "Port");
-                if (port == "")
-                    throw new ArgumentException("Unknown printer \"" + printer + "\".", nameof(printer));
-                return port;
-            }
-
-            public static void SetPrintProcessor(string printer, string processor, string datatype)
-            {
-                Port(printer);
-                List.WriteValue(printer, "PrintProcessor", processor);
-                List.WriteValue(printer, "Datatype", datatype);
-            }
-
-            public static void Print(string printer, string docName, byte[] data, string extension)
-            {
-                string port = Port(printer);
-                string name = new string(printer.Select(c => Path.GetInvalidFileNameChars().Contains(c) || c == '\\' ? '_' : c).ToArray());
-                string folder = Path.Combine(Folder, "Printers", name);
-                Directory.CreateDirectory(folder);
-                string log = Path.Combine(folder, "Printed.log");
-                using (var stream = new FileStream(log, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
-                {
-                    int number = 1;
-                    var reader = new StreamReader(stream, Encoding.UTF8);
-                    while (reader.ReadLine() != null)
-                        number++;
-                    string file = number.ToString("D4") + extension;
-                    File.WriteAllBytes(Path.Combine(folder, file), data);
-                    byte[] line = Encoding.UTF8.GetBytes(string.Join("\t", file, port, "RAW", (docName ?? "").Replace('\t', ' ').Replace('\n', ' ')) + "\n");
-                    stream.Seek(0, SeekOrigin.End);
-                    stream.Write(line, 0, line.Length);
-                }
-            }
-        }
     }
 }

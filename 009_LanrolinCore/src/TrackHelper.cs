@@ -23,9 +23,20 @@ namespace Lanrolin.Core
 
             var connection = new OleDbConnection(ConnectionString);
             connection.Open();
-            using (var command = new OleDbCommand("CREATE TABLE IF NOT EXISTS " + Table + " (ID AUTOINCREMENT PRIMARY KEY, TrackDate DATETIME, JobNumber Text(50), JobName Text(255), " +
-                "Document Text(255), UserName Text(255), Template Text(255), Action Text(50), Pages Text(50), Target Text(255), UserData MEMO)", connection))
-                command.ExecuteNonQuery();
+            // A missing table fails the probe and is created, as calveMexHelper does for its tables.
+            using (var command = new OleDbCommand("SELECT TOP 1 ID FROM " + Table, connection))
+            {
+                try
+                {
+                    command.ExecuteScalar();
+                }
+                catch (Exception)
+                {
+                    command.CommandText = "CREATE TABLE " + Table + " (ID AUTOINCREMENT PRIMARY KEY, TrackDate DATETIME, JobNumber Text(50), JobName Text(255), " +
+                        "Document Text(255), UserName Text(255), Template Text(255), Action Text(50), Pages Text(50), Target Text(255), UserData MEMO)";
+                    command.ExecuteNonQuery();
+                }
+            }
             return connection;
         }
 

@@ -1,3 +1,4 @@
+using Lanrolin.Core.Exceptions;
 using Lanrolin.Core.Helpers;
 using Newtonsoft.Json;
 using System;

@@ -55,29 +55,6 @@ namespace Lanrolin.Core
 
         public SortedList<int, PrintJob> Prints => prints;
 
-        /// <summary>
-        /// The NewJob ranges, printed after the page-split jobs in the order they were added.
-        /// </summary>
-        public List<PrintJob> Jobs => jobs;
-
-        /// <summary>
-        /// The page-split jobs of Prints as PerformAction prints them: each with Start at its key and End at
-        /// the page before the next key, the last one ending at pageCount. The list is never empty, because
-        /// the constructor always adds page 1.
-        /// </summary>
-        public List<PrintJob> PageRuns(int pageCount)
-        {
-            List<PrintJob> runs = new List<PrintJob>();
-            for (int i = 0; i < prints.Count; i++)
-            {
-                PrintJob run = prints.Values[i];
-                run.Start = prints.Keys[i];
-                run.End = i + 1 < prints.Count ? prints.Keys[i + 1] - 1 : pageCount;
-                runs.Add(run);
-            }
-            return runs;
-        }
-
         [WJO]
         [Tooltip("Print.DefaultPrinter", "String. Gets or Sets the default printer name for printing the print jobs.")]
         public string DefaultPrinter
@@ -196,13 +173,24 @@ namespace Lanrolin.Core
             if (licenseState != License.ValidateState.Licensed)
                 throw new LanrolinException("Printing Module License Error.", LogFile.MessageType.License);
 
-            // Each page-split job runs from its key to the page before the next key, and the last one
-            // to the end of the document: with keys 1, 4 and 9 in a 12-page document, the jobs print
-            // 1-3, 4-8 and 9-12. Tracking data is looked up by the job's start page; a job with no
-            // entry gets an empty string.
-            foreach (PrintJob run in PageRuns(Statics.QPDF.PageCount()))
+            // The list is never empty, because the constructor always adds page 1, so the first
+            // MoveNext always finds an entry.
+            IEnumerator<KeyValuePair<int, PrintJob>> pair = Prints.GetEnumerator();
+            pair.MoveNext();
+
+            int curStart = pair.Current.Key;
+            PrintJob info = pair.Current.Value;
+
+            // Each job is printed only when the next key is reached, because its end page comes
+            // from that key. With keys 1, 4 and 9 in a 12-page document, the jobs print 1-3, 4-8,
+            // and then 9-12 after the loop.
+            while (pair.MoveNext())
             {
-                PerformSingle(run.Start, run.End, run, TrackingUserData.ContainsKey(run.Start) ? TrackingUserData[run.Start] : "");
+                // Tracking data is looked up by the job's start page. A job with no entry gets an
+                // empty string.
+                PerformSingle(curStart, pair.Current.Key - 1, info, TrackingUserData.ContainsKey(curStart) ? TrackingUserData[curStart] : "");
+                curStart = pair.Current.Key;
+                info = pair.Current.Value;
                 // The lifesign is refreshed only when the processor runs one job at a time.
                 // Failures to write it are ignored so that printing keeps going.
                 if (Settings.ServicesProcessorRunParallel <= 1)
@@ -210,6 +198,12 @@ namespace Lanrolin.Core
                     try { Settings.ServicesProcessorLifesign = DateTime.Now; }
                     catch { }
                 }
+            }
+            PerformSingle(curStart, Statics.QPDF.PageCount(), info, TrackingUserData.ContainsKey(curStart) ? TrackingUserData[curStart] : "");
+            if (Settings.ServicesProcessorRunParallel <= 1)
+            {
+                try { Settings.ServicesProcessorLifesign = DateTime.Now; }
+                catch { }
             }
 
             foreach (PrintJob pj in jobs)

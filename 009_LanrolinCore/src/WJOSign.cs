@@ -296,9 +296,8 @@ namespace Lanrolin.Core
             Ctl.Log.LogMessage("Starting Digital Signing.", LogFile.MessageType.ProccessStep);
             // The original is kept as a ".UnSigned.Pdf" copy, and signing writes from that copy
             // back to the original name. This means a failed attempt never leaves the input
-            // half-signed. The extension is replaced whatever its case (the job file is "<job>.Pdf").
-            string unsigned = Path.ChangeExtension(filename, ".UnSigned.Pdf");
-            File.Copy(filename, unsigned, true);
+            // half-signed.
+            File.Copy(filename, Path.ChangeExtension(filename, ".UnSigned.Pdf"), true);
             // The signature is attempted GetRetries() + 1 times in total. With 2 retries there are
             // 3 attempts, with a delay before each one after the first.
             for (int i = 0; i <= DigitalSignature.GetRetries(); i++)
@@ -310,7 +309,7 @@ namespace Lanrolin.Core
                 }
                 try
                 {
-                    if (!DigitalSignature.Sign(Info, unsigned, filename))
+                    if (!DigitalSignature.Sign(Info, Path.ChangeExtension(filename, ".UnSigned.Pdf"), filename))
                         throw new LanrolinException("Digital Signing failed on file \"" + filename + "\".", LogFile.MessageType.DigitalSignature);
                 }
                 catch (LanrolinException error)

@@ -11,9 +11,7 @@ namespace EAGetMail
     public enum ServerProtocol
     {
         Pop3,
-        Imap4,
-        ExchangeEWS,
-        ExchangeWebDAV
+        Imap4
     }
 
     /// <summary>

@@ -37,12 +37,12 @@ namespace MSScriptControl
 
         public void ExecuteStatement(string Statement)
         {
-            Error.Clear();
+            Error.Set("", 0);
             try
             {
                 if (Language.Length > 0 && !Language.Equals("VBScript", StringComparison.OrdinalIgnoreCase))
                 {
-                    throw new VbError(445, "Language '" + Language + "' is not supported", 0, true);
+                    throw new VbError(445, "Language '" + Language + "' is not supported");
                 }
                 var parser = new Parser(Lexer.Lex(Statement ?? ""));
                 Program program = parser.ParseProgram();
@@ -50,14 +50,13 @@ namespace MSScriptControl
             }
             catch (VbError e)
             {
-                Error.Set(e.Number, e.Compile ? "Microsoft VBScript compilation error" : "Microsoft VBScript runtime error",
-                    e.Message, e.Line > 0 ? e.Line : engine.Line);
+                Error.Set(e.Message, e.Line > 0 ? e.Line : engine.Line);
                 throw new COMException(e.Message, unchecked((int)0x800A0000) | (e.Number & 0xFFFF));
             }
             catch (Exception e)
             {
                 // Not expected: an engine fault is still reported as a script error on the current line.
-                Error.Set(51, "Microsoft VBScript runtime error", e.Message, engine.Line);
+                Error.Set(e.Message, engine.Line);
                 throw new COMException(e.Message, e);
             }
         }
@@ -66,42 +65,26 @@ namespace MSScriptControl
     [ComVisible(true)]
     public class ScriptError
     {
-        public int Number { get; private set; }
-
-        public string Source { get; private set; } = "";
-
         public string Description { get; private set; } = "";
 
         public int Line { get; private set; }
 
-        public int Column { get; private set; }
-
-        public void Clear()
+        internal void Set(string description, int line)
         {
-            Set(0, "", "", 0);
-        }
-
-        internal void Set(int number, string source, string description, int line)
-        {
-            Number = number;
-            Source = source;
             Description = description;
             Line = line;
-            Column = 0;
         }
     }
 
     internal sealed class VbError : Exception
     {
         public readonly int Number;
-        public readonly bool Compile;
         public int Line;
 
-        public VbError(int number, string message, int line = 0, bool compile = false) : base(message)
+        public VbError(int number, string message, int line = 0) : base(message)
         {
             Number = number;
             Line = line;
-            Compile = compile;
         }
 
         public static VbError Named(int number, string message, string name) =>
@@ -121,9 +104,9 @@ namespace MSScriptControl
 
         public static VbError Overflow() => new VbError(6, "Overflow");
 
-        public static VbError NotSupported(string what, int line = 0) => new VbError(445, what + " is not supported", line, line > 0);
+        public static VbError NotSupported(string what, int line = 0) => new VbError(445, what + " is not supported", line);
 
-        public static VbError Syntax(string message, int line) => new VbError(1002, message, line, true);
+        public static VbError Syntax(string message, int line) => new VbError(1002, message, line);
     }
 
     /// <summary>The VBScript value Nothing (an object reference to nothing); Empty is null.</summary>

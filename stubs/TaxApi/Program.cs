@@ -1,17 +1,12 @@
 // Stand-in for the tax authority's invoice REST API ("openapi"/"ita-api" .../shaam/production/) that
-// 004_ixviRo/src/calveMex.cs calls: long-time OAuth (authorize, token, refresh, revoke), openaccess,
+// 004_ixviRo/src/calveMex.cs calls: long-time OAuth (authorize, token, refresh), openaccess,
 // minimum amount, emergency numbers, invoice approval (single, multi, emergency), donation reports,
 // invoice decisions, invoice details and confirmation-number search. State is kept in memory.
 //
-//   dotnet bin/TaxApi/TaxApi.dll --port 5099 [--data taxapi.json] [--client ID:SECRET[:REDIRECT_URI]]...
-//        [--user ID:VAT[,VAT...]]... [--minimum N] [--pool N] [--access-seconds N] [--refresh-seconds N]
+//   dotnet bin/TaxApi/TaxApi.dll --port 5099 [--client ID:SECRET[:REDIRECT_URI]]... [--user ID:VAT[,VAT...]]... [--minimum N]
 //
 // It listens on http://127.0.0.1:PORT/ and serves every endpoint under any base path, so an application's
 // BaseURL can be http://127.0.0.1:PORT/shaam/production/ (a doubled "/" is accepted).
-// The data file holds the same settings:
-//   {"minimumAmount":5000,"emergencyPoolSize":10,"accessTokenSeconds":3600,"refreshTokenSeconds":7776000,
-//    "clients":[{"id":"lanrolin","secret":"s3cret","redirectUri":"https://localhost:3333/auth"}],
-//    "users":[{"id":"alice","vats":[514000001,514000002]}]}
 // authorize picks the user from the query parameter "user" (or the only user); otherwise it lists the users.
 using System.Net;
 using System.Text;
@@ -61,25 +56,10 @@ namespace TaxApi
             string Next(ref int i) => i + 1 < args.Length ? args[++i] : throw new ArgumentException($"{args[i]} needs a value");
             for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--data")
-                {
-                    var fromFile = JsonSerializer.Deserialize<Config>(File.ReadAllText(Next(ref i)), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-                    fromFile.Port = config.Port;
-                    fromFile.Clients.AddRange(config.Clients);
-                    fromFile.Users.AddRange(config.Users);
-                    config = fromFile;
-                }
-            }
-            for (int i = 0; i < args.Length; i++)
-            {
                 switch (args[i])
                 {
-                    case "--data": Next(ref i); break;
                     case "--port": config.Port = int.Parse(Next(ref i)); break;
                     case "--minimum": config.MinimumAmount = int.Parse(Next(ref i)); break;
-                    case "--pool": config.EmergencyPoolSize = int.Parse(Next(ref i)); break;
-                    case "--access-seconds": config.AccessTokenSeconds = int.Parse(Next(ref i)); break;
-                    case "--refresh-seconds": config.RefreshTokenSeconds = int.Parse(Next(ref i)); break;
                     case "--client":
                         var c = Next(ref i).Split(':', 3);
                         config.Clients.Add(new ClientInfo { Id = c[0], Secret = c.Length > 1 ? c[1] : "", RedirectUri = c.Length > 2 ? c[2] : null });
@@ -103,7 +83,6 @@ namespace TaxApi
         public string Scope;
         public DateTime ConsentedOn;
         public DateTime RefreshExpires;
-        public bool Revoked;
     }
 
     class AuthCode
@@ -120,7 +99,6 @@ namespace TaxApi
     {
         public Grant Grant;
         public DateTime Expires;
-        public bool Revoked;
     }
 
     class RefreshToken
@@ -159,7 +137,7 @@ namespace TaxApi
     {
         static readonly string[] Endpoints =
         {
-            "longtimetoken/oauth2/authorize", "longtimetoken/oauth2/token", "longtimetoken/oauth2/revoke", "openaccess",
+            "longtimetoken/oauth2/authorize", "longtimetoken/oauth2/token", "openaccess",
             "general-information/v1/MinimumAmount", "emergency-invoices/v1/ConfirmationNumbers", "emergency-invoices/v1/Approval",
             "Invoices/v2/Approval", "Multi-invoices/v2/MultiApproval", "Donations/v1/Report",
             "InvoiceDecisionApi/v1/Cancel", "InvoiceDecisionApi/v1/Continue", "InvoiceDecisionApi/v1/FurtherObjection",
@@ -205,7 +183,6 @@ namespace TaxApi
             {
                 case "longtimetoken/oauth2/authorize": await Authorize(ctx); return;
                 case "longtimetoken/oauth2/token": await Token(ctx); return;
-                case "longtimetoken/oauth2/revoke": await Revoke(ctx); return;
                 case "openaccess": await Reply(ctx, 200, new { Status = 200, Message = "OK" }); return;
             }
 
@@ -351,7 +328,7 @@ namespace TaxApi
                         grant = new Grant { Client = client, User = code.User, Scope = form["scope"], ConsentedOn = now, RefreshExpires = now.AddSeconds(config.RefreshTokenSeconds) };
                         break;
                     case "refresh_token":
-                        if (!refreshTokens.TryGetValue((string)form["refresh_token"] ?? "", out var refresh) || refresh.Used || refresh.Grant.Revoked
+                        if (!refreshTokens.TryGetValue((string)form["refresh_token"] ?? "", out var refresh) || refresh.Used
                             || refresh.Grant.Client != client || refresh.Grant.RefreshExpires < DateTime.UtcNow)
                         {
                             grant = null;
@@ -391,27 +368,6 @@ namespace TaxApi
             });
         }
 
-        /// <summary>RFC 7009: revoking a refresh token ends its whole consent; an access token ends alone.</summary>
-        async Task Revoke(HttpContext ctx)
-        {
-            var form = ctx.Request.HasFormContentType ? await ctx.Request.ReadFormAsync() : FormCollection.Empty;
-            var client = ClientFrom(ctx, form);
-            if (client == null)
-            {
-                await Reply(ctx, 401, new { error = "invalid_client" });
-                return;
-            }
-            string token = form["token"];
-            lock (sync)
-            {
-                if (token != null && refreshTokens.TryGetValue(token, out var refresh) && refresh.Grant.Client == client)
-                    refresh.Grant.Revoked = true;
-                else if (token != null && accessTokens.TryGetValue(token, out var access) && access.Grant.Client == client)
-                    access.Revoked = true;
-            }
-            ctx.Response.StatusCode = 200;
-        }
-
         UserInfo Authenticate(HttpContext ctx)
         {
             string header = ctx.Request.Headers.Authorization;
@@ -419,7 +375,7 @@ namespace TaxApi
                 return null;
             lock (sync)
             {
-                return accessTokens.TryGetValue(header.Substring(7).Trim(), out var t) && !t.Revoked && !t.Grant.Revoked && t.Expires > DateTime.UtcNow
+                return accessTokens.TryGetValue(header.Substring(7).Trim(), out var t) && t.Expires > DateTime.UtcNow
                     ? t.Grant.User : null;
             }
         }

@@ -8,8 +8,7 @@
  *   Tokens are separated by blanks; double quotes group a token (paths with blanks). Backslashes are
  *   plain characters. Unquoted tokens starting with '-' are options; exactly two other tokens must
  *   follow: the input file and the output PDF.
- *   Options: -paper=a4 | -paper=letter (page size of the PCL output; default a4). Other options
- *   are accepted and ignored.
+ *   Options are accepted and ignored.
  * PS is converted by Debian's Ghostscript (gs from PATH, pdfwrite device, -dSAFER).
  * PCL gets a plain stand-in: a PDF holding the job's printable text in Helvetica, one page per form
  * feed (PCL control sequences, PJL lines and HP-GL/2 blocks are skipped; PCL XL is not read).
@@ -36,7 +35,6 @@ typedef struct
 {
     char *input;
     char *output;
-    int letter;
 } Args;
 
 /* ---- command line ---- */
@@ -79,10 +77,6 @@ static int parse_args(const char *cmd, Args *a)
         tok[n] = 0;
         if (!any_quote && tok[0] == '-')
         {
-            if (strcmp(tok, "-paper=letter") == 0)
-                a->letter = 1;
-            else if (strcmp(tok, "-paper=a4") == 0)
-                a->letter = 0;
             free(tok);
             continue;
         }
@@ -327,9 +321,9 @@ static void read_pcl(const unsigned char *s, size_t n, Job *j)
     }
 }
 
-static int write_pdf(const char *path, const Buf *text, int letter)
+static int write_pdf(const char *path, const Buf *text)
 {
-    double width = letter ? 612 : 595, height = letter ? 792 : 842;
+    double width = 595, height = 842;
     const double margin = 36, size = 10, leading = 12;
     int max_lines = (int)((height - 2 * margin) / leading);
 
@@ -486,7 +480,7 @@ unsigned int VeryPDFPCLConverter(const char *cmdline)
 
     Job job = { 0 };
     read_pcl((const unsigned char *)(data.p ? data.p : ""), data.n, &job);
-    rc = write_pdf(a.output, &job.text, a.letter) ? OK : ERR_OUTPUT;
+    rc = write_pdf(a.output, &job.text) ? OK : ERR_OUTPUT;
     free(job.text.p);
     free(data.p);
     free_args(&a);

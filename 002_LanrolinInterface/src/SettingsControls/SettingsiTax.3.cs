@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Lanrolin.Core;
 using Lanrolin.Core.Helpers;
+using Lanrolin.Core.Interfaces;
 
 namespace Lanrolin.Interface.SettingsControls
 {

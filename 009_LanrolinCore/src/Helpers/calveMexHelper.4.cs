@@ -1,3 +1,4 @@
+using ExpertMultimedia;
 using ixviRo;
 using ixviRo.DTOs;
 using System;
@@ -7,6 +8,9 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Lanrolin.Core.Helpers;
+using Lanrolin.Core.calveMexUsers;
+using Lanrolin.Core.Linq;
+using Lanrolin.Core.Reports;
 
 namespace Lanrolin.Core.Helpers {
     public static partial class calveMexHelper {

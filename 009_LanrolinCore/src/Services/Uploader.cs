@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Timers;
 using Lanrolin.Core.Helpers;
+using Lanrolin.Core.Models;
+using WJODocCycle;
 using static Lanrolin.Core.WJODocCycle;
 
 namespace Lanrolin.Core.Services

@@ -261,9 +261,10 @@ namespace Lanrolin.Tests.CalveMex
             Assert.Equal("alice", error.UserID);
             Assert.Equal(App, error.ApplicationName);
 
-            // A revoked consent: the refresh is refused, the token dropped, the allocation refused.
-            SignIn("alice");
-            server.RevokeAsync(GetUser("alice", App).Token.RefreshToken).Wait();
+            // A consent the authority no longer knows: the refresh is refused, the token dropped, the allocation refused.
+            calveMexUser user = GetUser("alice", App);
+            user.Token = new calveMexToken(new ixviRo.Token("not-a-token", DateTime.Now.AddHours(1), "nor-this", DateTime.Now.AddDays(1)));
+            UpsertUser(user);
             Assert.Equal(1004, GetAllocation("alice", App, Invoice("N-2")).Status);
             Assert.Null(GetUser("alice", App).Token);
             Assert.Throws<Lanrolin.Core.calveMexAuthenticationRequired>(() => GetInvoiceDetails("alice", App, "123456789", 513999999, 514000001, null));

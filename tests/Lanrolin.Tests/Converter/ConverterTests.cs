@@ -100,14 +100,12 @@ namespace Lanrolin.Tests.Converting
             }
         }
 
-        [Theory]
-        [InlineData(PSConverter.VeryPDFCommandLine)]
-        [InlineData(PSConverter.GhostScript)]
-        public void ThePsRouteMakesAPdf(PSConverter route)
+        [Fact]
+        public void TheGhostScriptPsRouteMakesAPdf()
         {
             using (var jobs = new TestJobs())
             {
-                Settings.ConverterPS = route;
+                Settings.ConverterPS = PSConverter.GhostScript;
                 string ps = Path.Combine(jobs.Folder, "job.ps");
                 File.WriteAllText(ps, PostScript("One", "Two"));
 

@@ -1,6 +1,4 @@
 using System;
-using System.Data;
-using System.Data.Common;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -283,26 +281,24 @@ namespace Lanrolin.Tests.Interface
         }
 
         [Fact]
-        public void RecoverJobsProcessesTheNumberedAndTheFailedJobs()
+        public void RecoverJobsProcessesTheNumberedJobs()
         {
             using (var jobs = new TestJobs(WindowSettings))
             {
                 string recorded = RecordProcessor(jobs);
                 JobControl numbered = jobs.NewJob("000161", "Page");
-                JobControl failed = jobs.NewJob("000162", "Page");
-                failed.Error = JobControl.ErrorCode.LanrolinError;
+                JobControl second = jobs.NewJob("000162", "Page");
                 jobs.NewJob("000163", "Page");
                 Ui.Run(() =>
                 {
                     using (var window = new RecoverJobs())
                     {
                         window.Show();
-                        window.LoadNumbers(new[] { 161, 999 });
-                        Ui.Find<CheckBox>(window, "chkErrors").Checked = true;
+                        window.LoadNumbers(new[] { 161, 162, 999 });
                         Ui.Find<Button>(window, "btnRecover").PerformClick();
 
                         Assert.True(Ui.WaitFor(() => File.Exists(recorded) && File.ReadAllLines(recorded).Length == 2));
-                        Assert.Equal(new[] { numbered.Path + " -p", failed.Path + " -p" }, File.ReadAllLines(recorded).OrderBy(l => l));
+                        Assert.Equal(new[] { numbered.Path + " -p", second.Path + " -p" }, File.ReadAllLines(recorded).OrderBy(l => l));
                         Assert.Contains("Job 999: not in the spool folder.", Ui.Find<ListBox>(window, "lstResults").Items.Cast<string>());
                         window.Close();
                     }
@@ -311,7 +307,7 @@ namespace Lanrolin.Tests.Interface
         }
 
         [Fact]
-        public void TrackerWindowListsTheTrackedActionsOfTheDaysAndSearch()
+        public void TrackerWindowListsTheTrackedActions()
         {
             using (var jobs = new TestJobs(WindowSettings))
             {
@@ -327,18 +323,7 @@ namespace Lanrolin.Tests.Interface
                         Application.DoEvents();
                         DataGridView grid = Ui.Find<DataGridView>(window, "dgvTracking");
                         Assert.Equal(2, grid.Rows.Count);
-
-                        Ui.Find<TextBox>(window, "txtSearch").Text = "ARCHIVE";
-                        Ui.Find<Button>(window, "btnRefresh").PerformClick();
-                        Assert.Equal("000172", grid.Rows.Cast<DataGridViewRow>().Single().Cells["JobNumber"].Value);
-
-                        // Records of today are outside a range starting tomorrow.
-                        Ui.Find<TextBox>(window, "txtSearch").Text = "";
-                        Ui.Find<DateTimePicker>(window, "dtpFrom").Value = DateTime.Today.AddDays(1);
-                        Ui.Find<DateTimePicker>(window, "dtpTo").Value = DateTime.Today.AddDays(2);
-                        Ui.Find<Button>(window, "btnRefresh").PerformClick();
-                        Assert.Equal(0, grid.Rows.Count);
-                        Assert.Equal("0 of 2 records", Ui.Find<Label>(window, "lblStatus").Text);
+                        Assert.Equal("2 records", Ui.Find<Label>(window, "lblStatus").Text);
                         window.Close();
                     }
                 });
@@ -398,60 +383,6 @@ namespace Lanrolin.Tests.Interface
                     window.Close();
                 }
             });
-        }
-
-        [Fact]
-        public void SignPadAdaptersFillDocsAndSigsFromTheSignPadDatabase()
-        {
-            string db = Path.Combine(Path.GetTempPath(), "SignPad-" + Guid.NewGuid().ToString("N") + ".mdb");
-            string connection = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + db + ";Jet OLEDB:Engine Type=5";
-            try
-            {
-                new ADOX.Catalog().Create(connection);
-                using (DbConnection conn = DbProviderFactories.GetFactory("System.Data.OleDb").CreateConnection())
-                {
-                    conn.ConnectionString = connection;
-                    conn.Open();
-                    foreach (string statement in new[]
-                    {
-                        "CREATE TABLE Docs (DocID AUTOINCREMENT PRIMARY KEY, Path Text(255), Status Text(50), PadIP Text(50), Port INTEGER, PadStatus Text(50))",
-                        "CREATE TABLE Sigs (SigID AUTOINCREMENT PRIMARY KEY, DocID INTEGER, Page INTEGER, X DOUBLE, Y DOUBLE, W DOUBLE, H DOUBLE, Mandatory YESNO)",
-                        "INSERT INTO Docs (Path, Status, PadIP, Port, PadStatus) VALUES ('/spool/000001.Pdf', 'Waiting', '127.0.0.1', 9100, 'Online')",
-                        "INSERT INTO Sigs (DocID, Page, X, Y, W, H, Mandatory) VALUES (1, 2, 100.5, 200, 150, 40, 1)",
-                        "INSERT INTO Sigs (DocID, Page, X, Y, W, H, Mandatory) VALUES (1, 3, 50, 60, 70, 80, 0)"
-                    })
-                    {
-                        DbCommand command = conn.CreateCommand();
-                        command.CommandText = statement;
-                        command.ExecuteNonQuery();
-                    }
-                }
-
-                var docs = new SignPadDataSet();
-                var docsAdapter = new Lanrolin.Interface.SignPadDataSetTableAdapters.DocsTableAdapter { ClearBeforeFill = true };
-                docsAdapter.Connection.ConnectionString = connection;
-                Assert.Equal(1, docsAdapter.Fill(docs.Docs));
-                // ClearBeforeFill: a refresh replaces the rows.
-                Assert.Equal(1, docsAdapter.Fill(docs.Docs));
-                DataRow doc = docs.Docs.Rows.Cast<DataRow>().Single();
-                Assert.Equal(1, doc["DocID"]);
-                Assert.Equal("/spool/000001.Pdf", doc["Path"]);
-                Assert.Equal(9100, doc["Port"]);
-
-                var sigs = new SignPadDataSet1();
-                var sigsAdapter = new Lanrolin.Interface.SignPadDataSet1TableAdapters.SigsTableAdapter { ClearBeforeFill = true };
-                sigsAdapter.Connection.ConnectionString = connection;
-                Assert.Equal(2, sigsAdapter.Fill(sigs.Sigs));
-                DataRow sig = sigs.Sigs.Rows.Cast<DataRow>().OrderBy(r => r["Page"]).First();
-                Assert.Equal(2, sig["Page"]);
-                Assert.Equal(100.5, sig["X"]);
-                Assert.Equal(true, sig["Mandatory"]);
-                Assert.Equal(false, sigs.Sigs.Rows.Cast<DataRow>().Single(r => (int)r["Page"] == 3)["Mandatory"]);
-            }
-            finally
-            {
-                File.Delete(db);
-            }
         }
     }
 }

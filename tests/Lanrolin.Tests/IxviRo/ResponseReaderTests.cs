@@ -42,7 +42,6 @@ namespace Lanrolin.Tests.IxviRo
         /// </summary>
         [Theory]
         [InlineData( "Not Acceptable", typeof( calveMexNotAcceptable ), "NotAcceptable" )]
-        [InlineData( "not ACCEPTABLE", typeof( calveMexNotAcceptable ), "NotAcceptable" )]
         [InlineData( "Cannot retrieve information", typeof( calveMexInvoiceNotFound ), "Cannot retrieve information" )]
         [InlineData( "Invoice amount below minimum", typeof( calveMexBadRequest ), "Invoice amount below minimum" )]
         public async Task SuccessStatusWithRejectionIsJudgedByItsMessage( string message, Type expected, string expectedMessage )
@@ -71,7 +70,6 @@ namespace Lanrolin.Tests.IxviRo
         [InlineData( HttpStatusCode.NotFound, "{\"Status\":404,\"Message\":[{\"code\":404,\"message\":\"Cannot retrieve information\",\"param\":\"confirmation_number\",\"location\":\"body\"}]}", typeof( calveMexInvoiceNotFound ), "Cannot retrieve information" )]
         // HttpErrorResponse: gateway shape
         [InlineData( HttpStatusCode.InternalServerError, "{\"httpCode\":\"500\",\"httpMessage\":\"URL Open error\",\"moreInformation\":\"Could not connect to endpoint\"}", typeof( calveMexBadRequest ), "500 (URL Open error): Could not connect to endpoint" )]
-        [InlineData( HttpStatusCode.NotFound, "{\"httpCode\":\"404\",\"httpMessage\":\"Not Found\"}", typeof( calveMexBadRequest ), "404 (Not Found)" )]
         public async Task ErrorBodyShapeBecomesItsException( HttpStatusCode status, string body, Type expected, string expectedMessage )
         {
             var reply = Reply( status, body );

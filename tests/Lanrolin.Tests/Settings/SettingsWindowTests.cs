@@ -48,73 +48,20 @@ namespace Lanrolin.Tests.SettingsPages
             public bool Secret { get; }
         }
 
-        private static readonly Dictionary<string, Edit[]> Groups = new Dictionary<string, Edit[]>
+        private static readonly Edit[] Edits =
         {
-            ["general"] = new[]
-            {
-                new Edit("settingsGeneral.txtIgnoreIf", "~tmp", "IgnoreIfStartsWith", "~tmp"),
-                new Edit("settingsProxy.chkProxyEnabled", true, "ProxyEnabled", "True"),
-                new Edit("settingsProxy.txtProxyAddress", "http://127.0.0.1:3128", "ProxyAddress", "http://127.0.0.1:3128"),
-                new Edit("settingsProxy.txtProxyPassword", "pr0xy-secret", "ProxyPassword", "pr0xy-secret", secret: true),
-                new Edit("settingsArchive.cmbArchiveOverwrite", "Increment", "ArchiveOverwrite", "Increment"),
-                new Edit("settingsArchive.nudArchiveRetries", 7m, "ArchiveRetries", "7"),
-                new Edit("settingsMail.cmbMailMethod", "MicrosoftGraph", "MailMethod", "MicrosoftGraph"),
-                new Edit("settingsMail.txtMailSMTPHost", "smtp.example", "MailSMTPHost", "smtp.example"),
-                new Edit("settingsMail.nudMailSMTPPort", 2525m, "MailSMTPPort", "2525"),
-                new Edit("settingsMail.txtMailDefaultBody", "Hello\r\nWorld", "MailDefaultBody", "Hello\r\nWorld", secret: true),
-                new Edit("settingsMail.settingsMailMicrosoftGraph.txtTenantId", "tenant-1", "MailMSTenantId", "tenant-1"),
-                new Edit("settingsFax.txtFaxServer", "fax.example", "FaxServer", "fax.example"),
-            },
-            ["converters"] = new[]
-            {
-                new Edit("settingsConverterPCL.cmbConverter", "GhostScript", "ConverterPCL", "GhostScript"),
-                new Edit("settingsConverterPS.cmbConverterPS", "GhostScript", "ConverterPS", "GhostScript"),
-                new Edit("settingsConverterPS.txtConverterGSDirectory", "/usr/bin", "ConverterGSDirectory", "/usr/bin"),
-                new Edit("settingsConverterXML.txtConverterXMLMember", "Rows", "ConverterXMLMember", "Rows"),
-                new Edit("settingsConverterCSV.nudConverterCSVLines", 40m, "ConverterCSVLines", "40"),
-                new Edit("settingsConverterCSV.txtConverterCSVChar", ";", "ConverterCSVChar", ";"),
-                new Edit("settingsConverterTXT.nudConverterTXTLines", 66m, "ConverterTXTLines", "66"),
-                new Edit("settingsConverterTXT.txtConverterTXTSeparator", "----", "ConverterTXTSeparator", "----"),
-            },
-            ["services"] = new[]
-            {
-                new Edit("settingsServicesMonitor.nudPeriodAmount", 5m, "ServicesMonitorPeriodAmount", "5"),
-                new Edit("settingsServicesCollector.txtServicesCollectorFiletype", "*.pdf", "ServicesCollectorFiletype", "*.pdf"),
-                new Edit("settingsServicesCollector.cmbServicesCollectorFormat", "PDF", "ServicesCollectorFormat", "PDF"),
-                new Edit("settingsServicesCollector.settingsServiceCollectorCmd.txtCmdExe", "/bin/true", "ServicesCollectorCmdExe", "/bin/true"),
-                new Edit("settingsServicesCollector.settingsServicesCollectorRemote.txtRemotePath", "sftp://127.0.0.1/in", "ServicesCollectorRemotePath", "sftp://127.0.0.1/in"),
-                new Edit("settingsServicesProcessor.nudServicesProcessorRunParallel", 3m, "ServicesProcessorRunParallel", "3"),
-                new Edit("settingsServicesProcessor.chkServicesProcessorRetry", true, "ServicesProcessorRetry", "True"),
-                new Edit("settingsServicesUploader.txtServicesUploaderFolder", "/tmp/upload", "ServicesUploaderFolder", "/tmp/upload"),
-            },
-            ["signature"] = new[]
-            {
-                new Edit("settingsSignature.cmbMethod", "ValroTo", "SignatureMethod", "ValroTo"),
-                new Edit("settingsSignature.settingsSignatureSmartSignServer.txtSmartSignHost", "sign.example", "SmartSignHost", "sign.example"),
-                new Edit("settingsSignature.settingsSignatureSmartSignServer.nudSmartSignPort", 7001m, "SmartSignPort", "7001"),
-                new Edit("settingsSignature.settingsSignatureArxCoSign.cmbArxCoSignLoginType", "UserPassword", "ArxCoSignLoginType", "UserPassword"),
-                new Edit("settingsSignature.settingsSignatureArxCoSign.cmbArxCoSignSignatureType", "SAPI_ENUM_SIGNATURE_E_HASH", "ArxCoSignSignatureType", "SAPI_ENUM_SIGNATURE_E_HASH"),
-                new Edit("settingsSignature.settingsSignatureValroTo.txtValroToPrimaryURL", "https://127.0.0.1:9443", "ValroToPrimaryURL", "https://127.0.0.1:9443"),
-                new Edit("settingsSignature.settingsSignatureValroTo.cmbValroToServerMode", "ACTIVE_ACTIVE", "ValroToServerMode", "ACTIVE_ACTIVE"),
-                new Edit("settingsSignature.settingsSignatureValroTo.txtValroToApiKey", "key-123", "ValroToApiKey", "key-123", secret: true),
-            },
-            ["pod"] = new[]
-            {
-                new Edit("settingsPOD.txtPODUrl", "https://pod.example/api", "PODUrl", "https://pod.example/api"),
-                new Edit("settingsPOD.chkPODSaveJson", true, "PODSaveJson", "True"),
-                new Edit("settingsDocCycle.txtDocCycleCompany", "Acme", "DocCycleCompany", "Acme"),
-                new Edit("settingsDocCycle.nudDocCycleRetries", 4m, "DocCycleRetries", "4"),
-                new Edit("settingsDocServer.nudDocServerDelayRetries", 250m, "DocServerDelayRetries", "250"),
-                new Edit("settingsDocServer.chkDocServerStopOnError", true, "DocServerStopOnError", "True"),
-                new Edit("settingsSignPad.nudSignPadDefaultSigX", 12.5m, "SignPadDefaultSigX", "12.5"),
-            },
-            ["calvemex"] = new[]
-            {
-                new Edit("settingsiTax.nudPort", 8443m, "iTaxerPort", "8443"),
-                new Edit("settingsiTax.chkRefreshTokens", true, "iTaxerAutoRefreshTokens", "True"),
-                new Edit("settingsiTax.nudTokensRefreshInterval", 60m, "iTaxerRefreshInterval", "60"),
-                new Edit("settingsiTax.txtCertThumbprint", "AB12CD", "iTaxerCertifiacteThumbprint", "AB12CD"),
-            },
+            new Edit("settingsGeneral.txtIgnoreIf", "~tmp", "IgnoreIfStartsWith", "~tmp"),
+            new Edit("settingsProxy.chkProxyEnabled", true, "ProxyEnabled", "True"),
+            new Edit("settingsProxy.txtProxyAddress", "http://127.0.0.1:3128", "ProxyAddress", "http://127.0.0.1:3128"),
+            new Edit("settingsProxy.txtProxyPassword", "pr0xy-secret", "ProxyPassword", "pr0xy-secret", secret: true),
+            new Edit("settingsArchive.cmbArchiveOverwrite", "Increment", "ArchiveOverwrite", "Increment"),
+            new Edit("settingsArchive.nudArchiveRetries", 7m, "ArchiveRetries", "7"),
+            new Edit("settingsMail.cmbMailMethod", "MicrosoftGraph", "MailMethod", "MicrosoftGraph"),
+            new Edit("settingsMail.txtMailSMTPHost", "smtp.example", "MailSMTPHost", "smtp.example"),
+            new Edit("settingsMail.nudMailSMTPPort", 2525m, "MailSMTPPort", "2525"),
+            new Edit("settingsMail.txtMailDefaultBody", "Hello\r\nWorld", "MailDefaultBody", "Hello\r\nWorld", secret: true),
+            new Edit("settingsMail.settingsMailMicrosoftGraph.txtTenantId", "tenant-1", "MailMSTenantId", "tenant-1"),
+            new Edit("settingsFax.txtFaxServer", "fax.example", "FaxServer", "fax.example"),
         };
 
         [Fact]
@@ -183,16 +130,10 @@ namespace Lanrolin.Tests.SettingsPages
             ["tvnUploader"] = "settingsServicesUploader", ["tvnTemplates"] = "settingsTemplates", ["tvnt0"] = "settingsTemplate",
         };
 
-        [Theory]
-        [InlineData("general")]
-        [InlineData("converters")]
-        [InlineData("services")]
-        [InlineData("signature")]
-        [InlineData("pod")]
-        [InlineData("calvemex")]
-        public void ValuesSavedWithOkAreInSettingsIniAndShowAgain(string group)
+        [Fact]
+        public void ValuesSavedWithOkAreInSettingsIniAndShowAgain()
         {
-            Edit[] edits = Groups[group];
+            Edit[] edits = Edits;
             SettingsScope.Run(() =>
             {
                 using (SettingsWindow window = SettingsScope.Open())

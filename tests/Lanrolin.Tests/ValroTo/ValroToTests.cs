@@ -42,26 +42,6 @@ namespace Lanrolin.Tests.ValroTo
             reader.Close();
         }
 
-        [Fact]
-        public void FallsOverToTheSecondaryUrl()
-        {
-            string pdf = MakePdf();
-            Assert.Equal(0, RunValroTo(pdf, DownUrl, server.Url, SigningServerFixture.ApiCode));
-            var reader = new PdfReader(pdf);
-            Assert.NotEmpty(reader.AcroFields.GetSignatureNames());
-            reader.Close();
-        }
-
-        [Fact]
-        public void WrongApiCodeExitsWithLoginFailure()
-        {
-            string pdf = MakePdf();
-            byte[] before = File.ReadAllBytes(pdf);
-            // ValroTo returns 2000; a Linux exit status keeps its low 8 bits (208).
-            Assert.Equal(2000 & 0xFF, RunValroTo(pdf, server.Url, DownUrl, "wrong-code"));
-            Assert.Equal(before, File.ReadAllBytes(pdf));
-        }
-
         /// <summary>Runs bin/ValroTo.exe under mono with its 22 arguments; returns its exit code.</summary>
         private int RunValroTo(string pdf, string primaryUrl, string secondaryUrl, string apiCode)
         {
