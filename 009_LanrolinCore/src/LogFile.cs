@@ -163,7 +163,7 @@ namespace Lanrolin.Core
         public void ShowLog()
         {
             if (File.Exists(path))
-                Process.Start(path);
+                Process.Start("explorer.exe", "\"" + path + "\"");
         }
     }
 }
