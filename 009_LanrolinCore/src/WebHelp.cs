@@ -26,7 +26,7 @@ namespace Lanrolin.Core
             string folder = Path.Combine(Settings.LanrolinDirectory, "Help");
             string page = Path.Combine(folder, topic + ".html");
             if (!File.Exists(page)) page = Path.Combine(folder, "index.html");
-            Process.Start(page);
+            Process.Start("explorer.exe", "\"" + page + "\"");
         }
     }
 }
