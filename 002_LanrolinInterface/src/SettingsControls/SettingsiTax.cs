@@ -157,6 +157,7 @@ namespace Lanrolin.Interface.SettingsControls
             calveMexHelper.UseVatAmountForPCN874 = chkUseVatAmountPCN.Checked;
             calveMexHelper.MultiApproval = chkBulkEnabled.Checked;
             calveMexHelper.MultiApprovalThreshold = (int)nudBulkThreshold.Value;
+            calveMexHelper.SetMinimumSum((int)nudMinSum.Value);
 
             // Pushes a field still being edited into its entry.
             applicationsBindingSource.EndEdit();

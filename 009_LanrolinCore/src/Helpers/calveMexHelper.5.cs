@@ -533,6 +533,14 @@ namespace Lanrolin.Core.Helpers
         }
 
         /// <summary>
+        /// Stores the minimum sum where MinimumSumsFile.MinimumSum puts it.
+        /// </summary>
+        public static void SetMinimumSum(int sum)
+        {
+            MinimumSumsFile.MinimumSum = sum;
+        }
+
+        /// <summary>
         /// An invoice needs a confirmation number when it charges VAT, its sum before VAT reaches the
         /// minimum sum, and its counterpart has a VAT number.
         /// </summary>

@@ -277,6 +277,39 @@ namespace Lanrolin.Tests.SettingsPages
         }
 
         /// <summary>
+        /// The minimum invoice sum of the calveMex page goes to calveMexMinimumSums.ini beside the
+        /// programs on OK (the file is put back afterwards) and shows again on reopening.
+        /// </summary>
+        [Fact]
+        public void CalveMexMinimumSumIsSavedAndShowsAgain()
+        {
+            string file = Path.Combine(TestJobs.BinFolder, "calveMexMinimumSums.ini");
+            calveMexHelper.GetMinimumSum();
+            string saved = File.ReadAllText(file);
+            try
+            {
+                SettingsScope.Run(() =>
+                {
+                    using (SettingsWindow window = SettingsScope.Open())
+                    {
+                        SettingsScope.SetValue(SettingsScope.Get<Control>(window, "settingsiTax.nudMinSum"), 16234m);
+                        SettingsScope.Ok(window);
+                    }
+                    Assert.Equal(16234, calveMexHelper.GetMinimumSum());
+
+                    using (SettingsWindow window = SettingsScope.Open())
+                    {
+                        Assert.Equal(16234m, SettingsScope.GetValue(SettingsScope.Get<Control>(window, "settingsiTax.nudMinSum")));
+                    }
+                });
+            }
+            finally
+            {
+                File.WriteAllText(file, saved);
+            }
+        }
+
+        /// <summary>
         /// Types into a calveMex page field as a user does: it gets the focus first, so leaving it
         /// writes the text into the bound entry.
         /// </summary>
