@@ -7,6 +7,7 @@ set -e
 list="$(dirname "$0")/../../bin/Printers.ini"
 dpkg -s cups >/dev/null 2>&1 || { apt-get update -qq; DEBIAN_FRONTEND=noninteractive apt-get install -y -qq cups >/dev/null; }
 pgrep -x cupsd >/dev/null || cupsd
+i=0; until lpstat -r 2>/dev/null | grep -q "scheduler is running" || [ $i -ge 50 ]; do i=$((i + 1)); sleep 0.2; done
 sed -n 's/^\[\(.*\)\]\r*$/\1/p' "$list" | while read -r printer; do
     lpadmin -p "$printer" -E -v file:/dev/null
 done
