@@ -5,7 +5,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Mail;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceProcess;
 using System.Windows.Forms;
@@ -484,34 +483,13 @@ namespace Lanrolin.Interface.SettingsControls
         }
 
         /// <summary>
-        /// Sends a plain message with the saved mail settings.
+        /// Sends a message with the saved mail settings.
         /// </summary>
         private bool TestEmail(string to, string subject, string body)
         {
             try
             {
-                MailClient.MailClientInfo info = new MailClient.MailClientInfo
-                {
-                    Method = Core.Settings.MailMethod,
-                    SMTPHost = Core.Settings.MailSMTPHost,
-                    SMTPPort = Core.Settings.MailSMTPPort,
-                    SMTPSSL = Core.Settings.MailSMTPSSL,
-                    SMTPAuthentication = Core.Settings.MailSMTPAuthentication,
-                    SMTPUsername = Core.Settings.MailSMTPUsername,
-                    SMTPPassword = Core.Settings.MailSMTPPassword,
-                    SMTPTimeout = Core.Settings.MailSMTPTimeout,
-                    MSTenantId = Core.Settings.MailMSTenantId,
-                    MSClientId = Core.Settings.MailMSClientId,
-                    UseClientId = Core.Settings.MailMSUseClientId,
-                    GraphClientSecret = Core.Settings.MailGraphClientSecret,
-                    GraphCertificate = (Core.Settings.MailGraphCertificateType, Core.Settings.MailGraphCertifiacteStoreLocation, Core.Settings.MailGraphCertifiacteStoreName,
-                        Core.Settings.MailGraphCertifiacteThumbprint, Core.Settings.MailGraphCertifiacteFile, Core.Settings.MailGraphCertifiacteFilePass)
-                };
-                string from = string.IsNullOrWhiteSpace(Core.Settings.MailDefaultFrom) ? WJOMail.DefaultFrom : Core.Settings.MailDefaultFrom;
-                using (MailMessage message = new MailMessage(from, to, subject, body))
-                {
-                    MailClient.Send(info, message);
-                }
+                Mailer.SendMail(to, subject, body);
                 return true;
             }
             catch (Exception)
