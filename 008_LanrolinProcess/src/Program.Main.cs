@@ -9,8 +9,10 @@ namespace Lanrolin.Process
     internal partial class Program
     {
         /// <summary>
-        /// Processes one spooled job: Lanrolin.Process.Exe "&lt;control file&gt;" [-p]. The exit code is
-        /// 0 whenever the job was handled, failed or not; the job's Error tells how it ended.
+        /// Processes one spooled job: Lanrolin.Process.Exe "&lt;control file&gt;" [-p]. With -p the job's
+        /// actions are performed; without it the control file's Act decides, and a job without Act=1 is
+        /// a test run. The exit code is 0 whenever the job was handled, failed or not; the job's Error
+        /// tells how it ended.
         /// </summary>
         static int Main(string[] args)
         {
@@ -31,6 +33,8 @@ namespace Lanrolin.Process
             }
             // Written at once: the Processor starts every control file whose Error is still empty.
             ctl.Error = JobControl.ErrorCode.NoError;
+            if (Array.IndexOf(args, "-p") > 0)
+                ctl.Act = true;
             TryRenameLogFile(ctl.Log.Path, 5);
 
             WJOiTax calveMex = null;

@@ -97,11 +97,12 @@ namespace Lanrolin.Tests
         }
 
         /// <summary>
-        /// Runs Lanrolin.Process.Exe on a control file as the Processor does, and returns its exit code.
+        /// Runs Lanrolin.Process.Exe on a control file as the Processor does (or with other switches), and
+        /// returns its exit code.
         /// </summary>
-        public static int RunProcess(JobControl job)
+        public static int RunProcess(JobControl job, string switches = " -p")
         {
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(BinFolder, "Lanrolin.Process.Exe") + "\" \"" + job.Path + "\" -p") { UseShellExecute = false };
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(BinFolder, "Lanrolin.Process.Exe") + "\" \"" + job.Path + "\"" + switches) { UseShellExecute = false };
             using (var process = System.Diagnostics.Process.Start(start))
             {
                 process.WaitForExit(120000);

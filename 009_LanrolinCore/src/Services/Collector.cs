@@ -392,7 +392,7 @@ namespace Lanrolin.Core.Services
                 Process p = new Process();
                 // The processor is started only after the input has left the input folder, so the
                 // next scan cannot pick the same file up again.
-                p.StartInfo.Arguments = "\"" + filename + "\"";
+                p.StartInfo.Arguments = "\"" + filename + "\" -p";
                 p.StartInfo.CreateNoWindow = true;
                 p.StartInfo.FileName = Settings.ProcessPath;
                 p.Start();

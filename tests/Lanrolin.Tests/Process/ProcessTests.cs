@@ -33,6 +33,29 @@ namespace Lanrolin.Tests.Processing
         }
 
         [Fact]
+        public void PerformsTheActionsOnlyWhenStartedWithP()
+        {
+            using (var jobs = new TestJobs())
+            {
+                string archive = Path.Combine(jobs.Folder, "Archive");
+                File.AppendAllText(Statics.SettingsPath, "[Templates]\r\n1=" + jobs.NewTemplate("Any", "", "<start/><page/><finish/>", "archive") +
+                    "\r\n[Archive]\r\nDefaultPath=" + archive + "\r\n");
+                var test = jobs.NewJob("000010", "Test run");
+                var performed = jobs.NewJob("000011", "Performed");
+                test.Act = false;
+                performed.Act = false;
+
+                Assert.Equal(0, TestJobs.RunProcess(test, ""));
+                Assert.Equal(0, TestJobs.RunProcess(performed));
+
+                Assert.Contains(test.Log.GetMessages(), m => m.Info == "Test run: no action is performed.");
+                Assert.False(File.Exists(Path.Combine(archive, "000010.Pdf")));
+                Assert.True(performed.Act);
+                Assert.True(File.Exists(Path.Combine(archive, "000011.Pdf")));
+            }
+        }
+
+        [Fact]
         public void RecordsAScriptErrorAsLanrolinError()
         {
             using (var jobs = new TestJobs())

@@ -200,7 +200,7 @@ namespace Lanrolin.Tests.Services
                 var job = new IniFile(ctl);
                 Assert.Equal("invoice.pdf", job.ReadString("General", "Document"));
                 Assert.Equal("CollectorMail", job.ReadString("General", "SrcPrinterName"));
-                Assert.Equal(new[] { ctl }, scope.ProcessRuns().Single());
+                Assert.Equal(new[] { ctl, "-p" }, scope.ProcessRuns().Single());
 
                 // Only the matching attachment was saved, with its subject file and the message json.
                 string mail = Path.Combine(input, "Mail");

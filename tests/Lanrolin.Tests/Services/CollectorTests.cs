@@ -82,7 +82,7 @@ namespace Lanrolin.Tests.Services
 
                 var runs = scope.ProcessRuns();
                 Assert.Single(runs);
-                Assert.Equal(new[] { ctl }, runs[0]);
+                Assert.Equal(new[] { ctl, "-p" }, runs[0]);
                 Assert.True(Settings.ServicesCollectorLifesign > before);
             }
         }
