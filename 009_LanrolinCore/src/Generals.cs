@@ -72,7 +72,9 @@ namespace Lanrolin.Core.Generals
         public override void DownloadFile(string path, string localFile, bool overwrite)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(localFile)));
-            File.Copy(path, localFile, overwrite);
+            if (overwrite && File.Exists(localFile))
+                File.Delete(localFile);
+            File.Move(path, localFile);
         }
 
         public override IEnumerable<string> ListFiles(string path, string mask, bool recursive)
@@ -135,6 +137,7 @@ namespace Lanrolin.Core.Generals
             {
                 using (var stream = new FileStream(localFile, overwrite ? FileMode.Create : FileMode.CreateNew))
                     c.DownloadFile(path, stream);
+                c.DeleteFile(path);
                 return true;
             });
         }

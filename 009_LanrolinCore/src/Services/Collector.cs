@@ -595,7 +595,8 @@ namespace Lanrolin.Core.Services
                             if(Settings.ServicesCollectorDetailed)
                             this.log.LogMessage("downloading file " + file, LogFile.MessageType.ProccessStep);
                             // The destination keeps the remote folder layout under the remote
-                            // subfolder. Files that are already there are overwritten.
+                            // subfolder. Files that are already there are overwritten; a file
+                            // downloaded completely is removed from the remote side.
                             provider.DownloadFile(file, path, true);
                         }
                         catch (Exception ex)

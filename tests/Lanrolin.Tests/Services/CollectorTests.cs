@@ -120,5 +120,31 @@ namespace Lanrolin.Tests.Services
                 Assert.Single(scope.ProcessRuns());
             }
         }
+
+        [Fact]
+        public void RemoteFilesAreTakenSoEachBecomesOneJob()
+        {
+            using (var scope = new ServiceScope())
+            {
+                string remote = Path.Combine(scope.Dir, "Remote");
+                SetFolderIntake(scope, Path.Combine(scope.Dir, "In"));
+                Settings.ServicesCollectorSubfolders = true;
+                Settings.ServicesCollectorRemote = true;
+                Settings.ServicesCollectorRemoteMultiplier = 1;
+                Settings.ServicesCollectorRemotePath = remote;
+                Settings.ServicesCollectorRemoteSubdir = "Remote";
+                scope.UseProcessRecorder(0);
+                Directory.CreateDirectory(remote);
+                File.WriteAllBytes(Path.Combine(remote, "a.pdf"), ServiceScope.MakePdf("A"));
+                File.WriteAllBytes(Path.Combine(remote, "b.pdf"), ServiceScope.MakePdf("B"));
+
+                RunOneTick();
+                RunOneTick();
+
+                Assert.Equal(2, Settings.LastJobNumber);
+                Assert.Equal(2, scope.ProcessRuns().Count);
+                Assert.Empty(Directory.GetFiles(remote));
+            }
+        }
     }
 }
