@@ -392,7 +392,7 @@ namespace Lanrolin.Core.Services
                 Process p = new Process();
                 // The processor is started only after the input has left the input folder, so the
                 // next scan cannot pick the same file up again.
-                p.StartInfo.Arguments = "\"" + filename + "\"";
+                p.StartInfo.Arguments = "\"" + filename + "\" -p";
                 p.StartInfo.CreateNoWindow = true;
                 p.StartInfo.FileName = Settings.ProcessPath;
                 p.Start();
@@ -595,7 +595,8 @@ namespace Lanrolin.Core.Services
                             if(Settings.ServicesCollectorDetailed)
                             this.log.LogMessage("downloading file " + file, LogFile.MessageType.ProccessStep);
                             // The destination keeps the remote folder layout under the remote
-                            // subfolder. Files that are already there are overwritten.
+                            // subfolder. Files that are already there are overwritten; a file
+                            // downloaded completely is removed from the remote side.
                             provider.DownloadFile(file, path, true);
                         }
                         catch (Exception ex)

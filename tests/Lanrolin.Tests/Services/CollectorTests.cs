@@ -82,7 +82,7 @@ namespace Lanrolin.Tests.Services
 
                 var runs = scope.ProcessRuns();
                 Assert.Single(runs);
-                Assert.Equal(new[] { ctl }, runs[0]);
+                Assert.Equal(new[] { ctl, "-p" }, runs[0]);
                 Assert.True(Settings.ServicesCollectorLifesign > before);
             }
         }
@@ -118,6 +118,32 @@ namespace Lanrolin.Tests.Services
                 Assert.Equal("an earlier order", File.ReadAllText(Path.Combine(backup, "Branch", "order.PDF")));
                 Assert.True(File.Exists(Path.Combine(backup, "Branch", "order_00.PDF")));
                 Assert.Single(scope.ProcessRuns());
+            }
+        }
+
+        [Fact]
+        public void RemoteFilesAreTakenSoEachBecomesOneJob()
+        {
+            using (var scope = new ServiceScope())
+            {
+                string remote = Path.Combine(scope.Dir, "Remote");
+                SetFolderIntake(scope, Path.Combine(scope.Dir, "In"));
+                Settings.ServicesCollectorSubfolders = true;
+                Settings.ServicesCollectorRemote = true;
+                Settings.ServicesCollectorRemoteMultiplier = 1;
+                Settings.ServicesCollectorRemotePath = remote;
+                Settings.ServicesCollectorRemoteSubdir = "Remote";
+                scope.UseProcessRecorder(0);
+                Directory.CreateDirectory(remote);
+                File.WriteAllBytes(Path.Combine(remote, "a.pdf"), ServiceScope.MakePdf("A"));
+                File.WriteAllBytes(Path.Combine(remote, "b.pdf"), ServiceScope.MakePdf("B"));
+
+                RunOneTick();
+                RunOneTick();
+
+                Assert.Equal(2, Settings.LastJobNumber);
+                Assert.Equal(2, scope.ProcessRuns().Count);
+                Assert.Empty(Directory.GetFiles(remote));
             }
         }
     }
