@@ -1,6 +1,7 @@
 // Stand-in for the POD (print-on-demand) service (see Program.cs), as PODHelper calls it: log in, create documents
 // with metadata, supply dates and order numbers, add barcodes, delete, check paths and documents, find the folder of an
-// address, take an orders file (CSV) and assign each order to its folder, and search. Everything belongs to the
+// address, take an orders file (CSV) and assign each order to its folder, and search; and, as the documents puller
+// (stubs/SyletorMobile) calls it, list the documents not yet pulled and mark one pulled. Everything belongs to the
 // organization of the account that made it; every call after the login names the session's Server-Mode.
 using System.Globalization;
 using System.Text;
@@ -28,6 +29,7 @@ namespace WebServices
             public List<(string Barcode, int Quantity, string Comments)> Barcodes = new List<(string, int, string)>();
             public byte[] Data;
             public DateTime Created;
+            public bool Pulled;
         }
 
         private readonly Config config;
@@ -53,6 +55,8 @@ namespace WebServices
             Json.Route(api, "GET", "/folderPolygons/byAddress", c => Authorized(c, (a, body) => ByAddress(c, a)));
             Json.Route(api, "GET", "/document/search", c => Authorized(c, (a, body) => Search(c, a)));
             Json.Route(api, "GET", "/document/file", c => Authorized(c, (a, body) => File(c, a)));
+            Json.Route(api, "GET", "/document/waiting", c => Authorized(c, (a, body) => Waiting(c, a)));
+            Json.Route(api, "POST", "/document/pulled", c => Authorized(c, (a, body) => Pulled(c, a)));
             Json.Route(api, "POST", "/document/uploadOrdersExcel", UploadOrders);
         }
 
@@ -198,7 +202,7 @@ namespace WebServices
                 ["barcodes"] = barcodes,
                 ["is_reported"] = false,
                 ["is_closed"] = false,
-                ["is_pulled"] = false,
+                ["is_pulled"] = document.Pulled,
                 ["document_status"] = document.Barcodes.Count > 0 ? "ready" : "created",
                 ["document_type"] = "pdf",
                 ["size"] = document.Data.Length,
@@ -285,6 +289,25 @@ namespace WebServices
         {
             Document document = documents.FirstOrDefault(d => d.Organization == account.Company && d.Id == context.Request.Query["document_id"]);
             return document == null ? Message(404, "Document was not found.") : Results.File(document.Data, "application/pdf", document.FileName);
+        }
+
+        /// <summary>The organization's documents that are not pulled yet.</summary>
+        private IResult Waiting(HttpContext context, Account account)
+        {
+            var waiting = new JsonArray();
+            foreach (Document document in documents.Where(d => d.Organization == account.Company && !d.Pulled))
+                waiting.Add(Model(context, document));
+            return Json.Send(200, waiting);
+        }
+
+        /// <summary>Marks a document pulled, so that document/waiting no longer lists it.</summary>
+        private IResult Pulled(HttpContext context, Account account)
+        {
+            Document document = documents.FirstOrDefault(d => d.Organization == account.Company && d.Id == context.Request.Query["document_id"]);
+            if (document == null)
+                return Message(404, "Document was not found.");
+            document.Pulled = true;
+            return Json.Send(200, new JsonObject { ["message"] = "Document " + document.Id + " pulled." });
         }
 
         /// <summary>

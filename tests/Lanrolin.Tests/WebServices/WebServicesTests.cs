@@ -287,5 +287,42 @@ namespace Lanrolin.Tests.WebServices
                 Assert.Empty(server.PodDocuments("nowhere-" + job.JobNumber));
             }
         }
+
+        [Fact]
+        public void CollectorPodIntakeBringsEachSentDocumentInOnce()
+        {
+            using (var jobs = new TestJobs())
+            {
+                UseTemplate(jobs, "<start>POD.Filename = \"pull-north.pdf\"\r\nPOD.New 2\r\nPOD.Filename = \"pull-south.pdf\"</start><page/><finish/>", "pod");
+                server.Configure();
+                var job = jobs.NewJob("000050", "North sheet", "South sheet");
+                Assert.Equal(0, TestJobs.RunProcess(job));
+                Assert.True(job.Error == JobControl.ErrorCode.NoError, Log(job));
+                using (var scope = new Services.ServiceScope())
+                {
+                    Services.CollectorTests.SetFolderIntake(scope, Path.Combine(scope.Dir, "In"));
+                    Settings.ServicesCollectorSubfolders = true;
+                    Settings.ServicesCollectorPOD = true;
+                    Settings.ServicesCollectorPodMultiplier = 1;
+                    Settings.ServicesCollectorPODSubdir = "POD";
+                    Settings.ServicesCollectorPODUrl = server.BaseUrl + "/pod";
+                    Settings.ServicesCollectorPODUser = WebServicesServer.PodUser;
+                    Settings.ServicesCollectorPODPassword = WebServicesServer.PodPassword;
+                    Settings.ServicesCollectorPODOrganization = WebServicesServer.PodOrganization;
+                    scope.UseProcessRecorder(0);
+
+                    Services.CollectorTests.RunOneTick();
+                    Services.CollectorTests.RunOneTick();
+
+                    // Other tests' documents may come in too; each of these comes in once, as the document it was sent as.
+                    var collected = Directory.GetFiles(scope.Spool, "*.ctl").Select(c => new IniFile(c)).ToList();
+                    foreach (var (name, text) in new[] { ("pull-north.pdf", "North sheet"), ("pull-south.pdf", "South sheet") })
+                    {
+                        IniFile ctl = Assert.Single(collected, c => c.ReadString("General", "Document") == name);
+                        Assert.Contains(text, Assert.Single(PageTexts(File.ReadAllBytes(ctl.ReadString("General", "OrgFile")))));
+                    }
+                }
+            }
+        }
     }
 }
