@@ -80,7 +80,7 @@ namespace Lanrolin.Interface.SettingsControls
 
         private void btnPODTest_Click(object sender, EventArgs e)
         {
-            string assemblyPath = Path.Combine(Path.GetDirectoryName(Lanrolin.Core.Statics.SettingsPath), "Dlls", "SmadarMobileDocumentsPuller.exe");
+            string assemblyPath = Path.Combine(Path.GetDirectoryName(Lanrolin.Core.Statics.SettingsPath), "Dlls", "SyletorMobileDocumentsPuller.exe");
             // Every argument is quoted so values with spaces stay single arguments; the test uses
             // the boxes' current text, not the saved settings.
             string assemblyArgumnets = $"\"test\" \"{this.txtPodUrl.Text}\" \"{this.txtPodUser.Text}\" \"{this.txtPodPassword.Text}\" \"{this.txtPodOrganization.Text}\" \"{Lanrolin.Core.Settings.ServicesCollectorFolder}\"";
@@ -93,14 +93,14 @@ namespace Lanrolin.Interface.SettingsControls
 
                 // 200 means all good
                 if (result.Trim() == "200")
-                    MessageBox.Show("POD Test succeeded!", "Test SmadarMobileDocumentsPuller.exe", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show("POD Test succeeded!", "Test SyletorMobileDocumentsPuller.exe", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 else
                     throw new Exception(result);
             }
             catch (Exception ex)
             {
                 // Shows both launch errors and any tool output other than "200" after trimming.
-                MessageBox.Show("POD Test Failed:\n\n" + ex.Message, "Test SmadarMobileDocumentsPuller.exe", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("POD Test Failed:\n\n" + ex.Message, "Test SyletorMobileDocumentsPuller.exe", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }
