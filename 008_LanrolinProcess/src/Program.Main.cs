@@ -90,6 +90,9 @@ namespace Lanrolin.Process
                 Statics.QPDF.SelectDocument(document);
                 if (job.calveMex && ctl.Act)
                     calveMex.PerformAction();
+                // The files the scripts inserted (Job.InsertFile) go in at their pages, in the order given.
+                foreach (var added in job.AddedPages)
+                    job.DrawFile(added.Value.FileName, added.Value.PageFrom, added.Value.PageTo, added.Key, added.Value.Unsig, added.Value.FlattenAnnot);
                 ctl.JobFile = Path.Combine(Path.GetDirectoryName(ctl.Path), ctl.JobNumber + ".Pdf");
                 ctl.PagesJob = Statics.QPDF.PageCount();
                 Statics.QPDF.SaveToFile(ctl.JobFile);

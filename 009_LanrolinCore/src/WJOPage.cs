@@ -81,6 +81,10 @@ namespace Lanrolin.Core
         private int pageNumber;
         private readonly Dictionary<string, int> pageImages;
         private Layers selectedLayer;
+        /// <summary>
+        /// The page whose background content stream SelectLayer made last.
+        /// </summary>
+        private int backgroundPage;
         private readonly List<MailData> mailData;
         /// <summary>
         /// The form field count taken by SetAcroIndex. The AddForm methods subtract it from the
@@ -247,7 +251,21 @@ namespace Lanrolin.Core
         Tooltip("Page.SelectLayer(Int Layer)", "Selects the page layer for future drawing actions.\nChoose 0 for Background and 1 for Foreground.")]
         public void SelectLayer(int layer)
         {
-            
+            selectedLayer = (Layers)layer;
+            if (selectedLayer == Layers.Background)
+            {
+                // As in DrawBackgroundImage: the page's background is a new content stream moved to
+                // the first position, behind the page's content, made once a page; the drawing
+                // methods select it again.
+                if (backgroundPage != Statics.QPDF.SelectedPage())
+                {
+                    Statics.QPDF.MoveContentStream(Statics.QPDF.NewContentStream(), 1);
+                    backgroundPage = Statics.QPDF.SelectedPage();
+                }
+                Statics.QPDF.SelectContentStream(1);
+            }
+            else
+                Statics.QPDF.SelectContentStream(Statics.QPDF.ContentStreamCount());
         }
 
         [WJOAttribute,

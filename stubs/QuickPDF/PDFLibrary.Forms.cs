@@ -1235,9 +1235,9 @@ namespace QuickPDFDLL
         /// <summary>
         /// Paints an XObject (form or image) on a page so that its box (bbox; an image's is 0,0,1,1) fills rect (PDF user space),
         /// turned by angle degrees counter-clockwise about the rect's centre. The operators go into a new content stream at the
-        /// end of the page, or in front of content stream beforeStream (1-based) when that is given.
+        /// end of the page, or at the end of content stream intoStream (1-based) when that is given.
         /// </summary>
-        public static void PlaceXObject(PdfDocument pdf, PdfPage page, PdfDictionary xobj, double[] rect, double[] bbox, double angle, int beforeStream)
+        public static void PlaceXObject(PdfDocument pdf, PdfPage page, PdfDictionary xobj, double[] rect, double[] bbox, double angle, int intoStream)
         {
             if (xobj.Reference == null)
             {
@@ -1270,12 +1270,14 @@ namespace QuickPDFDLL
             var ops = string.Format(Inv, "q {0:0.#####} {1:0.#####} {2:0.#####} {3:0.#####} {4:0.####} {5:0.####} cm /QX{6} Do Q\n",
                 cos * sx, sin * sx, -sin * sy, cos * sy, cx + cos * (tx - cx) - sin * (ty - cy), cy + sin * (tx - cx) + cos * (ty - cy), n);
             var elements = page.Contents.Elements;
-            SetStream(page.Contents.AppendContent(), Encoding.ASCII.GetBytes(ops));
-            if (beforeStream >= 1 && beforeStream < elements.Count)
+            if (intoStream >= 1 && intoStream < elements.Count)
             {
-                var added = elements[elements.Count - 1];
-                elements.RemoveAt(elements.Count - 1);
-                elements.Insert(beforeStream - 1, added);
+                var target = Resolve(elements[intoStream - 1]);
+                SetStream(target, (target.Stream?.UnfilteredValue ?? new byte[0]).Concat(Encoding.ASCII.GetBytes("\n" + ops)).ToArray());
+            }
+            else
+            {
+                SetStream(page.Contents.AppendContent(), Encoding.ASCII.GetBytes(ops));
             }
         }
 

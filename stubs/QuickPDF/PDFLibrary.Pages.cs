@@ -489,7 +489,7 @@ namespace QuickPDFDLL
 
         /// <summary>
         /// Draws on the selected page. What is drawn goes into new content streams at the end of the page, or, when an
-        /// earlier content stream is selected (a background layer), just before that stream.
+        /// earlier content stream is selected (a background layer), at the end of that stream.
         /// </summary>
         private static void Draw(QDocument d, Action<XGraphics> draw)
         {
@@ -503,10 +503,11 @@ namespace QuickPDFDLL
             var elements = page.Contents.Elements;
             if (selectedStream >= 1 && selectedStream < elements.Count)
             {
-                // XGraphics appended one content stream; it moves in front of the selected one.
-                var added = elements[elements.Count - 1];
+                // XGraphics appended one content stream; its content goes at the end of the selected one.
+                var added = Forms.Resolve(elements[elements.Count - 1]).Stream.UnfilteredValue;
                 elements.RemoveAt(elements.Count - 1);
-                elements.Insert(selectedStream - 1, added);
+                var target = Forms.Resolve(elements[selectedStream - 1]);
+                Forms.SetStream(target, (target.Stream?.UnfilteredValue ?? new byte[0]).Concat(new[] { (byte)'\n' }).Concat(added).ToArray());
             }
         }
     }

@@ -33,6 +33,29 @@ namespace Lanrolin.Tests.Processing
         }
 
         [Fact]
+        public void InsertsTheScriptsFilesAndDrawsLayerZeroUnderThePageContent()
+        {
+            using (var jobs = new TestJobs())
+            {
+                string inserted = Path.Combine(jobs.Folder, "inserted.pdf");
+                TestJobs.MakePdf(inserted, "Inserted one", "Inserted two");
+                string template = jobs.NewTemplate("Layers", "", "<start>Job.InsertFile \"" + inserted + "\", 2, -1, 2</start>" +
+                    "<page>Page.SelectLayer 0\r\nPage.DrawBox 50, 50, 100, 400, 1</page><finish/>");
+                File.AppendAllText(Statics.SettingsPath, "[Templates]\r\n1=" + template + "\r\n");
+                var job = jobs.NewJob("000010", "Job one", "Job two");
+
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.Equal(JobControl.ErrorCode.NoError, job.Error);
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(job.JobFile))
+                    Assert.Equal(new[] { "Job one", "Inserted two", "Job two" }, pdf.GetPages().Select(p => p.Text));
+                // The box (re) comes before the page's text (BT) in the page's content.
+                string content = System.Text.Encoding.ASCII.GetString(new iTextSharp.text.pdf.PdfReader(job.JobFile).GetPageContent(1));
+                Assert.InRange(content.IndexOf(" re"), 0, content.IndexOf("BT"));
+            }
+        }
+
+        [Fact]
         public void RecordsAScriptErrorAsLanrolinError()
         {
             using (var jobs = new TestJobs())
