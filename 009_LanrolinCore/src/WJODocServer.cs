@@ -92,14 +92,25 @@ namespace Lanrolin.Core
         }
 
         /// <summary>
-        /// Sends the job file as the script's DocServer object describes it.
+        /// Sends the job file as the script's DocServer object describes it. Errors stop the job when
+        /// Settings.DocServerStopOnError is set; otherwise they are logged and the job goes on.
         /// </summary>
         public DocServerHelper.DocumentModel PerformAction()
         {
             // The job file is named only after the scripts, when the Process saves it.
             if (info.FileName == "")
                 info.FileName = Path.GetFileName(Ctl.JobFile);
-            return PerformSingle(Ctl, Ctl.JobFile, info);
+            try
+            {
+                return PerformSingle(Ctl, Ctl.JobFile, info);
+            }
+            catch (Exception ex)
+            {
+                if (Settings.DocServerStopOnError)
+                    throw new LanrolinException("DocServer Error! " + ex.Message, LogFile.MessageType.Generic);
+                Ctl.Log.LogMessage("DocServer Error! " + ex.Message, LogFile.MessageType.Generic);
+                return null;
+            }
         }
 
         /// <summary>

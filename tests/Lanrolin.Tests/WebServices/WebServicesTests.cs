@@ -184,6 +184,25 @@ namespace Lanrolin.Tests.WebServices
             }
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void DocServerFailureStopsTheJobOnlyWithStopOnError(bool stopOnError)
+        {
+            using (var jobs = new TestJobs())
+            {
+                UseTemplate(jobs, "<start>DocServer.Password = \"wrong\"</start><page/><finish/>", "docserver");
+                server.Configure();
+                Settings.DocServerStopOnError = stopOnError;
+                var job = jobs.NewJob(stopOnError ? "000053" : "000054", "Invoice");
+
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.True(job.Error == (stopOnError ? JobControl.ErrorCode.LanrolinError : JobControl.ErrorCode.NoError), Log(job));
+                Assert.Contains(job.Log.GetMessages(), m => m.Info.StartsWith("DocServer Error! ") && m.Info.Contains("(401)"));
+            }
+        }
+
         [Fact]
         public void WizardDocumentGoesToDocServerWithItsRecipients()
         {
