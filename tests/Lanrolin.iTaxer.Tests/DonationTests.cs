@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
+using Lanrolin.Core.Helpers;
 using static Lanrolin.iTaxer.Tests.ITaxerFixture;
 
 namespace Lanrolin.iTaxer.Tests
@@ -26,6 +27,8 @@ namespace Lanrolin.iTaxer.Tests
         public async Task DonationAllocationGetsAConfirmationNumberOnce()
         {
             string id = InvoiceTests.NewId();
+            int Transmitted() => calveMexHelper.GetUsageStatistics().Sum(s => s.TransmittedDonationData);
+            int before = Transmitted();
             // No application named: the charity's application is found by its number.
             var first = await (await fixture.SignedIn.PostAsJsonAsync("/Donation/report", Donation(id, CharityVat))).JsonAsync();
             Assert.Equal(200, first.Get("status").GetInt32());
@@ -35,6 +38,8 @@ namespace Lanrolin.iTaxer.Tests
             var again = await (await fixture.SignedIn.PostAsJsonAsync("/Donation/report", Donation(id, CharityVat))).JsonAsync();
             Assert.Equal(confirmation, again.Get("confirmation_Number").GetString());
             Assert.Equal("Already Sent", again.Get("message").GetString());
+            // The usage statistics count the donation once.
+            Assert.Equal(before + 1, Transmitted());
         }
 
         [Fact]

@@ -173,6 +173,7 @@ namespace Lanrolin.Core.Helpers
 
                 if(!string.IsNullOrWhiteSpace(DARes.Confirmation_Number) && DARes.Confirmation_Number != "0")
                 {
+                    IncrementStat_TransmittedDonationData();
                     LogDonation(new calveMexDonationRecord
                     {
                         DonationId = donation.Donation_ID,
