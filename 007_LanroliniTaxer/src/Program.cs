@@ -13,6 +13,8 @@ using Lanrolin.iTaxer.Workers;
 Settings.Initialize();
 // The workers and the OAuth callback look for parked jobs in the spool folder.
 Directory.CreateDirectory(Settings.SpoolFolder);
+// Opening the calveMex databases creates missing ones, so the first backup finds them to copy.
+calveMexHelper.OpenDatabases();
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Host.UseWindowsService(o => o.ServiceName = "Lanrolin.iTaxer");

@@ -17,8 +17,9 @@ namespace Lanrolin.iTaxer.Tests
         }
 
         /// <summary>
-        /// The built program (a copy of bin/iTaxer/ with its own Settings.ini) starts, runs its first
-        /// backup at once, and, with no licence, stops itself after it.
+        /// The built program (a copy of bin/iTaxer/ with its own Settings.ini) starts with no
+        /// databases, creates both, runs its first backup at once, and, with no licence, stops itself
+        /// after it.
         /// </summary>
         [Fact]
         public void TheProgramStopsItselfAfterTheFirstBackupWithNoLicence()
@@ -44,9 +45,6 @@ namespace Lanrolin.iTaxer.Tests
             settings.WriteValue("calveMex", "Log", Path.Combine(run, "Lanrolin.calveMex.log"));
             settings.WriteValue("General", "SpoolFolder", Path.Combine(run, "Spool"));
             Directory.CreateDirectory(Path.Combine(run, "Spool"));
-            // Empty databases: no application, so no redirect port is taken from the test host.
-            File.WriteAllBytes(Path.Combine(run, "calveMexSettings.mdb"), new byte[0]);
-            File.WriteAllBytes(Path.Combine(run, "calveMexInvoices.mdb"), new byte[0]);
 
             using var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{Path.Combine(run, "Lanrolin.iTaxer.dll")}\"")
             {
@@ -57,6 +55,7 @@ namespace Lanrolin.iTaxer.Tests
             {
                 Assert.True(process.WaitForExit(60000), "The iTaxer did not stop itself.");
                 Assert.True(File.Exists(Path.Combine(run, "calveMexSettings.mdb." + (int)DateTime.Now.DayOfWeek)));
+                Assert.True(File.Exists(Path.Combine(run, "calveMexInvoices.mdb." + (int)DateTime.Now.DayOfWeek)));
             }
             finally
             {

@@ -629,6 +629,14 @@ namespace Lanrolin.Core.Helpers
                 return invoices;
             }
         }
+        /// <summary>
+        /// Opens the settings and the invoices database; a missing database file is created.
+        /// </summary>
+        public static void OpenDatabases()
+        {
+            _ = SettingsDB;
+            _ = InvoicesDB;
+        }
         public static void CloseInvoicesDB()
         {
             try
