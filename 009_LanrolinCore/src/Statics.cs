@@ -18,9 +18,19 @@ namespace Lanrolin.Core
         public static readonly License CurrentLicense = new License();
 
         /// <summary>
-        /// Settings.ini beside the programs.
+        /// Settings.ini beside the programs; the iTaxer, which lives in a subfolder of the installation
+        /// (bin/iTaxer/), uses the installation's one in the folder above its own.
         /// </summary>
-        public static string SettingsPath => Path.Combine(Path.GetDirectoryName(typeof(Statics).Assembly.Location), "Settings.ini");
+        public static string SettingsPath
+        {
+            get
+            {
+                string folder = Path.GetDirectoryName(typeof(Statics).Assembly.Location);
+                if (Assembly.GetEntryAssembly()?.GetName().Name == "Lanrolin.iTaxer")
+                    folder = Path.GetDirectoryName(folder);
+                return Path.Combine(folder, "Settings.ini");
+            }
+        }
 
         /// <summary>
         /// Every job object offered to scripts (its static Include is true), by its ObjectName.

@@ -17,9 +17,10 @@ namespace Lanrolin.iTaxer.Tests
         }
 
         /// <summary>
-        /// The built program (a copy of bin/iTaxer/ with its own Settings.ini) starts with no
-        /// databases, creates both, runs its first backup at once, and, with no licence, stops itself
-        /// after it.
+        /// The built program in the subfolder of a new installation (a copy of bin/iTaxer/ in
+        /// run/iTaxer/, with run/Settings.ini naming only its port) takes the installation's
+        /// settings, creates both databases beside them, runs its first backup at once and, with
+        /// no licence, stops itself after it.
         /// </summary>
         [Fact]
         public void TheProgramStopsItselfAfterTheFirstBackupWithNoLicence()
@@ -28,25 +29,13 @@ namespace Lanrolin.iTaxer.Tests
             string built = Path.Combine(Paths.RepoRoot, "bin", "iTaxer");
             foreach (string file in Directory.GetFiles(built, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".ini") && !f.EndsWith(".mdb") && !f.EndsWith(".log")))
             {
-                string target = Path.Combine(run, Path.GetRelativePath(built, file));
+                string target = Path.Combine(run, "iTaxer", Path.GetRelativePath(built, file));
                 Directory.CreateDirectory(Path.GetDirectoryName(target)!);
                 File.Copy(file, target);
             }
-            string ini = Path.Combine(run, "Settings.ini");
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "Settings.ini"), ini);
-            int port = Paths.FreePort();
-            var settings = new IniFile(ini);
-            settings.WriteValue("calveMex", "iTaxerPort", port.ToString());
-            settings.WriteValue("calveMex", "iTaxerCertificateType", ((int)Settings.CertificateType.SelfSigned).ToString());
-            settings.WriteValue("calveMex", "iTaxerAutoRefreshTokens", "0");
-            settings.WriteValue("calveMex", "iTaxerUserId", "");
-            settings.WriteValue("calveMex", "SettingsDB", Path.Combine(run, "calveMexSettings.mdb"));
-            settings.WriteValue("calveMex", "InvoicesDBPath", Path.Combine(run, "calveMexInvoices.mdb"));
-            settings.WriteValue("calveMex", "Log", Path.Combine(run, "Lanrolin.calveMex.log"));
-            settings.WriteValue("General", "SpoolFolder", Path.Combine(run, "Spool"));
-            Directory.CreateDirectory(Path.Combine(run, "Spool"));
+            new IniFile(Path.Combine(run, "Settings.ini")).WriteValue("calveMex", "iTaxerPort", Paths.FreePort().ToString());
 
-            using var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{Path.Combine(run, "Lanrolin.iTaxer.dll")}\"")
+            using var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{Path.Combine(run, "iTaxer", "Lanrolin.iTaxer.dll")}\"")
             {
                 WorkingDirectory = run,
                 UseShellExecute = false
@@ -56,6 +45,7 @@ namespace Lanrolin.iTaxer.Tests
                 Assert.True(process.WaitForExit(60000), "The iTaxer did not stop itself.");
                 Assert.True(File.Exists(Path.Combine(run, "calveMexSettings.mdb." + (int)DateTime.Now.DayOfWeek)));
                 Assert.True(File.Exists(Path.Combine(run, "calveMexInvoices.mdb." + (int)DateTime.Now.DayOfWeek)));
+                Assert.False(File.Exists(Path.Combine(run, "iTaxer", "Settings.ini")));
             }
             finally
             {
