@@ -1477,7 +1477,7 @@ namespace MSScriptControl
             {
                 Seg seg = c.Segs[i];
                 List<object> segArgs = i == count - 1 && extraArgs != null ? extraArgs : seg.Args == null ? null : EvalArgs(seg.Args);
-                cur = GetMember(cur, seg.Name, segArgs, Describe(c, i), Describe(c, i + 1));
+                cur = GetMember(cur, seg.Name, segArgs, Describe(c, i), Describe(c, i + 1), asCall && i == count - 1);
             }
             return cur;
         }
@@ -1537,7 +1537,7 @@ namespace MSScriptControl
             return list;
         }
 
-        private object GetMember(object target, string name, List<object> args, string owner, string full)
+        private object GetMember(object target, string name, List<object> args, string owner, string full, bool asCall = false)
         {
             if (!Ops.IsHostObject(target)) throw VbError.ObjectRequired(owner);
             Type type = target.GetType();
@@ -1545,6 +1545,14 @@ namespace MSScriptControl
             PropertyInfo prop = Pick(type.GetProperties(Public).Where(pi => pi.GetIndexParameters().Length == (hasArgs ? args.Count : 0)), name)
                 ?? Pick(type.GetProperties(Public).Where(pi => pi.GetIndexParameters().Length == 0), name);
             FieldInfo field = prop == null ? Pick(type.GetFields(Public), name) : null;
+            List<MethodInfo> methods = Methods(type, name);
+            // A name matched exactly wins over one matched without case; else a call with arguments or Call takes the method.
+            MemberInfo data = (MemberInfo)prop ?? field;
+            if (data != null && data.Name != name && methods.Count > 0 && (methods.Any(m => m.Name == name) || hasArgs || asCall))
+            {
+                prop = null;
+                field = null;
+            }
             if (prop != null || field != null)
             {
                 object value;
@@ -1564,7 +1572,6 @@ namespace MSScriptControl
                 }
                 return hasArgs ? Index(value, args, full) : value;
             }
-            List<MethodInfo> methods = Methods(type, name);
             if (methods.Count == 0) throw VbError.NoMember(full);
             return Invoke(target, methods, args ?? new List<object>(), full);
         }

@@ -159,6 +159,27 @@ namespace Lanrolin.Tests.Mail
             }
         }
 
+        [Fact]
+        public void SendsTheEndProcessEmailAfterTheMails()
+        {
+            using (var smtp = new SmtpSink())
+            using (var jobs = new TestJobs(MailSettings(smtp.Port)))
+            {
+                string template = jobs.NewTemplate("End", "", Scripts(
+                    "Mail.AddToAddress(\"first@customers.test\")\r\n" +
+                    "Mail.EndProcessEmail \"ops@printers.test\", \"Job \" & Job.JobNumber & \" done\", \"All sent\", \"\", True\r\n"), "mail");
+                File.AppendAllText(Statics.SettingsPath, "[Templates]\r\n1=" + template + "\r\n");
+                var job = jobs.NewJob("000106", "Page one");
+
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.Equal(JobControl.ErrorCode.NoError, job.Error);
+                var end = smtp.Messages().Single(m => m.Subject == "Job 000106 done");
+                Assert.Equal("ops@printers.test", end.To.ToString());
+                Assert.EndsWith(".log", ((MimePart)end.Attachments.Single()).FileName, System.StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
         /// <summary>
         /// The automatic splitter (Mail.EmailPerPage), driven through Program.PerformMail with the
         /// job objects set as a page script sets them.
