@@ -92,6 +92,10 @@ namespace Lanrolin.Process
             public List<WJOPage.MailData.AddFileInfo> Files = new List<WJOPage.MailData.AddFileInfo>();
             public int AttachSeparately;
             public string Subfolder = "";
+            /// <summary>Page.SetCurDocSecurity: the passwords and permissions the main PDF is encrypted with.</summary>
+            public string UserPassword = "";
+            public string MasterPassword = "";
+            public int Permissions;
             /// <summary>The main PDF once built; the files beside it are extra attachments.</summary>
             public string File;
             public List<string> Extra = new List<string>();
@@ -224,8 +228,9 @@ namespace Lanrolin.Process
                     part.Name = part.ID != "" ? part.ID : pattern.AttachmentName;
                     part.Subfolder = d.Subfolder ?? "";
                     part.Files = d.Files.Values.ToList();
-                    if (d.UserPassword != "" || d.MasterPassword != "")
-                        ctl.Log.LogMessage("Page.SetCurDocSecurity is not applied: the PDF library here has no encryption.", LogFile.MessageType.Email);
+                    part.UserPassword = d.UserPassword;
+                    part.MasterPassword = d.MasterPassword;
+                    part.Permissions = d.Permissions;
 
                     string key = (d.Group ?? "") == "" ? null : d.Group + "\n" + d.Address;
                     int size = current == null ? 0 : current.Parts.Sum(p => p.End - p.Start + 1);
@@ -263,6 +268,9 @@ namespace Lanrolin.Process
                 into.ReplyTo = First(into.ReplyTo, page.ReplyTo);
                 into.Group = First(into.Group, page.Group);
                 into.Subfolder = First(into.Subfolder, page.Subfolder);
+                // The permissions go with the passwords: those of the first page that set any.
+                if (into.UserPassword == "" && into.MasterPassword == "")
+                    into.Permissions = page.Permissions;
                 into.UserPassword = First(into.UserPassword, page.UserPassword);
                 into.MasterPassword = First(into.MasterPassword, page.MasterPassword);
                 foreach (var f in page.Files)
@@ -410,6 +418,8 @@ namespace Lanrolin.Process
                         }
                     }
                     Statics.QPDF.SelectDocument(extracted);
+                    if (part.UserPassword != "" || part.MasterPassword != "")
+                        Statics.QPDF.Encrypt(part.MasterPassword, part.UserPassword, 2, part.Permissions);
                     if (Statics.QPDF.SaveToFile(part.File) == 0)
                         throw new LanrolinException("Can't save \"" + part.File + "\".", LogFile.MessageType.QuickPDF);
                 }

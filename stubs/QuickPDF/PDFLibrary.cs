@@ -215,6 +215,33 @@ namespace QuickPDFDLL
             return p;
         }
 
+        /// <summary>
+        /// Encrypts the selected document with the standard security handler from its next save on: Strength 0 is
+        /// 40-bit RC4, 1 128-bit RC4, 2 128-bit AES, 3 256-bit AES; Permissions is the /P value EncodePermissions gives.
+        /// </summary>
+        public int Encrypt(string Owner, string User, int Strength, int Permissions)
+        {
+            var d = Doc;
+            var handler = d.Pdf.SecurityHandler;
+            switch (Strength)
+            {
+                case 0: handler.SetEncryptionToV1(); break;
+                case 1: handler.SetEncryptionToV2With128Bits(); break;
+                case 2: handler.SetEncryptionToV4UsingAES(); break;
+                case 3: handler.SetEncryptionToV5(); break;
+                default:
+                    lastError = ErrorBadArgument;
+                    return 0;
+            }
+            handler.OwnerPassword = Owner ?? "";
+            handler.UserPassword = User ?? "";
+            // PDFsharp has no setting for every permission bit, so /P is written as given.
+            handler.Elements.SetInteger("/P", Permissions);
+            d.Password = string.IsNullOrEmpty(Owner) ? User ?? "" : Owner;
+            d.Touch();
+            return 1;
+        }
+
         /// <summary>Stores a string under /Key in the document catalog.</summary>
         public int SetCatalogInformation(string Key, string NewValue)
         {

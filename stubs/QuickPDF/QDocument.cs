@@ -78,6 +78,7 @@ namespace QuickPDFDLL
         public int Id { get; }
         public PdfDocument Pdf { get; private set; }
         public int Page = 1;
+        public string Password = "";        // the password the saved bytes are opened again with once Encrypt was called
         public int Origin;
         public int Stream;                  // selected content stream (1-based), 0 = the last one
         public readonly List<QFont> Fonts = new List<QFont>();
@@ -135,7 +136,7 @@ namespace QuickPDFDLL
                     Pdf.Save(ms, false);
                     bytes = ms.ToArray();
                 }
-                Pdf = Pdfs.Open(new MemoryStream(bytes), PdfDocumentOpenMode.Modify);
+                Pdf = Pdfs.Open(new MemoryStream(bytes), Password, PdfDocumentOpenMode.Modify);
                 dirty = false;
             }
             return bytes;

@@ -19,9 +19,9 @@ namespace Lanrolin.Tests.Mail
             return more + "[Mail]\r\nSMTPHost=127.0.0.1\r\nSMTPPort=" + port + "\r\nSMTPTimeout=20000\r\nDefaultFrom=lanrolin@printers.test\r\nRetries=0\r\n";
         }
 
-        static string Scripts(string finish, string email = "")
+        static string Scripts(string finish, string email = "", string page = "")
         {
-            return "<start/><page/><finish>" + SecurityElement.Escape(finish) + "</finish><email>" + SecurityElement.Escape(email) + "</email>";
+            return "<start/><page>" + SecurityElement.Escape(page) + "</page><finish>" + SecurityElement.Escape(finish) + "</finish><email>" + SecurityElement.Escape(email) + "</email>";
         }
 
         static string Attachment(MimeMessage message, out int pages)
@@ -177,6 +177,31 @@ namespace Lanrolin.Tests.Mail
                 var end = smtp.Messages().Single(m => m.Subject == "Job 000106 done");
                 Assert.Equal("ops@printers.test", end.To.ToString());
                 Assert.EndsWith(".log", ((MimePart)end.Attachments.Single()).FileName, System.StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        [Fact]
+        public void SetCurDocSecurityProtectsThatMailedDocument()
+        {
+            using (var smtp = new SmtpSink())
+            using (var jobs = new TestJobs(MailSettings(smtp.Port)))
+            {
+                string template = jobs.NewTemplate("Protected", "", Scripts("", "",
+                    "Mail.EmailPerPage = True\r\nMail.AutoArchive = \"\"\r\n" +
+                    "Page.CurDocID = \"INV\" & Page.Number\r\n" +
+                    "Page.CurDocEmail = \"a@customers.test\"\r\n" +
+                    "If Page.Number = 1 Then\r\nPage.SetCurDocSecurity \"owner\", \"user\", True, False\r\nEnd If\r\n"), "mail");
+                File.AppendAllText(Statics.SettingsPath, "[Templates]\r\n1=" + template + "\r\n");
+                var job = jobs.NewJob("000107", "Invoice one", "Invoice two");
+
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.Equal(JobControl.ErrorCode.NoError, job.Error);
+                var files = smtp.Messages().Select(m => (MimePart)m.Attachments.Single()).ToDictionary(a => a.FileName, SmtpSink.Bytes);
+                Assert.Throws<iTextSharp.text.pdf.BadPasswordException>(() => new iTextSharp.text.pdf.PdfReader(files["INV1.pdf"]));
+                var reader = new iTextSharp.text.pdf.PdfReader(files["INV1.pdf"], System.Text.Encoding.ASCII.GetBytes("user"));
+                Assert.Equal(4, reader.Permissions & (4 | 16));
+                Assert.False(new iTextSharp.text.pdf.PdfReader(files["INV2.pdf"]).IsEncrypted());
             }
         }
 

@@ -63,11 +63,16 @@ namespace Lanrolin.Tests.Mail
         /// </summary>
         public static int Pages(MimePart attachment)
         {
+            using (var pdf = UglyToad.PdfPig.PdfDocument.Open(Bytes(attachment)))
+                return pdf.NumberOfPages;
+        }
+
+        public static byte[] Bytes(MimePart attachment)
+        {
             using (var stream = new MemoryStream())
             {
                 attachment.Content.DecodeTo(stream);
-                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(stream.ToArray()))
-                    return pdf.NumberOfPages;
+                return stream.ToArray();
             }
         }
 
