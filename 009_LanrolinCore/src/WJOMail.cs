@@ -691,7 +691,17 @@ namespace Lanrolin.Core
             mmsg.IsBodyHtml = true;
             // This is sent right away with the shared connection info, independent of the queued
             // per-page messages.
-            MailClient.Send(info, mmsg);
+            try
+            {
+                MailClient.Send(info, mmsg);
+            }
+            catch
+            {
+                // A failed send releases the job log and the attached file as well.
+                lg?.Dispose();
+                fl?.Dispose();
+                throw;
+            }
             // The attachments hold the files open, so they are disposed after sending to release
             // the job log and the attached file.
             if (addlog)

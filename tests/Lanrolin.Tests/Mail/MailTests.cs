@@ -205,6 +205,22 @@ namespace Lanrolin.Tests.Mail
             }
         }
 
+        [Fact]
+        public void AFailedDirectMailEndsTheJobWithItsError()
+        {
+            using (var jobs = new TestJobs(MailSettings(TestJobs.FreePort())))
+            {
+                string template = jobs.NewTemplate("Direct", "", Scripts("Call Mail.SendDirectEMail(\"ops@printers.test\", \"Log\", \"\", \"\", True)"));
+                File.AppendAllText(Statics.SettingsPath, "[Templates]\r\n1=" + template + "\r\n");
+                var job = jobs.NewJob("000108", "Page one");
+
+                Assert.Equal(0, TestJobs.RunProcess(job));
+
+                Assert.Equal(JobControl.ErrorCode.LanrolinError, job.Error);
+                Assert.StartsWith("Script error on Finish script line 1", job.Log.GetMessages().Last().Info);
+            }
+        }
+
         /// <summary>
         /// The automatic splitter (Mail.EmailPerPage), driven through Program.PerformMail with the
         /// job objects set as a page script sets them.
