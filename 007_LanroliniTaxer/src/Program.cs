@@ -8,7 +8,7 @@ using Lanrolin.iTaxer;
 using Lanrolin.iTaxer.Workers;
 
 // Lanrolin.iTaxer: the calveMex REST API (Auth, Invoice, Donation), /health for the Monitor, and the
-// scheduled workers. Run as a console program, a Windows service or a systemd service
+// scheduled workers. Run as a console program or a Windows service
 // ("Lanrolin.iTaxer"); Settings.ini is the installation's, in the folder above the iTaxer's own.
 Settings.Initialize();
 // The workers and the OAuth callback look for parked jobs in the spool folder.

@@ -572,19 +572,14 @@ namespace Lanrolin.Process
             }
 
             /// <summary>
-            /// Copies the part to FailEmailArchive[/Subfolder]/&lt;name&gt;.pdf; a taken name gets
-            /// the first free _NN.
+            /// Copies the part to FailEmailArchive[/Subfolder]/&lt;name&gt;.pdf through DoAutoArchive;
+            /// a taken name gets the first free _NN.
             /// </summary>
             string FailArchive(MailPart part)
             {
                 string root = mail.FailEmailArchive.Replace('\\', Path.DirectorySeparatorChar);
                 string target = Path.Combine(Path.Combine(root, part.Subfolder.Replace('\\', Path.DirectorySeparatorChar)), Path.GetFileName(part.File));
-                var storage = Core.Generals.StorageProvider.GetStorageProvider(target, out string destination);
-                string stem = destination.Substring(0, destination.Length - 4);
-                for (int n = 1; storage.FileExists(destination); n++)
-                    destination = stem + "_" + n.ToString("D2") + ".pdf";
-                storage.UploadFile(part.File, destination);
-                return destination;
+                return DoAutoArchive(mail, new List<string> { target }, part.File);
             }
 
             /// <summary>

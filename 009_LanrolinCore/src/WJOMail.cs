@@ -121,7 +121,23 @@ namespace Lanrolin.Core
             
             defaultMessage.Subject = Settings.MailDefaultSubject;
             defaultMessage.Body = Settings.MailDefaultBody;
-            info = SettingsInfo();
+            info.Method = Settings.MailMethod;
+            info.SMTPHost = Settings.MailSMTPHost;
+            info.SMTPPort = Settings.MailSMTPPort;
+            info.SMTPSSL = Settings.MailSMTPSSL;
+            info.SMTPAuthentication = Settings.MailSMTPAuthentication;
+            info.SMTPUsername = Settings.MailSMTPUsername;
+            info.SMTPPassword = Settings.MailSMTPPassword;
+            info.SMTPTimeout = Settings.MailSMTPTimeout;
+            info.MSClientId = Settings.MailMSClientId;
+            info.MSTenantId = Settings.MailMSTenantId;
+            info.UseClientId = Settings.MailMSUseClientId;
+            info.GraphClientSecret = Settings.MailGraphClientSecret;
+            info.GraphCertificate = (Settings.MailGraphCertificateType, Settings.MailGraphCertifiacteStoreLocation
+                                                                      , Settings.MailGraphCertifiacteStoreName
+                                                                      , Settings.MailGraphCertifiacteThumbprint
+                                                                      , Settings.MailGraphCertifiacteFile
+                                                                      , Settings.MailGraphCertifiacteFilePass);
             emailPerPage = false;
             // Entry 0 always exists from here on, which is what the AutoArchive property reads and
             // writes. AddAutoArchive only appends after it.
@@ -269,19 +285,26 @@ namespace Lanrolin.Core
         [LanrolinJobObject.IsMethod, LanrolinJobObject.UseCall]
         [LanrolinJobObject.Parameters("(Address)")]
         [LanrolinJobObject.Tooltip("Mail.SetFromAddress(String Address)", "Sets the from address of the current message to <Address>.")]
-        public void SetFromAddress(string address)
-        {
-            mails.Last().Value.Message.From = ParseAddress(address);
+        public void SetFromAddress(string address) {
+            if (address.Contains("(")) {
+                mails.Last().Value.Message.From = new MailAddress(address.Substring(0, address.IndexOf("(")-1).Trim(), address.Substring(address.IndexOf("(")).Replace("(", "").Replace(")", ""));
+                return;
+            }
+            mails.Last().Value.Message.From = new MailAddress(address);
         }
 
         [LanrolinJobObject.WJO]
         [LanrolinJobObject.IsMethod, LanrolinJobObject.UseCall]
         [LanrolinJobObject.Parameters("(Address)")]
         [LanrolinJobObject.Tooltip("Mail.SetReplyToAddress(String Address)", "Sets the reply-to address of the current message to <Address>.")]
-        public void SetReplyToAddress(string address)
-        {
-            // Each call adds to the reply-to list rather than replacing it.
-            mails.Last().Value.Message.ReplyToList.Add(ParseAddress(address));
+        public void SetReplyToAddress(string address) {
+            if (address.Contains("(")) {
+                // Same "address (Display Name)" parsing as SetFromAddress. Each call adds to the
+                // reply-to list rather than replacing it.
+                mails.Last().Value.Message.ReplyToList.Add(new MailAddress(address.Substring(0, address.IndexOf("(")-1).Trim(), address.Substring(address.IndexOf("(")).Replace("(", "").Replace(")", "")));
+                return;
+            }
+            mails.Last().Value.Message.ReplyToList.Add(new MailAddress(address));
         }
 
         [LanrolinJobObject.WJO]

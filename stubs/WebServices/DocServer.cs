@@ -1,6 +1,7 @@
 // Stand-in for the DocServer document-delivery service (see Program.cs), as DocServerHelper calls it: log in, upload a
-// file (multipart), create a document for its recipients from base64 file data or from an uploaded file's id, and
-// find the documents again. Documents belong to the company of the account that made them.
+// file (multipart), and create a document for its recipients from base64 file data or from an uploaded file's id; each
+// document created is written to the standard output as one line of JSON. Documents belong to the company of the
+// account that made them.
 using System.Text.Json.Nodes;
 
 namespace WebServices
@@ -39,7 +40,6 @@ namespace WebServices
             Json.Route(api, "POST", "/api/auth/connect", Connect);
             Json.Route(api, "POST", "/api/documents/upload", Upload);
             Json.Route(api, "POST", "/api/documents/document", Create);
-            Json.Route(api, "GET", "/api/documents/search", c => Task.FromResult(Search(c)));
         }
 
         private static IResult Error(int status, string error)
@@ -143,6 +143,7 @@ namespace WebServices
                 }
                 documents.Add(document);
             }
+            Console.WriteLine("DocServer document " + Model(document, true).ToJsonString());
             return Json.Send(200, new JsonObject { ["Document"] = Model(document, false) });
         }
 
@@ -163,26 +164,6 @@ namespace WebServices
             if (withData)
                 model["FileData"] = Convert.ToBase64String(document.Data);
             return model;
-        }
-
-        /// <summary>The company's documents whose id, name, file name or a recipient contains the search text, with their file data.</summary>
-        private IResult Search(HttpContext context)
-        {
-            Account account = sessions.Find(context.Request);
-            if (account == null)
-                return Error(401, "unauthorized");
-            string search = context.Request.Query["search"].ToString();
-            var found = new JsonArray();
-            lock (documents)
-            {
-                foreach (Document document in documents.Where(d => d.Company == account.Company))
-                {
-                    var texts = new[] { document.Id, document.Name, document.File }.Concat(document.Recipients.Select(r => Json.Text(r, "User")));
-                    if (texts.Any(t => t != null && t.Contains(search, StringComparison.OrdinalIgnoreCase)))
-                        found.Add(Model(document, true));
-                }
-            }
-            return Json.Send(200, new JsonObject { ["Documents"] = found });
         }
     }
 }

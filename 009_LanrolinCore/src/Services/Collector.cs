@@ -170,12 +170,11 @@ namespace Lanrolin.Core.Services
             List<string> files = new List<string>();
             foreach (string filetype in Settings.ServicesCollectorFiletype.Split(','))
             {
-                // The mask matches whole names without case, as on Windows; on Linux the
-                // file-system mask alone is case-sensitive ("*.pdf" would miss "SCAN.PDF").
-                Regex mask = new Regex("^" + Regex.Escape(filetype.Trim()).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase);
+                // The mask matches without case, as on Windows; on Linux the file-system mask
+                // alone is case-sensitive ("*.pdf" would miss "SCAN.PDF").
                 files.AddRange(Directory.EnumerateFiles(Path.Combine(Settings.ServicesCollectorFolder),
                     "*",
-                    Settings.ServicesCollectorSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly).Where(f => mask.IsMatch(Path.GetFileName(f))));
+                    Settings.ServicesCollectorSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly).Where(f => FitsMask(Path.GetFileName(f), filetype)));
             }
 
             foreach (string file in files)
@@ -626,10 +625,10 @@ namespace Lanrolin.Core.Services
         /// <returns>True o False en función de si el nombre se ajusta a la máscara o no.</returns>
         private bool FitsMask(string sFileName, string sFileMask)
         {
-            // Converts a file mask to a regex that ignores case: "*.pdf" becomes ".*[.]pdf". There
-            // are no anchors, so "*.pdf" also matches "a.pdfx".
+            // Converts a file mask to a regex that ignores case: "*.pdf" becomes "^.*[.]pdf$", so it
+            // matches the whole name, as the file-system mask does.
             Regex mask = new Regex(
-                sFileMask.Replace(".", "[.]").Replace("*", ".*").Replace("?", "."),
+                "^" + sFileMask.Replace(".", "[.]").Replace("*", ".*").Replace("?", ".") + "$",
                 RegexOptions.IgnoreCase);
             return mask.IsMatch(sFileName);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
@@ -109,12 +110,20 @@ namespace Lanrolin.Tests.WebServices
             return (JArray)Send(HttpMethod.Get, DocCycleUrl + "/api/cycles/query?query=" + Uri.EscapeDataString(query) + "&page=1&size=100", token, null)["Cycles"];
         }
 
-        /// <summary>The DocServer documents whose name, file or recipients contain the text.</summary>
-        public JArray DocServerDocuments(string search)
+        /// <summary>The DocServer documents whose name or file contains the text, as the stand-in wrote them to its output.</summary>
+        public List<JObject> DocServerDocuments(string search)
         {
-            string token = (string)Send(HttpMethod.Post, DocServerUrl + "/api/auth/connect", null,
-                new { Type = 0, UserName = ServerUser, Password = ServerPassword, Company = Company })["AccessToken"];
-            return (JArray)Send(HttpMethod.Get, DocServerUrl + "/api/documents/search?search=" + Uri.EscapeDataString(search), token, null)["Documents"];
+            // The output is read asynchronously: a line may come a little after the reply.
+            for (int wait = 0; ; wait++)
+            {
+                List<JObject> found;
+                lock (output)
+                    found = output.Where(l => l != null && l.StartsWith("DocServer document ")).Select(l => JObject.Parse(l.Substring(19)))
+                        .Where(d => ((string)d["Name"] + "\n" + (string)d["File"]).Contains(search)).ToList();
+                if (found.Count > 0 || wait == 20)
+                    return found;
+                Thread.Sleep(100);
+            }
         }
 
         /// <summary>The POD documents the query finds (document/search, as PODHelper.SearchForFilename asks), with each one's file.</summary>
