@@ -274,7 +274,7 @@ namespace Lanrolin.Interface
 		{
 			// Reacts only to user selection, because the timer sets SelectedItem every second.
 			if (ServiceHelper.ServiceIsInstalled(serviceName))
-				ServiceHelper.ChangeStartMode(sc, (ServiceStartMode)Enum.Parse(typeof(ServiceStartMode), cmbSignPadStartType.SelectedItem.ToString()));
+				ServiceHelper.ChangeStartMode(sc.ServiceName, (ServiceStartMode)Enum.Parse(typeof(ServiceStartMode), cmbSignPadStartType.SelectedItem.ToString()));
 		}
 
 		protected override void Dispose(bool disposing)

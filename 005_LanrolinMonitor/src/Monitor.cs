@@ -154,7 +154,7 @@ namespace Lanrolin.Monitor
             try
             {
                 ServiceController sc = new ServiceController(ProcessName);
-                switch (GetStatus(sc))
+                switch (sc.Status)
                 {
                     case ServiceControllerStatus.Running:
                     case ServiceControllerStatus.StartPending:
@@ -239,22 +239,6 @@ namespace Lanrolin.Monitor
         }
 
         /// <summary>
-        /// Mono has no service manager (ServiceController throws NotImplementedException there): the
-        /// state is then unknown and taken as running, so the lifesign decides.
-        /// </summary>
-        private static ServiceControllerStatus GetStatus(ServiceController sc)
-        {
-            try
-            {
-                return sc.Status;
-            }
-            catch (NotImplementedException)
-            {
-                return ServiceControllerStatus.Running;
-            }
-        }
-
-        /// <summary>
         /// Any exception, timeout or non-success status from GET /health counts as unhealthy.
         /// </summary>
         private bool iTaxerHealthCheck()
@@ -315,7 +299,7 @@ namespace Lanrolin.Monitor
                 try
                 {
                     ServiceController sc = new ServiceController("Lanrolin.iTaxer");
-                    switch (GetStatus(sc))
+                    switch (sc.Status)
                     {
                         case ServiceControllerStatus.Running:
                         case ServiceControllerStatus.StartPending:

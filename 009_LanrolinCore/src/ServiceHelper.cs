@@ -8,7 +8,8 @@ namespace Lanrolin.Core
 {
     /// <summary>
     /// Installs, removes and configures Windows services through the service manager (sc.exe) and
-    /// reserves HTTP namespaces (netsh). These are Windows calls; on other systems they fail.
+    /// reserves HTTP namespaces (netsh). Off Windows, sc.exe and ServiceController are the stand-ins in
+    /// stubs/ServiceManager; netsh is a Windows call and fails elsewhere.
     /// </summary>
     public static class ServiceHelper
     {
@@ -23,10 +24,10 @@ namespace Lanrolin.Core
                 return (ServiceStartMode)(int)key.GetValue("Start");
         }
 
-        public static void ChangeStartMode(ServiceController service, ServiceStartMode mode)
+        public static void ChangeStartMode(string serviceName, ServiceStartMode mode)
         {
             string start = mode == ServiceStartMode.Automatic ? "auto" : mode == ServiceStartMode.Disabled ? "disabled" : "demand";
-            Run("sc.exe", "config \"" + service.ServiceName + "\" start= " + start);
+            Run("sc.exe", "config \"" + serviceName + "\" start= " + start);
         }
 
         public static void InstallAndStart(string serviceName, string displayName, string fileName)

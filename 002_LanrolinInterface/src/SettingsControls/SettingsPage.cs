@@ -89,11 +89,9 @@ namespace Lanrolin.Interface.SettingsControls
         }
 
         /// <summary>
-        /// (Mono's ServiceController throws for everything but its constructor, so the service's
-        /// name is passed along rather than read from it.)
-        /// Shows the service's state. Status throws when the service is not installed (and where
-        /// there is no service manager), which reads as "Uninstalled". The install button's image
-        /// index doubles as the installed flag: 1 installed, 0 not.
+        /// Shows the service's state. Status throws when the service is not installed, which reads
+        /// as "Uninstalled". The install button's image index doubles as the installed flag: 1
+        /// installed, 0 not.
         /// </summary>
         public static void UpdateStatus(ServiceController service, TextBox status, Button install)
         {

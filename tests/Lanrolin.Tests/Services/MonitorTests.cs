@@ -29,7 +29,7 @@ namespace Lanrolin.Tests.Services
         }
 
         [Fact]
-        public void ScanLogsStaleLifesignsAndProbesTheiTaxerHealth()
+        public void ScanRestartsAServiceWithAStaleLifesignAndProbesTheiTaxerHealth()
         {
             using (var scope = new ServiceScope())
             {
@@ -46,6 +46,9 @@ namespace Lanrolin.Tests.Services
                 Settings.ServicesProcessorLifesign = DateTime.Now.AddMinutes(-1);
                 Settings.ServicesUploaderLifesign = DateTime.Now.AddMinutes(-6);
                 Settings.Monitored = new System.Collections.Generic.List<string> { "Lanrolin Printer" };
+                CollectorTests.SetFolderIntake(scope, Path.Combine(scope.Dir, "In"));
+                // The Collector's settings page installs it through sc.exe, which is found on PATH.
+                Environment.SetEnvironmentVariable("PATH", scope.BinDir + ":" + Environment.GetEnvironmentVariable("PATH"));
 
                 // A loopback HTTPS server in place of the iTaxer: GET /health answers 200.
                 string web = Path.Combine(scope.Dir, "web");
@@ -71,30 +74,46 @@ namespace Lanrolin.Tests.Services
                 var monitor = LoadMonitor();
                 try
                 {
+                    // The Collector runs (its first lifesign is written), then its lifesign is made old.
+                    ServiceHelper.InstallAndStart("Lanrolin.Collector", "Lanrolin Collector", Path.Combine(scope.BinDir, "Lanrolin.Collector.exe"));
+                    Assert.True(CollectorStarted(), "the Collector did not start");
+                    Settings.ServicesCollectorLifesign = DateTime.Now.AddMinutes(-30);
                     Assert.True(ServiceScope.WaitFor(() => Listens(port), 10), "openssl s_server did not start");
                     Call(monitor, "OnStart", new object[] { new string[0] });
                     Call(monitor, "OnStop");
+                    Assert.True(CollectorStarted(), "the Collector was not restarted");
                 }
                 finally
                 {
                     server.Kill();
                     server.WaitForExit(5000);
+                    ServiceHelper.Uninstall("Lanrolin.Collector");
                 }
 
                 string text = ServiceScope.ReadLog(log);
                 // System.Printing is missing on Mono: the print-processor check is logged and skipped.
                 Assert.Contains("Print processors not checked", text);
-                // Lifesigns older than the period (5 minutes) are stale; the restart then reaches
-                // the service manager, which Mono lacks.
+                // A lifesign older than the period (5 minutes) is stale: the running Collector is
+                // restarted. The Uploader and the Processor are not installed.
                 Assert.Contains("Restarting non-responsive service 'Lanrolin.Collector'", text);
-                Assert.Contains("Restarting non-responsive service 'Lanrolin.Uploader'", text);
+                Assert.Contains("Failed to start service! Service Lanrolin.Uploader was not found", text);
                 Assert.DoesNotContain("Restarting non-responsive service 'Lanrolin.Processor'", text);
-                Assert.Contains("Failed to start service!", text);
                 Assert.Contains("iTaxer Service health check finished (result = True)", text);
                 Assert.DoesNotContain("Lanrolin.iTaxer", text);
                 Assert.Contains("Monitor Started", text);
                 Assert.Contains("Monitor stopping", text);
             }
+        }
+
+        /// <summary>
+        /// The Collector writes a lifesign as it starts; mono-service takes a stop (SIGTERM) only once
+        /// the start has returned, a moment later.
+        /// </summary>
+        private static bool CollectorStarted()
+        {
+            bool started = ServiceScope.WaitFor(() => Settings.ServicesCollectorLifesign > DateTime.Now.AddMinutes(-1), 30);
+            System.Threading.Thread.Sleep(500);
+            return started;
         }
 
         private static bool Listens(int port)
