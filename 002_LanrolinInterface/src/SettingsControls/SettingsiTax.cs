@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceProcess;
 using System.Windows.Forms;
@@ -452,8 +451,7 @@ namespace Lanrolin.Interface.SettingsControls
         }
 
         /// <summary>
-        /// Whether the iTaxer answers: its service runs, or (where there is no service manager) its
-        /// /health address replies.
+        /// Whether the iTaxer's service runs; a service that is not installed does not.
         /// </summary>
         private bool ServiceIsRunning
         {
@@ -463,17 +461,6 @@ namespace Lanrolin.Interface.SettingsControls
                 {
                     sciTaxer.Refresh();
                     return sciTaxer.Status == ServiceControllerStatus.Running;
-                }
-                catch (Exception)
-                {
-                }
-                try
-                {
-                    HttpClientHandler handler = new HttpClientHandler { ServerCertificateCustomValidationCallback = (_, __, ___, ____) => true };
-                    using (HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(3) })
-                    {
-                        return client.GetAsync($"https://localhost:{Core.Settings.iTaxerPort}/health").Result.IsSuccessStatusCode;
-                    }
                 }
                 catch (Exception)
                 {
