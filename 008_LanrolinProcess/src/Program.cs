@@ -71,14 +71,16 @@ namespace Lanrolin.Process
                                 int num = 1;
 
                                 // Probes _01, _02, ... until a free name is found, e.g.
-                                // report.pdf, report_01.pdf taken gives report_02.pdf. The path is
-                                // lowercased, so the stored name loses its original casing.
-                                while (s.FileExists(destinationPath.ToLower().Replace(".pdf", "_" + num.ToString("D2") + ".pdf")))
+                                // report.pdf, report_01.pdf taken gives report_02.pdf. The name is
+                                // lowercased, so the stored name loses its original casing; the folder
+                                // keeps its own.
+                                string folder = Path.GetDirectoryName(destinationPath), name = Path.GetFileName(destinationPath).ToLower();
+                                while (s.FileExists(Path.Combine(folder, name.Replace(".pdf", "_" + num.ToString("D2") + ".pdf"))))
                                 {
                                     num++;
                                 }
 
-                                destinationPath = destinationPath.ToLower().Replace(".pdf", "_" + num.ToString("D2") + ".pdf");
+                                destinationPath = Path.Combine(folder, name.Replace(".pdf", "_" + num.ToString("D2") + ".pdf"));
                                 s.UploadFile(finFile, destinationPath);
                             }
                             else
