@@ -114,16 +114,15 @@ namespace Lanrolin.Tests.WebServices
         public List<JObject> DocServerDocuments(string search)
         {
             // The output is read asynchronously: a line may come a little after the reply.
-            for (int wait = 0; ; wait++)
+            List<JObject> found = null;
+            Services.ServiceScope.WaitFor(() =>
             {
-                List<JObject> found;
                 lock (output)
                     found = output.Where(l => l != null && l.StartsWith("DocServer document ")).Select(l => JObject.Parse(l.Substring(19)))
                         .Where(d => ((string)d["Name"] + "\n" + (string)d["File"]).Contains(search)).ToList();
-                if (found.Count > 0 || wait == 20)
-                    return found;
-                Thread.Sleep(100);
-            }
+                return found.Count > 0;
+            }, 2);
+            return found;
         }
 
         /// <summary>The POD documents the query finds (document/search, as PODHelper.SearchForFilename asks), with each one's file.</summary>
