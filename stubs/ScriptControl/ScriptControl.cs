@@ -1528,9 +1528,10 @@ namespace MSScriptControl
             PropertyInfo prop = Pick(type.GetProperties(Public).Where(pi => pi.GetIndexParameters().Length == (hasArgs ? args.Count : 0)), name)
                 ?? Pick(type.GetProperties(Public).Where(pi => pi.GetIndexParameters().Length == 0), name);
             FieldInfo field = prop == null ? Pick(type.GetFields(Public), name) : null;
-            List<MethodInfo> methods = Methods(type, name);
             // A name matched exactly wins over one matched without case; else a call with arguments or Call takes the method.
+            // The methods are looked up only when no property or field matches exactly.
             MemberInfo data = (MemberInfo)prop ?? field;
+            List<MethodInfo> methods = data == null || data.Name != name ? Methods(type, name) : null;
             if (data != null && data.Name != name && methods.Count > 0 && (methods.Any(m => m.Name == name) || hasArgs || asCall))
             {
                 prop = null;
