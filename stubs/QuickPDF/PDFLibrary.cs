@@ -1,9 +1,11 @@
 // Stands in for the native Quick PDF Library wrapper class QuickPDFDLL.PDFLibrary that Lanrolin reaches through Statics.QPDF.
 // One process-wide engine holding any number of documents, one of them selected; every member works on the selected
 // document (and its selected page). Return codes follow the library: 0 means failure, IDs are never 0.
-// This part: documents, files, file lists, errors. PDF work is done by PDFsharp; text positions by PdfPig.
+// This part: documents, files, file lists, errors. PDF work is done by PDFsharp; text positions by PdfPig; a loaded
+// document's encryption is written again by qpdf (Debian's qpdf), which PDFsharp can't do without the owner password.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using PdfSharp.Pdf;
@@ -79,11 +81,13 @@ namespace QuickPDFDLL
         }
 
         /// <summary>Opens PDF bytes for changing; a document that may not be changed without its owner password is rebuilt page by page.</summary>
-        private static PdfDocument OpenPdf(byte[] data, string password)
+        private static PdfDocument OpenPdf(byte[] data, string password, out bool encrypted)
         {
             try
             {
-                return Pdfs.Open(new MemoryStream(data), password ?? "", PdfDocumentOpenMode.Modify);
+                var pdf = Pdfs.Open(new MemoryStream(data), password ?? "", PdfDocumentOpenMode.Modify);
+                encrypted = pdf.SecurityHandler.Elements.ContainsKey("/Filter");
+                return pdf;
             }
             catch (Exception modifyError)
             {
@@ -96,6 +100,7 @@ namespace QuickPDFDLL
                 {
                     throw modifyError;
                 }
+                encrypted = source.SecurityHandler.Elements.ContainsKey("/Filter");
                 var copy = Pdfs.New();
                 foreach (var page in source.Pages)
                 {
@@ -120,13 +125,20 @@ namespace QuickPDFDLL
             }
             try
             {
-                var pdf = OpenPdf(File.ReadAllBytes(path), Password);
+                var data = File.ReadAllBytes(path);
+                var pdf = OpenPdf(data, Password, out bool encrypted);
                 if (pdf.PageCount == 0)
                 {
                     lastError = ErrorNotPdf;
                     return 0;
                 }
                 selected = AddDocument(pdf);
+                if (encrypted)
+                {
+                    // The library keeps a loaded document's security when it saves it again.
+                    selected.EncryptedSource = data;
+                    selected.SourcePassword = Password ?? "";
+                }
                 lastError = ErrorNone;
                 return 1;
             }
@@ -141,13 +153,50 @@ namespace QuickPDFDLL
         {
             try
             {
-                File.WriteAllBytes(LocalPath(FileName, true), Doc.GetBytes());
+                var d = Doc;
+                var data = d.EncryptedSource == null ? d.GetBytes() : CopyEncryption(d.GetBytes(), d.EncryptedSource, d.SourcePassword);
+                File.WriteAllBytes(LocalPath(FileName, true), data);
                 return 1;
             }
             catch (Exception)
             {
                 lastError = ErrorWrite;
                 return 0;
+            }
+        }
+
+        /// <summary>
+        /// The PDF bytes encrypted as the encrypted file was: its passwords, permissions and key, so both its passwords
+        /// still open it. qpdf copies them, given a password that opens that file.
+        /// </summary>
+        private byte[] CopyEncryption(byte[] data, byte[] encryptedFile, string password)
+        {
+            var name = Path.Combine(tempPath, "qpdf" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                File.WriteAllBytes(name + ".enc", encryptedFile);
+                File.WriteAllBytes(name + ".in", data);
+                // One argument a line, so passwords and paths need no quoting.
+                File.WriteAllLines(name + ".args", new[] { "--copy-encryption=" + name + ".enc", "--encryption-file-password=" + password, name + ".in", name + ".out" });
+                var start = new ProcessStartInfo("qpdf", "\"@" + name + ".args\"") { UseShellExecute = false, RedirectStandardError = true };
+                using (var qpdf = Process.Start(start))
+                {
+                    var error = qpdf.StandardError.ReadToEnd();
+                    qpdf.WaitForExit();
+                    // 3: written with warnings.
+                    if (qpdf.ExitCode != 0 && qpdf.ExitCode != 3)
+                    {
+                        throw new IOException("qpdf: " + error);
+                    }
+                }
+                return File.ReadAllBytes(name + ".out");
+            }
+            finally
+            {
+                foreach (var ext in new[] { ".enc", ".in", ".args", ".out" })
+                {
+                    File.Delete(name + ext);
+                }
             }
         }
 
@@ -238,6 +287,7 @@ namespace QuickPDFDLL
             // PDFsharp has no setting for every permission bit, so /P is written as given.
             handler.Elements.SetInteger("/P", Permissions);
             d.Password = string.IsNullOrEmpty(Owner) ? User ?? "" : Owner;
+            d.EncryptedSource = null;
             d.Touch();
             return 1;
         }

@@ -79,6 +79,8 @@ namespace QuickPDFDLL
         public PdfDocument Pdf { get; private set; }
         public int Page = 1;
         public string Password = "";        // the password the saved bytes are opened again with once Encrypt was called
+        public byte[] EncryptedSource;      // the encrypted file the document was loaded from, until Encrypt
+        public string SourcePassword = "";  // the password that opened EncryptedSource
         public int Origin;
         public int Stream;                  // selected content stream (1-based), 0 = the last one
         public readonly List<QFont> Fonts = new List<QFont>();

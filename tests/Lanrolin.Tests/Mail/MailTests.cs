@@ -190,9 +190,10 @@ namespace Lanrolin.Tests.Mail
                     "Mail.EmailPerPage = True\r\nMail.AutoArchive = \"\"\r\n" +
                     "Page.CurDocID = \"INV\" & Page.Number\r\n" +
                     "Page.CurDocEmail = \"a@customers.test\"\r\n" +
-                    "If Page.Number = 1 Then\r\nPage.SetCurDocSecurity \"owner\", \"user\", True, False\r\nEnd If\r\n"), "mail");
+                    "If Page.Number = 1 Then\r\nPage.SetCurDocSecurity \"owner\", \"user\", True, False\r\nEnd If\r\n" +
+                    "If Page.Number = 3 Then\r\nPage.SetCurDocSecurity \"m-only\", \"\"\r\nEnd If\r\n"), "mail");
                 File.AppendAllText(Statics.SettingsPath, "[Templates]\r\n1=" + template + "\r\n");
-                var job = jobs.NewJob("000107", "Invoice one", "Invoice two");
+                var job = jobs.NewJob("000107", "Invoice one", "Invoice two", "Invoice three");
 
                 Assert.Equal(0, TestJobs.RunProcess(job));
 
@@ -202,6 +203,12 @@ namespace Lanrolin.Tests.Mail
                 var reader = new iTextSharp.text.pdf.PdfReader(files["INV1.pdf"], System.Text.Encoding.ASCII.GetBytes("user"));
                 Assert.Equal(4, reader.Permissions & (4 | 16));
                 Assert.False(new iTextSharp.text.pdf.PdfReader(files["INV2.pdf"]).IsEncrypted());
+                // A master password alone: the embedded data is saved into it without losing its protection.
+                var masterOnly = new iTextSharp.text.pdf.PdfReader(files["INV3.pdf"]);
+                Assert.True(masterOnly.IsEncrypted());
+                Assert.False(masterOnly.IsOpenedWithFullPermissions);
+                Assert.Equal(4 | 16, masterOnly.Permissions & (4 | 16));
+                Assert.True(new iTextSharp.text.pdf.PdfReader(files["INV3.pdf"], System.Text.Encoding.ASCII.GetBytes("m-only")).IsOpenedWithFullPermissions);
             }
         }
 
