@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Lanrolin.Core;
@@ -49,6 +50,9 @@ namespace Lanrolin.Interface
             // This 1x1 image marks "nothing rendered" for the mouse handlers until a page replaces
             // it.
             pbViewer.Image = new System.Drawing.Bitmap(1, 1);
+            // The document of the previous redraw goes before the next is loaded.
+            Statics.QPDF.ClosePath();
+            Statics.QPDF.RemoveDocument(docID);
             // Load the file
             Statics.QPDF.LoadFromFile(tsbJobFile.Checked ? ctl.JobFile : ctl.CnvFile, "");
             docID = Statics.QPDF.SelectedDocument();
@@ -80,14 +84,14 @@ namespace Lanrolin.Interface
                             // 26-11-19 => Check for existing delimiters
                             if (Regex.Matches(l, ",").Count < 10)
                                 continue;
-                            double Left = Double.Parse(l.Split(",".ToCharArray())[3]);
-                            double Top = Double.Parse(l.Split(",".ToCharArray())[4]);
-                            double aLeft = Double.Parse(l.Split(",".ToCharArray())[5]);
-                            double Path = Double.Parse(l.Split(",".ToCharArray())[6]);
-                            double Right = Double.Parse(l.Split(",".ToCharArray())[7]);
-                            double Bottom = Double.Parse(l.Split(",".ToCharArray())[8]);
-                            double aRight = Double.Parse(l.Split(",".ToCharArray())[9]);
-                            double aBottom = Double.Parse(l.Split(",".ToCharArray())[10]);
+                            double Left = Double.Parse(l.Split(",".ToCharArray())[3], CultureInfo.InvariantCulture);
+                            double Top = Double.Parse(l.Split(",".ToCharArray())[4], CultureInfo.InvariantCulture);
+                            double aLeft = Double.Parse(l.Split(",".ToCharArray())[5], CultureInfo.InvariantCulture);
+                            double Path = Double.Parse(l.Split(",".ToCharArray())[6], CultureInfo.InvariantCulture);
+                            double Right = Double.Parse(l.Split(",".ToCharArray())[7], CultureInfo.InvariantCulture);
+                            double Bottom = Double.Parse(l.Split(",".ToCharArray())[8], CultureInfo.InvariantCulture);
+                            double aRight = Double.Parse(l.Split(",".ToCharArray())[9], CultureInfo.InvariantCulture);
+                            double aBottom = Double.Parse(l.Split(",".ToCharArray())[10], CultureInfo.InvariantCulture);
                             string Text = l.Split(",".ToCharArray())[11].Replace("\r", "").Replace("\"", "");
                             Statics.QPDF.DrawCircle(Left, Top, 5,0);
                             // The box runs from the bottom-left corner, sized Right-Left by
@@ -341,7 +345,7 @@ namespace Lanrolin.Interface
         {
             if (int.TryParse(tscZoom.Text, out int z) && z > 0)
             {
-                zoom = z;
+                zoom = Math.Min(z, 1000);
             }
             else
             {
@@ -546,6 +550,7 @@ namespace Lanrolin.Interface
 
         private void pbViewer_Paint(object sender, PaintEventArgs e)
         {
+            if (pdfImage == null) return;
             using (Graphics g = pbViewer.CreateGraphics())
             {
                 g.DrawImage(pdfImage, new Point(0, 0));
