@@ -97,14 +97,14 @@ namespace Lanrolin.Interface
 
             if (loadFilesDialog.ShowDialog() == DialogResult.OK)
             {
-                // load PCN file
-                byte[] pcn = File.ReadAllBytes(loadFilesDialog.PCNFilePath);
-
-                // load CSV file
-                byte[] csv = File.Exists(loadFilesDialog.CSVFilePath) ? File.ReadAllBytes(loadFilesDialog.CSVFilePath) : null;
-
                 try
                 {
+                    // load PCN file
+                    byte[] pcn = File.ReadAllBytes(loadFilesDialog.PCNFilePath);
+
+                    // load CSV file
+                    byte[] csv = File.Exists(loadFilesDialog.CSVFilePath) ? File.ReadAllBytes(loadFilesDialog.CSVFilePath) : null;
+
                     // update PCN file
                     this.pcn = calveMexHelper.UpdatePCN874(pcn, csv);
 
@@ -123,6 +123,9 @@ namespace Lanrolin.Interface
 
             foreach (Control ctl in this.Controls)
                 ctl.Enabled = true;
+
+            // update button states: a report must be loaded, even one with no record missing a number
+            this.btnSave.Enabled = this.btnExport.Enabled = this.dgvPCN.Enabled = this.pcn != null;
         }
 
         private void btnSave_Click(object sender, EventArgs e)
