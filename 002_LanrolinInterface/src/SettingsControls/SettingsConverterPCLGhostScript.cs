@@ -100,6 +100,7 @@ namespace Lanrolin.Interface.SettingsControls
             // Read before the rebuild replaces the entry that raised the event.
             int index = (sender as SettingsConverterPCLHexReplaceEntry).Ordinal;
 
+            readReplacements();
             replacements.RemoveAt(index);
             populateReplacements();
 
@@ -120,9 +121,23 @@ namespace Lanrolin.Interface.SettingsControls
             FireUpdatedSettings(sender, e);
             
         }
+        private void readReplacements()
+        {
+            // Rows hold the current edits; they are in list order.
+            replacements.Clear();
+            foreach (Control control in tlpReplacements.Controls)
+            {
+                if (control is SettingsConverterPCLHexReplaceEntry entry)
+                {
+                    replacements.Add((entry.ReplaceFrom, entry.ReplaceTo));
+                }
+            }
+        }
+
         private void btnAdd_Click(object sender, EventArgs e)
         {
             // New blank pairs go last, so the last row is the one to focus.
+            readReplacements();
             replacements.Add(("", ""));
             populateReplacements();
             this.ActiveControl = this.tlpReplacements.Controls[tlpReplacements.RowCount - 1];
