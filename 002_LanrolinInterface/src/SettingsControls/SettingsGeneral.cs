@@ -157,9 +157,12 @@ namespace Lanrolin.Interface.SettingsControls
         {
             // Path.GetDirectoryName throws on invalid characters or an overlong path. In that case
             // the dialog opens in LanrolinDirectory.
-            try { ofdTrackPath.InitialDirectory = Path.GetDirectoryName(Settings.TrackDBPath); }
+            try
+            {
+                ofdTrackPath.InitialDirectory = Path.GetDirectoryName(Settings.TrackDBPath);
+                ofdTrackPath.FileName = Path.GetFileName(Settings.TrackDBPath);
+            }
             catch { ofdTrackPath.InitialDirectory = Settings.LanrolinDirectory; }
-            ofdTrackPath.FileName = Path.GetFileName(Settings.TrackDBPath);
             if (ofdTrackPath.ShowDialog() == DialogResult.OK)
                 txtTrackPath.Text = ofdTrackPath.FileName;
         }
