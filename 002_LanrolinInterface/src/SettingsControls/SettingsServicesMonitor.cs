@@ -98,7 +98,8 @@ namespace Lanrolin.Interface.SettingsControls
         {
             Core.Settings.ServicesMonitorPeriodAmount = (int)nudPeriodAmount.Value;
             // Stores the item text, which is what LoadSettings looks up with IndexOf.
-            Core.Settings.ServicesMonitorPeriodType = cmbPeriodType.Items[cmbPeriodType.SelectedIndex].ToString();
+            if (cmbPeriodType.SelectedIndex >= 0)
+                Core.Settings.ServicesMonitorPeriodType = cmbPeriodType.Items[cmbPeriodType.SelectedIndex].ToString();
             Core.Settings.ServicesMonitorProcessor = chkProcessor.Checked;
             Core.Settings.ServicesMonitorCollector = chkCollector.Checked;
             Core.Settings.ServicesMonitorUploader = chkUploader.Checked;
