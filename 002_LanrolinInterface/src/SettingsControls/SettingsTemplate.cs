@@ -181,7 +181,7 @@ namespace Lanrolin.Interface.SettingsControls
         //while
         "While ^\n\nLoop\n",
         //do-while
-        "Do\n\nUntil ^\n",
+        "Do\n\nLoop Until ^\n",
         //switch-case
         "Select ^\nCase :\n\nEnd Select\n"
         };
@@ -924,7 +924,7 @@ namespace Lanrolin.Interface.SettingsControls
             ttTimer.Stop();
             // Clearing Tag makes any later tick fall to the default case.
             ttTimer.Tag = "";
-            ttScript.Hide(this);
+            ttScript.Hide(GetActiveScriptBox());
         }
 
         private void codebox_MouseMove(object sender, MouseEventArgs e)
