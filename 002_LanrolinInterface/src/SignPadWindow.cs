@@ -106,16 +106,16 @@ namespace Lanrolin.Interface
 			nudSignPadInterval.Maximum = int.MaxValue;
 			// The handlers are already wired, so a stored value other than 0 fires ValueChanged
 			// and is written straight back.
-			nudSignPadInterval.Value = decimal.Parse(Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\TORDALOR\\Lanrolin", "Interval", 1000.0).ToString());
+			nudSignPadInterval.Value = decimal.Parse((Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\TORDALOR\\Lanrolin", "Interval", 1000.0) ?? 1000.0).ToString());
 			nudSignPadLongInterval.Minimum = 0;
 			nudSignPadLongInterval.Maximum = int.MaxValue;
-			nudSignPadLongInterval.Value = decimal.Parse(Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\TORDALOR\\Lanrolin", "LongInterval", 300000.0).ToString());
+			nudSignPadLongInterval.Value = decimal.Parse((Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\TORDALOR\\Lanrolin", "LongInterval", 300000.0) ?? 300000.0).ToString());
 			nudPauseInterval.Minimum = 0;
 			nudPauseInterval.Maximum = int.MaxValue;
-			nudPauseInterval.Value = int.Parse(Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\TORDALOR\\Lanrolin", "PauseInterval", 1000).ToString());
+			nudPauseInterval.Value = int.Parse((Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\TORDALOR\\Lanrolin", "PauseInterval", 1000) ?? 1000).ToString());
 			// bool.Parse ignores case, so both the "false" default and the "True" written by the
 			// handler parse.
-			chkSignPadLog.Checked = bool.Parse(Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\TORDALOR\\Lanrolin", "Debug", "false").ToString());
+			chkSignPadLog.Checked = bool.Parse((Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\TORDALOR\\Lanrolin", "Debug", "false") ?? "false").ToString());
 		}
 
 		private void btnSignPadPlay_Click(object sender, EventArgs e)
