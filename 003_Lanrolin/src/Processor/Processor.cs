@@ -149,6 +149,12 @@ namespace Lanrolin.Processor
                 Settings.ServicesProcessorCurrent = string.Empty;
                 if (Settings.ServicesProcessorDetailed)
                     this.log.LogMessage("Processing finished: " + p.ExitCode.ToString(), LogFile.MessageType.ProccessStep);
+                if (p.ExitCode != 0)
+                {
+                    JobControl jc = new JobControl(filePath);
+                    jc.Error = JobControl.ErrorCode.GenericError;
+                    jc.Log.LogMessage("Lanrolin Process ended unexpectedly!", LogFile.MessageType.System);
+                }
             }
             catch (Exception ex)
             {

@@ -78,6 +78,32 @@ namespace Lanrolin.Tests.Services
         }
 
         [Fact]
+        public void ASequentialFailedRunIsMarkedAndNotRunAgain()
+        {
+            using (var scope = new ServiceScope())
+            {
+                SetProcessor(scope, 1);
+                scope.UseProcessRecorder(3);
+                string job = scope.WriteControlFile("00000001.ctl", "");
+                var processor = new StartedProcessor();
+                processor.Begin();
+                try
+                {
+                    Assert.True(ServiceScope.WaitFor(() => new IniFile(job).ReadString("General", "Error") != "", 30));
+                    // Ten more ticks of 100 ms.
+                    System.Threading.Thread.Sleep(1000);
+                }
+                finally
+                {
+                    processor.Halt();
+                }
+
+                Assert.Equal(JobControl.ErrorCode.GenericError, new JobControl(job).Error);
+                Assert.Single(scope.ProcessRuns());
+            }
+        }
+
+        [Fact]
         public void ParallelRunsStayWithinTheLimitAndAFailedRunIsMarked()
         {
             using (var scope = new ServiceScope())
