@@ -87,7 +87,7 @@ namespace ixviRo
 					// carries from one attempt to the next.
 					using (var client = new HttpClient())
 					{
-						var response = await client.SendAsync(request);
+						var response = await client.SendAsync(await CloneRequestAsync(request));
 						if (response.StatusCode == HttpStatusCode.Unauthorized)
 							throw new calveMexUnauthorized();
 
@@ -151,6 +151,24 @@ namespace ixviRo
 			// The first recorded failure becomes the inner exception. The full list is kept in
 			// Errors.
 			throw new calveMexRetriesExceeded(attempts, errors.FirstOrDefault(), errors);
+		}
+
+		/// <summary>
+		/// Builds a fresh copy of the request so that each pass sends its own message.
+		/// </summary>
+		private static async Task<HttpRequestMessage> CloneRequestAsync(HttpRequestMessage request)
+		{
+			var clone = new HttpRequestMessage(request.Method, request.RequestUri);
+			foreach (var header in request.Headers)
+				clone.Headers.TryAddWithoutValidation(header.Key, header.Value);
+			if (request.Content != null)
+			{
+				var bytes = await request.Content.ReadAsByteArrayAsync();
+				clone.Content = new ByteArrayContent(bytes);
+				foreach (var header in request.Content.Headers)
+					clone.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+			}
+			return clone;
 		}
 
 		/// <summary>
@@ -841,11 +859,15 @@ namespace ixviRo
 		/// </summary>
 		public static bool operator ==(calveMexError lhs, calveMexError rhs)
 		{
+			if (ReferenceEquals(lhs, rhs))
+				return true;
+			if (ReferenceEquals(lhs, null) || ReferenceEquals(rhs, null))
+				return false;
 			return lhs.Message == rhs.Message;
 		}
 		public static bool operator !=(calveMexError lhs, calveMexError rhs)
 		{
-			return lhs.Message != rhs.Message;
+			return !(lhs == rhs);
 		}
 		public override bool Equals(object obj)
 		{
