@@ -61,8 +61,8 @@ namespace Lanrolin.Monitor
             // A scan that runs longer than the interval can overlap the next one.
             timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_Elapsed);
             // Runs one scan at once, before the timer starts, so the first check doesn't wait a
-            // whole period. OnStart doesn't return until this scan finishes.
-            timer_Elapsed(null, null);
+            // whole period. This scan runs in the background so OnStart returns promptly.
+            Task.Run(() => timer_Elapsed(null, null));
             timer.Start();
             log.LogMessage("Monitor Started", LogFile.MessageType.ProccessStep);
         }
@@ -126,7 +126,16 @@ namespace Lanrolin.Monitor
             LocalPrintServer server = new LocalPrintServer();
             foreach (string p in Settings.Monitored)
             {
-                PrintQueue queue = server.GetPrintQueue(p);
+                PrintQueue queue;
+                try
+                {
+                    queue = server.GetPrintQueue(p);
+                }
+                catch
+                {
+                    log.LogMessage("Printer " + p + " could not be found.", LogFile.MessageType.System);
+                    continue;
+                }
                 // The name match ignores case, so a printer already on the processor under
                 // different casing is left alone.
                 if (queue.QueuePrintProcessor.Name.ToLower() != "Lanrolin".ToLower())

@@ -80,6 +80,8 @@ namespace Lanrolin.Tests.Services
                     Settings.ServicesCollectorLifesign = DateTime.Now.AddMinutes(-30);
                     Assert.True(ServiceScope.WaitFor(() => Listens(port), 10), "openssl s_server did not start");
                     Call(monitor, "OnStart", new object[] { new string[0] });
+                    // The first scan runs in the background, so OnStart returns before it ends.
+                    Assert.True(ServiceScope.WaitFor(() => ServiceScope.ReadLog(log).Contains("Scan Complete"), 120), "the first scan did not end");
                     Call(monitor, "OnStop");
                     Assert.True(CollectorStarted(), "the Collector was not restarted");
                 }
