@@ -59,8 +59,10 @@ namespace Lanrolin.iTaxer.Tests
                 Settings.iTaxerApplicationName = string.Empty;
             }
 
-            // The AppSettings mode throws Error.UnrecognizedUser.
-            var response = await fixture.Anonymous.PostAsync($"/Auth?userid=nobody&applicationname={Uri.EscapeDataString(App)}&code=x", null);
+            // The AppSettings mode needs sign-in, and throws Error.UnrecognizedUser.
+            var response = await fixture.Anonymous.PostAsync($"/Auth?userid=alice&applicationname={Uri.EscapeDataString(App)}&code=x", null);
+            Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
+            response = await fixture.SignedIn.PostAsync($"/Auth?userid=nobody&applicationname={Uri.EscapeDataString(App)}&code=x", null);
             Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
             Assert.Contains("Unrecognized user", await response.Content.ReadAsStringAsync());
 

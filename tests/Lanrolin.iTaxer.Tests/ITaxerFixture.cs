@@ -122,7 +122,7 @@ namespace Lanrolin.iTaxer.Tests
             foreach (string app in new[] { App, CharityApp })
             {
                 string code = await TaxApiProcess.AuthorizeAsync(calveMexHelper.GetApplication(app).AuthUrl, "alice");
-                var response = await Anonymous.PostAsync($"/Auth?userid=alice&applicationname={Uri.EscapeDataString(app)}&code={code}", null);
+                var response = await SignedIn.PostAsync($"/Auth?userid=alice&applicationname={Uri.EscapeDataString(app)}&code={code}", null);
                 if (!response.IsSuccessStatusCode)
                     throw new InvalidOperationException($"alice's sign-in for {app} failed: " + await response.Content.ReadAsStringAsync());
             }

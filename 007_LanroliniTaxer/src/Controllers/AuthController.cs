@@ -50,7 +50,7 @@ namespace Lanrolin.iTaxer.Controllers
         #endregion
 
         #region AppSettings Mode
-        [HttpPost]
+        [HttpPost, Authorize]
         public ActionResult Set(string userid, string applicationname, string code)
         {            
             var user = calveMexHelper.GetUser(userid, applicationname) ?? throw Error.UnrecognizedUser(userid, applicationname);
