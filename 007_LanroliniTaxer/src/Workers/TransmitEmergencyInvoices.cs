@@ -15,7 +15,7 @@ namespace Lanrolin.iTaxer.Workers
             _logger = logger;
         }
 
-        public Task Execute(IJobExecutionContext context)
+        public async Task Execute(IJobExecutionContext context)
         {
             // The keys are company VAT numbers; each must match an application, or First throws.
             var waitingPerCompany = calveMexHelper.GetWaitingToTransmit();
@@ -29,16 +29,15 @@ namespace Lanrolin.iTaxer.Workers
                     var users = calveMexHelper.GetUsers();
                     var applications = calveMexHelper.GetApplications();
 
-                    // The lambda is async void under ForEach, so the loop does not wait for these
-                    // transmissions, and TransmitUnTransmitted below can start while they are
-                    // still running.
-                    waitingPerCompany.ForEach(async e =>
+                    // The transmissions run concurrently and are all awaited before
+                    // TransmitUnTransmitted below starts.
+                    await Task.WhenAll(waitingPerCompany.Select(async e =>
                     {
                         bool Success = false;
                         calveMexHelper.calveMexApplication application = applications.First(a => a.CompanyVatNumber == e.Key);
 
-                        // Retries until a transmission succeeds; an authentication error or any
-                        // other exception starts another attempt against the same user.
+                        // Attempts the transmission once; an authentication error or any other
+                        // exception ends the attempt until the next run of the job.
                         while (!Success)
                         {
                             try
@@ -62,15 +61,16 @@ namespace Lanrolin.iTaxer.Workers
                             }
                             catch (calveMexHelper.calveMexAuthenticationRequired)
                             {
-                                continue;
+                                _logger.LogWarning("calveMex authentication required");
+                                break;
                             }
                             catch (Exception f)
                             {
                                 _logger.LogError(f.Message);
-                                continue;
+                                break;
                             }
                         }
-                    });
+                    }));
 
                     calveMexHelper.TransmitUnTransmitted();
                 }
@@ -117,7 +117,7 @@ namespace Lanrolin.iTaxer.Workers
                 });
             }
 
-            return Task.CompletedTask;
+            return;
         }
     }
 }
