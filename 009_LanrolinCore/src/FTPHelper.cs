@@ -28,7 +28,14 @@ namespace Lanrolin.Core
                     // The whole file is held in memory and written in a single call, so the buffer
                     // is as large as the file.
                     byte[] buffer = new byte[stream.Length];
-                    stream.Read(buffer, 0, buffer.Length);
+                    int offset = 0;
+                    while (offset < buffer.Length)
+                    {
+                        int read = stream.Read(buffer, offset, buffer.Length - offset);
+                        if (read <= 0)
+                            throw new EndOfStreamException();
+                        offset += read;
+                    }
                     stream.Close();
                     Stream reqStream = request.GetRequestStream();
                     reqStream.Write(buffer, 0, buffer.Length);
