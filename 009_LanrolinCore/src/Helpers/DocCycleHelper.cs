@@ -518,6 +518,8 @@ namespace Lanrolin.Core.Helpers
             catch (WebException ex)
             {
                 string resString;
+                if (ex.Response == null)
+                    throw;
                 // The error body is read from the WebException's response so that the service's
                 // error text can go into the message.
                 using (var resp = (HttpWebResponse)ex.Response)
@@ -665,6 +667,8 @@ namespace Lanrolin.Core.Helpers
             catch (WebException ex)
             {
                 string resString;
+                if (ex.Response == null)
+                    throw;
                 using (var resp = (HttpWebResponse)ex.Response)
                 {
                     using (var sr = new StreamReader(resp.GetResponseStream()))
@@ -701,8 +705,8 @@ namespace Lanrolin.Core.Helpers
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             System.Net.HttpWebRequest req;
 
-            // targetname and fullname go into the query string exactly as given, with no encoding.
-            req = HttpHelper.CreateWebRequest(auth.APIUri + "/api/users/temp?request=" + targetname + "&name=" + fullname);
+            // targetname and fullname are escaped before they go into the query string.
+            req = HttpHelper.CreateWebRequest(auth.APIUri + "/api/users/temp?request=" + Uri.EscapeDataString(targetname) + "&name=" + Uri.EscapeDataString(fullname));
             req.ContentType = "application/json";
             req.Method = "POST";
             req.UserAgent = "Lanrolin";
@@ -763,6 +767,8 @@ namespace Lanrolin.Core.Helpers
             catch (WebException ex)
             {
                 string resString;
+                if (ex.Response == null)
+                    throw;
                 using (var resp = (HttpWebResponse)ex.Response)
                 {
                     using (var sr = new StreamReader(resp.GetResponseStream()))
@@ -922,6 +928,8 @@ namespace Lanrolin.Core.Helpers
             catch (WebException ex)
             {
                 string resString;
+                if (ex.Response == null)
+                    throw;
                 using (var resp = (HttpWebResponse)ex.Response)
                 {
                     using (var sr = new StreamReader(resp.GetResponseStream()))
@@ -1024,6 +1032,8 @@ namespace Lanrolin.Core.Helpers
             catch (WebException ex)
             {
                 string resString;
+                if (ex.Response == null)
+                    throw;
                 using (var resp = (HttpWebResponse)ex.Response)
                 {
                     using (var sr = new StreamReader(resp.GetResponseStream()))
@@ -1088,6 +1098,8 @@ namespace Lanrolin.Core.Helpers
             catch (WebException ex)
             {
                 string resString;
+                if (ex.Response == null)
+                    throw;
                 using (var resp = (HttpWebResponse)ex.Response)
                 {
                     using (var sr = new StreamReader(resp.GetResponseStream()))
@@ -1114,14 +1126,14 @@ namespace Lanrolin.Core.Helpers
         }
 
         /// <summary>
-        /// Sets one metadata value on a cycle. All three values go into the query string without
-        /// encoding, so an ampersand or equals sign in value would split the parameters.
+        /// Sets one metadata value on a cycle. The id and metatag go into the query string without
+        /// encoding; value is escaped first.
         /// </summary>
         public static void UpdateMetaTag(string docid, string metaTag, string value, AuthResponse auth)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-            var req = HttpHelper.CreateWebRequest(auth.APIUri + "/api/cycles/metatag?id=" + docid + "&metatagId=" + metaTag + "&value=" + value);
+            var req = HttpHelper.CreateWebRequest(auth.APIUri + "/api/cycles/metatag?id=" + docid + "&metatagId=" + metaTag + "&value=" + Uri.EscapeDataString(value));
             req.ContentType = "application/json";
             req.Method = "PUT";
             req.UserAgent = "Lanrolin";
@@ -1152,6 +1164,8 @@ namespace Lanrolin.Core.Helpers
             catch (WebException ex)
             {
                 string resString;
+                if (ex.Response == null)
+                    throw;
                 using (var resp = (HttpWebResponse)ex.Response)
                 {
                     using (var sr = new StreamReader(resp.GetResponseStream()))
