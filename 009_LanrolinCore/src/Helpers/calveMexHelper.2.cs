@@ -472,8 +472,8 @@ namespace Lanrolin.Core.Helpers
         try
         {
 					conn.Open();
-					// Both CREATE TABLE statements are sent as one command text, separated by a
-					// semicolon. The column lists must match the Path branches of
+					// Each CREATE TABLE statement is sent as its own command text. The column
+					// lists must match the Path branches of
 					// CheckInvoicesTable and CheckDonationsTable.
 					cmd.CommandText = "CREATE TABLE " + Settings.calveMexInvoicesDBTableName
 												 + " ([ID] AUTOINCREMENT PRIMARY KEY, "
@@ -489,8 +489,9 @@ namespace Lanrolin.Core.Helpers
 												 + "[UserId] Text(50), "
 												 + "[ConfirmationNum] Text(50), "
 												 + "[ConfirmationType] Integer, "
-												 + "[ResendTime] DateTime);"
-												 + "CREATE TABLE " + Settings.calveMexInvoicesDBDonationsTableName
+												 + "[ResendTime] DateTime);";
+					cmd.ExecuteNonQuery();
+					cmd.CommandText = "CREATE TABLE " + Settings.calveMexInvoicesDBDonationsTableName
 												 + " ([ID] AUTOINCREMENT PRIMARY KEY, "
 												 + "[DonationID] Text(50), "
 												 + "[ReceiptNumber] Text(50), "
