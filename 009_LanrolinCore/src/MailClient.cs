@@ -49,9 +49,10 @@ namespace Lanrolin.Core
 
         /// <summary>
         /// This connection and the Graph client below are cached across calls and reused until
-        /// disconnectMicrosoft clears them.
+        /// disconnectMicrosoft clears them, or, for the connection, until a send times out.
         /// </summary>
         private static MailKit.Net.Smtp.SmtpClient microsoftSmtp = null;
+        private static readonly object microsoftSmtpLock = new object();
 
         private static MicrosoftGraphClient microsoftGraph = null;
 
@@ -115,6 +116,7 @@ namespace Lanrolin.Core
                 case Method.Microsoft:
                     Thread mailThreadMicrosoft = new Thread(new ThreadStart(() =>
                     {
+                        lock (microsoftSmtpLock)
                         try
                         {
                             // Token acquisition and connection happen only on first use. Later
@@ -158,12 +160,18 @@ namespace Lanrolin.Core
                     if (mailThreadMicrosoft.IsAlive)
                     {
                         mailThreadMicrosoft.Abort();
+                        microsoftSmtp = null;
                         throw new LanrolinException("Mail Server Timed Out!", LogFile.MessageType.Email);
                     }
                     if (err != null)
                     {
-                        // AADSTS65001 comes from the identity platform in the inner exception. It
-                        // means the user or admin has not granted consent for the app.
+                        // AADSTS65001 comes from the identity platform, in the exception itself or
+                        // its inner exception. It means the user or admin has not granted consent
+                        // for the app.
+                        if (err.Message.StartsWith("AADSTS65001"))
+                        {
+                            throw new ConsentException(err);
+                        }
                         if (err.InnerException != null)
                         {
                             if (err.InnerException.Message.StartsWith("AADSTS65001"))
@@ -184,7 +192,7 @@ namespace Lanrolin.Core
                             // disconnectMicrosoft resets it.
                             if (microsoftGraph == null)
                             {
-                                microsoftGraph = new MicrosoftGraphClient();
+                                MicrosoftGraphClient graph = new MicrosoftGraphClient();
                                 // Item1 selects certificate authentication. Otherwise a client
                                 // secret is used.
                                 if (mailInfo.GraphCertificate.Item1 != Settings.CertificateType.None)
@@ -203,6 +211,7 @@ namespace Lanrolin.Core
                                             case Settings.CertificateType.Store:
                                                 using (X509Store store = new X509Store(mailInfo.GraphCertificate.Item3, mailInfo.GraphCertificate.Item2))
                                                 {
+                                                    store.Open(OpenFlags.ReadOnly);
                                                     // In the store case, the certificate is chosen by
                                                     // thumbprint (Item4) with a case-insensitive
                                                     // compare. First throws if no match exists, and the
@@ -223,7 +232,7 @@ namespace Lanrolin.Core
                                         ClientId = mailInfo.MSClientId,
                                         Certificate = cert
                                     };
-                                    microsoftGraph.Authenticate(clientCert);
+                                    graph.Authenticate(clientCert);
                                 }
                                 else
                                 {
@@ -233,8 +242,9 @@ namespace Lanrolin.Core
                                         ClientId = mailInfo.MSClientId,
                                         ClientSecret = mailInfo.GraphClientSecret
                                     };
-                                    microsoftGraph.Authenticate(clientCredentials);
+                                    graph.Authenticate(clientCredentials);
                                 }
+                                microsoftGraph = graph;
                             }
                             microsoftGraph.SendMail(MailToMime(message));
                         }
