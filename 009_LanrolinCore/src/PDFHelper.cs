@@ -80,10 +80,14 @@ namespace Lanrolin.Core
                     {
                         if (!output.ContainsKey(y))
                             output.Add(y, new SortedList<double, string>());
-                        // Blocks at the same position are nudged right by 1e-13 so that none is
-                        // lost to a duplicate key.
+                        // Blocks at the same position are nudged right by 1e-13, or by a small
+                        // relative step where 1e-13 is too fine, so that none is lost to a
+                        // duplicate key.
                         while (output[y].ContainsKey(x))
-                            x += 0.0000000000001;
+                        {
+                            double nudged = x + 0.0000000000001;
+                            x = nudged != x ? nudged : x + Math.Abs(x) * 0.000000000000001;
+                        }
                         output[y].Add(x, text);
                     }
                 }
@@ -116,13 +120,14 @@ namespace Lanrolin.Core
             {
                 if (breaklines && result != string.Empty)
                     result += '\n';
+                string rtlLine = string.Empty;
                 foreach (KeyValuePair<double, string> str in line.Value)
                 {
                     if (rtl)
                     {
-                        if (!result.StartsWith(" ") && !str.Value.EndsWith(" "))
-                            result = seperator + result;
-                        result = str.Value + result;
+                        if (!rtlLine.StartsWith(" ") && !str.Value.EndsWith(" "))
+                            rtlLine = seperator + rtlLine;
+                        rtlLine = str.Value + rtlLine;
                     }
                     else
                     {
@@ -131,6 +136,7 @@ namespace Lanrolin.Core
                         result += str.Value;
                     }
                 }
+                result += rtlLine;
             }
             return result;
         }
