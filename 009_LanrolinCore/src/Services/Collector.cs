@@ -68,8 +68,9 @@ namespace Lanrolin.Core.Services
                 this.timer.Stop();
                 this.timer.AutoReset = false;
                 this.timer.Interval = Settings.ServicesCollectorSampling;
-                // The handler is added each time Start runs. Calling Start twice on one instance
-                // attaches it twice, and each tick then runs the work twice.
+                // The handler is detached first, so calling Start again on one instance keeps a
+                // single handler attached.
+                this.timer.Elapsed -= this.timer_Elapsed;
                 this.timer.Elapsed += this.timer_Elapsed;
                 if (!Directory.Exists(Settings.ServicesCollectorFolder))
                 {
@@ -310,10 +311,10 @@ namespace Lanrolin.Core.Services
                 {
                     if (File.Exists(jsonPath))
                         File.Copy(jsonPath, filename.Replace(".ctl", ".json"));
-                    // Both sidecars are copied to the same target. If both exist, the second
-                    // File.Copy throws because the target already exists.
+                    // Both sidecars are copied to the same target. If both exist, the metadata
+                    // json replaces the plain one.
                     if (File.Exists(metadataJsonPath))
-                        File.Copy(metadataJsonPath, filename.Replace(".ctl", ".json"));
+                        File.Copy(metadataJsonPath, filename.Replace(".ctl", ".json"), true);
                 }
 
                 if (Settings.ServicesCollectorDetailed)

@@ -122,6 +122,27 @@ namespace Lanrolin.Tests.Services
         }
 
         [Fact]
+        public void AFileWithBothJsonSidecarsBecomesOneJobWithTheMetadataJson()
+        {
+            using (var scope = new ServiceScope())
+            {
+                string input = Path.Combine(scope.Dir, "In");
+                SetFolderIntake(scope, input);
+                scope.UseProcessRecorder(0);
+                Directory.CreateDirectory(input);
+                File.WriteAllBytes(Path.Combine(input, "order.pdf"), ServiceScope.MakePdf("Order"));
+                File.WriteAllText(Path.Combine(input, "order.json"), "{\"plain\":1}");
+                File.WriteAllText(Path.Combine(input, "order.metadata.json"), "{\"metadata\":1}");
+
+                RunOneTick();
+
+                Assert.False(File.Exists(Path.Combine(input, "order.pdf")), "log: " + ServiceScope.ReadLog(Settings.ServicesCollectorLog));
+                Assert.Equal("{\"metadata\":1}", File.ReadAllText(Path.Combine(scope.Spool, "00000001.json")));
+                Assert.Single(scope.ProcessRuns());
+            }
+        }
+
+        [Fact]
         public void RemoteFilesAreTakenSoEachBecomesOneJob()
         {
             using (var scope = new ServiceScope())
