@@ -21,6 +21,10 @@ namespace Lanrolin.Core.Services
 
         private readonly Timer timer;
 
+        private readonly object timerLock = new object();
+
+        private bool running;
+
         public Uploader()
         {
             timer = new Timer();
@@ -43,7 +47,11 @@ namespace Lanrolin.Core.Services
                 }
                 log.LogMessage("Service Starting.", LogFile.MessageType.ProccessStep);
 
-                timer.Start();
+                lock (timerLock)
+                {
+                    running = true;
+                    timer.Start();
+                }
 
                 Settings.ServicesUploaderFlag = true;
             }
@@ -70,7 +78,13 @@ namespace Lanrolin.Core.Services
             finally
             {
                 // Re-armed in finally so an exception from CheckFiles does not end polling.
-                timer.Start();
+                lock (timerLock)
+                {
+                    if (running)
+                    {
+                        timer.Start();
+                    }
+                }
             }
         }
 
@@ -78,7 +92,11 @@ namespace Lanrolin.Core.Services
         {
             log.LogMessage("Service Stopping.", LogFile.MessageType.ProccessStep);
 
-            timer.Stop();
+            lock (timerLock)
+            {
+                running = false;
+                timer.Stop();
+            }
 
             Settings.ServicesUploaderFlag = false;
         }
