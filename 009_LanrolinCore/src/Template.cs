@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Lanrolin.Core
@@ -111,6 +112,14 @@ namespace Lanrolin.Core
             calveMex = false;
         }
 
+        private static double ParseRegion(string value)
+        {
+            double parsed;
+            if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out parsed))
+                return parsed;
+            return double.Parse(value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture);
+        }
+
         /// <summary>
         /// Returns false only when the file does not exist, and then the object is blank apart from
         /// Path. A file that exists but is malformed or lacks a required element throws instead of
@@ -187,9 +196,9 @@ namespace Lanrolin.Core
                         Keys.Add(document);
                         break;
 
-                    // Content keys need all five region attributes as well as page. bool, int and
-                    // double parsing uses the current culture, as does Save, so a file written
-                    // under one decimal separator may not parse under another.
+                    // Content keys need all five region attributes as well as page. bool and int
+                    // parsing uses the current culture, as does Save. Region values are read with
+                    // either a dot or a comma as the decimal separator.
                     case XMLContent:
                         var content = new KeyContent
                         {
@@ -199,10 +208,10 @@ namespace Lanrolin.Core
                             BidiEnabled = bool.Parse(node.Attributes.GetNamedItem(XMLBidiEnabled).Value),
                             Value = node.InnerText,
                             Page = int.Parse(node.Attributes.GetNamedItem(XMLSPage).Value),
-                            Top = double.Parse(node.Attributes.GetNamedItem(XMLTop).Value),
-                            Left = double.Parse(node.Attributes.GetNamedItem(XMLLeft).Value),
-                            Height = double.Parse(node.Attributes.GetNamedItem(XMLHeight).Value),
-                            Width = double.Parse(node.Attributes.GetNamedItem(XMLWidth).Value)
+                            Top = ParseRegion(node.Attributes.GetNamedItem(XMLTop).Value),
+                            Left = ParseRegion(node.Attributes.GetNamedItem(XMLLeft).Value),
+                            Height = ParseRegion(node.Attributes.GetNamedItem(XMLHeight).Value),
+                            Width = ParseRegion(node.Attributes.GetNamedItem(XMLWidth).Value)
                         };
                         Keys.Add(content);
                         break;
