@@ -39,6 +39,7 @@ namespace Lanrolin.Core
             // Constructs the first data set for page 1, so there is always at least one entry and
             // datas.Keys.Last() is safe to call.
             this.datas = new SortedList<int, Dictionary<string, List<string>>>();
+            curdocindex = 1;
             this.New(1);
         }
 
@@ -58,8 +59,8 @@ namespace Lanrolin.Core
         }
 
         /// <summary>
-        /// Static, so every instance in the process shares one current document index. It starts at
-        /// 1 and SetIndex only ever raises it.
+        /// Static, so every instance in the process shares one current document index. Each new
+        /// instance resets it to 1 and SetIndex only ever raises it.
         /// </summary>
         private static int curdocindex = 1;
 
