@@ -275,13 +275,13 @@ namespace Lanrolin.Core
             }
 
             string result = string.Empty;
-            // Reads and decodes one byte at a time. A line ends at the first "\n" byte, which is
-            // consumed but not returned, or at end of file. A preceding "\r" stays in the result,
-            // so lines written by FileWriteLine come back ending in "\r".
-            var testCharBytes = new byte[1];
+            // Reads and decodes one byte at a time, or two bytes for encoding 2. A line ends at the
+            // first "\n", which is consumed but not returned, or at end of file. A preceding "\r"
+            // stays in the result, so lines written by FileWriteLine come back ending in "\r".
+            var testCharBytes = new byte[encoding == 2 ? 2 : 1];
             while (true)
             {
-                if (files[handle].Read(testCharBytes, 0, 1) == 0) { break; }
+                if (files[handle].Read(testCharBytes, 0, testCharBytes.Length) == 0) { break; }
                 string testChar;
                 switch (encoding)
                 {
@@ -914,14 +914,14 @@ namespace Lanrolin.Core
             string cdavText1 = text.Trim();
 
             // Each pass cuts at the last space within the first maxLength characters. A leading
-            // word longer than maxLength with no space before the limit makes LastIndexOf return
-            // -1, and Substring then throws.
+            // word longer than maxLength with no space before the limit is cut at maxLength.
             while (cdavText1.Length > maxLength)
             {
                 // For right-to-left text the string is reversed, so the cut is taken from its
                 // logical end and reversed back before it is stored.
                 string cdavText = ltr ? cdavText1 : new string(cdavText1.Reverse().ToArray());
-                string cdavLine = cdavText.Substring(0, cdavText.Substring(0, maxLength).LastIndexOf(' '));
+                int cdavCut = cdavText.Substring(0, maxLength).LastIndexOf(' ');
+                string cdavLine = cdavText.Substring(0, cdavCut > 0 ? cdavCut : Math.Max(maxLength, 1));
                 cdavText = cdavText.Substring(cdavLine.Length).Trim();
                 cdavText1 = ltr ? cdavText : new string(cdavText.Reverse().ToArray());
                 lstResult.Add(ltr ? cdavLine.Trim() : new string(cdavLine.Trim().Reverse().ToArray()));
@@ -1122,7 +1122,7 @@ namespace Lanrolin.Core
         [Tooltip("Functions.GetImageWidth(String File)", "Int. Returns the width of an image <File>.")]
         public int GetImageWidth(string file)
         {
-            return System.Drawing.Image.FromFile(file).Width;
+            using (var img = System.Drawing.Image.FromFile(file)) { return img.Width; }
         }
 
         [WJO]
@@ -1131,7 +1131,7 @@ namespace Lanrolin.Core
         [Tooltip("Functions.GetImageHeight(String File)", "Int. Returns the height of an image <File>.")]
         public int GetImageHeight(string file)
         {
-            return System.Drawing.Image.FromFile(file).Height;
+            using (var img = System.Drawing.Image.FromFile(file)) { return img.Height; }
         }
 
         [WJO]
