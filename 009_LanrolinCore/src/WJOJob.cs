@@ -181,6 +181,7 @@ namespace Lanrolin.Core
 
             // Select our main document, and copy over our page ranges from our added document
             Statics.QPDF.SelectDocument(currentdoc);
+            var oldpagecount = Statics.QPDF.PageCount();
             Statics.QPDF.CopyPageRanges(docid, newRanges);
             // This is read after the copy, so the copied pages are the last pages of the job.
             var newpagecount = Statics.QPDF.PageCount();
@@ -193,7 +194,7 @@ namespace Lanrolin.Core
                 // n copied pages sit at Page in source order. Example: From 2 To 4 on a 10-page
                 // job gives 13 pages, and three passes move pages 13, 12 and 11 so that source
                 // pages 2, 3 and 4 end up at Page, Page+1 and Page+2.
-                for (int moved = 0; moved < pageto - pagefrom + 1; moved++)
+                for (int moved = 0; moved < newpagecount - oldpagecount; moved++)
                 {
                     Statics.QPDF.SelectPage(newpagecount);
                     Statics.QPDF.MovePage(page);
