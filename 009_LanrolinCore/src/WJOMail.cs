@@ -688,9 +688,9 @@ namespace Lanrolin.Core
         [LanrolinJobObject.Tooltip("Mail.SendDirectEMail(String Recipient, String Subject[, String Body[,String Attachment[, Bool AddLog]]])", "Sends the job log to <Recipient>.")]
         public bool SendDirectEMail(string recipient, string subject, string body = "", string file = "", bool addlog = false)
         {
-            // This uses Settings.MailDefaultFrom directly, not the DefaultFrom fallback the
-            // constructor applies.
-            var mmsg = new MailMessage { From = new MailAddress(Settings.MailDefaultFrom) };
+            // This uses the same From address the constructor resolved, including the
+            // DefaultFrom fallback.
+            var mmsg = new MailMessage { From = defaultMessage.From };
             foreach (var s in recipient.Split(EmailSeperators, StringSplitOptions.RemoveEmptyEntries))
             {
                 // MailAddressCollection.Add(string) parses each piece, so an invalid recipient
@@ -746,7 +746,7 @@ namespace Lanrolin.Core
         public void EndProcessEmail(string recipient, string subject, string body = "", string file = "", bool addlog = false)
         {
             // Only one end-of-job email is kept. A later call replaces the earlier one.
-            endProcessEmail = new MailMessage {From = new MailAddress(Settings.MailDefaultFrom), Subject = subject, Body = body};
+            endProcessEmail = new MailMessage {From = defaultMessage.From, Subject = subject, Body = body};
             foreach (var s in recipient.Split(EmailSeperators, StringSplitOptions.RemoveEmptyEntries))
             {
                 endProcessEmail.To.Add(s);

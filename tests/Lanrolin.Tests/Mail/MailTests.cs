@@ -159,12 +159,16 @@ namespace Lanrolin.Tests.Mail
             }
         }
 
-        [Fact]
-        public void SendsTheEndProcessEmailAfterTheMails()
+        [Theory]
+        [InlineData("lanrolin@printers.test")]
+        [InlineData("")]
+        public void SendsTheEndProcessEmailAfterTheMails(string defaultFrom)
         {
             using (var smtp = new SmtpSink())
             using (var jobs = new TestJobs(MailSettings(smtp.Port)))
             {
+                // With no DefaultFrom setting the mails come from WJOMail.DefaultFrom.
+                Settings.MailDefaultFrom = defaultFrom;
                 string template = jobs.NewTemplate("End", "", Scripts(
                     "Mail.AddToAddress(\"first@customers.test\")\r\n" +
                     "Mail.EndProcessEmail \"ops@printers.test\", \"Job \" & Job.JobNumber & \" done\", \"All sent\", \"\", True\r\n"), "mail");
@@ -176,6 +180,7 @@ namespace Lanrolin.Tests.Mail
                 Assert.Equal(JobControl.ErrorCode.NoError, job.Error);
                 var end = smtp.Messages().Single(m => m.Subject == "Job 000106 done");
                 Assert.Equal("ops@printers.test", end.To.ToString());
+                Assert.Equal(defaultFrom == "" ? WJOMail.DefaultFrom : defaultFrom, end.From.Mailboxes.Single().Address);
                 Assert.EndsWith(".log", ((MimePart)end.Attachments.Single()).FileName, System.StringComparison.OrdinalIgnoreCase);
             }
         }
