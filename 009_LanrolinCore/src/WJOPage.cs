@@ -1072,10 +1072,10 @@ namespace Lanrolin.Core
         Tooltip("Page.AddFormChoiceItem(Int Index, String Value [, String Text[, Bool Default]])","Adds a choice item to the field in <Index>.")]
         public void AddFormChoiceItem(int index, string value, string text = null, bool Default = false)
         {
-            // Here the index is the library's absolute field index, not the relative one returned
-            // by AddFormChoice. The display text defaults to the value.
-            Statics.QPDF.AddFormFieldChoiceSub(index, value, text ?? value);
-            if (Default) { Statics.QPDF.SetFormFieldValue(index, value); }
+            // Here the index is the relative one returned by AddFormChoice, and acroIndex is added
+            // back to reach the library's field. The display text defaults to the value.
+            Statics.QPDF.AddFormFieldChoiceSub(index + acroIndex, value, text ?? value);
+            if (Default) { Statics.QPDF.SetFormFieldValue(index + acroIndex, value); }
         }
 
         [WJOAttribute,
