@@ -111,9 +111,9 @@ namespace Lanrolin.Core
 			"Int. Imports <Data> into the recordset under <Name>.\nReturns the number of rows in the recordset.")]
 		public int ImportData(string name, string strData, string columnSeperator = "^")
 		{
-			// A table that already exists is emptied of rows, and a missing one is created. Any
-			// other failure inside Clear also ends up in Add.
-			try { data.Tables[name].Clear(); }
+			// A table that already exists is emptied of rows and columns, and a missing one is
+			// created. Any other failure inside Clear also ends up in Add.
+			try { data.Tables[name].Clear(); data.Tables[name].Columns.Clear(); }
 			catch { data.Tables.Add(name); }
 
 			// Stripping '\r' lets both CRLF and LF input split into the same lines.
@@ -642,14 +642,16 @@ namespace Lanrolin.Core
 				using (MemoryStream st = new MemoryStream())
 				{
 					// The bitmap is sized to match chart.Width and chart.Height from CreateChart.
-					Bitmap bm = new Bitmap(3600, 2400);
-					Graphics gr = Graphics.FromImage(bm);
-					sql.charts[name].Paint(gr, new Rectangle(0, 0, 3600, 2400));
-					// SetResolution only tags the PNG with 600 dpi; the pixels drawn are
-					// unchanged. This makes 3600 pixels map to 6 inches when the image is placed
-					// on a page.
-					bm.SetResolution(600, 600);
-					bm.Save(st, ImageFormat.Png);
+					using (Bitmap bm = new Bitmap(3600, 2400))
+					{
+						using (Graphics gr = Graphics.FromImage(bm))
+							sql.charts[name].Paint(gr, new Rectangle(0, 0, 3600, 2400));
+						// SetResolution only tags the PNG with 600 dpi; the pixels drawn are
+						// unchanged. This makes 3600 pixels map to 6 inches when the image is placed
+						// on a page.
+						bm.SetResolution(600, 600);
+						bm.Save(st, ImageFormat.Png);
+					}
 					pd = st.ToArray();
 				}
 				return pd;
