@@ -230,6 +230,8 @@ namespace Lanrolin.Core.Helpers
             }
             catch (WebException e)
             {
+                if (e.Response == null)
+                    throw;
                 using (var streamReader = new StreamReader(e.Response.GetResponseStream()))
                 {
                     content = streamReader.ReadToEnd();
@@ -304,6 +306,8 @@ namespace Lanrolin.Core.Helpers
             }
             catch (WebException e )
             {
+                if (e.Response == null)
+                    throw;
                 using (var streamReader = new StreamReader(e.Response.GetResponseStream()))
                 {
                     content = streamReader.ReadToEnd();
@@ -360,6 +364,8 @@ namespace Lanrolin.Core.Helpers
             }
             catch (WebException e)
             {
+                if (e.Response == null)
+                    throw;
                 using (var streamReader = new StreamReader(e.Response.GetResponseStream()))
                 {
                     content = streamReader.ReadToEnd();
@@ -540,6 +546,8 @@ namespace Lanrolin.Core.Helpers
             }
             catch (WebException e)
             {
+                if (e.Response == null)
+                    throw;
                 using (var streamReader = new StreamReader(e.Response.GetResponseStream()))
                 {
                     content = streamReader.ReadToEnd();
@@ -589,6 +597,8 @@ namespace Lanrolin.Core.Helpers
             }
             catch (WebException e)
             {
+                if (e.Response == null)
+                    throw;
                 using (var streamReader = new StreamReader(e.Response.GetResponseStream()))
                 {
                     content = streamReader.ReadToEnd();
@@ -650,6 +660,8 @@ namespace Lanrolin.Core.Helpers
             }
             catch (WebException e)
             {
+                if (e.Response == null)
+                    throw;
                 using (var streamReader = new StreamReader(e.Response.GetResponseStream()))
                 {
                     content = streamReader.ReadToEnd();
@@ -693,6 +705,8 @@ namespace Lanrolin.Core.Helpers
             }
             catch (WebException e)
             {
+                if (e.Response == null)
+                    throw;
                 using (var streamReader = new StreamReader(e.Response.GetResponseStream()))
                 {
                     content = streamReader.ReadToEnd();
@@ -741,6 +755,8 @@ namespace Lanrolin.Core.Helpers
             }
             catch (WebException e)
             {
+                if (e.Response == null)
+                    throw;
                 using (var streamReader = new StreamReader(e.Response.GetResponseStream()))
                 {
                     content = streamReader.ReadToEnd();
