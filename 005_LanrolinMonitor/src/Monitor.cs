@@ -59,6 +59,7 @@ namespace Lanrolin.Monitor
             }
             // With AutoReset set, the timer raises Elapsed on a thread-pool thread every interval.
             // A scan that runs longer than the interval can overlap the next one.
+            timer.Elapsed -= timer_Elapsed;
             timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_Elapsed);
             // Runs one scan at once, before the timer starts, so the first check doesn't wait a
             // whole period. This scan runs in the background so OnStart returns promptly.

@@ -18,6 +18,10 @@ namespace Lanrolin.Processor
 
         Timer timer;
 
+        private readonly object timerLock = new object();
+
+        private bool running;
+
         private System.ComponentModel.IContainer components;
 
         public Processor()
@@ -39,12 +43,17 @@ namespace Lanrolin.Processor
                 // Interval between the end of one scan and the start of the next, not a fixed
                 // rate.
                 timer.Interval = Settings.ServicesProcessorSampling;
+                timer.Elapsed -= timer_Elapsed;
                 timer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
                 this.log.LogMessage("Service Starting.", LogFile.MessageType.ProccessStep);
 
                 // Heartbeat flag; OnStop clears it.
                 Settings.ServicesProcessorFlag = true;
-                timer.Start();
+                lock (timerLock)
+                {
+                    running = true;
+                    timer.Start();
+                }
             }
             catch (Exception ex)
             {
@@ -58,7 +67,11 @@ namespace Lanrolin.Processor
         {
             this.log.LogMessage("Service Stopping.", LogFile.MessageType.ProccessStep);
 
-            timer.Stop();
+            lock (timerLock)
+            {
+                running = false;
+                timer.Stop();
+            }
 
             Settings.ServicesProcessorFlag = false;
         }
@@ -74,8 +87,14 @@ namespace Lanrolin.Processor
             }
             finally
             {
-                // Restarting in finally keeps polling alive when a scan throws.
-                timer.Start();
+                // Restarting in finally keeps polling alive when a scan throws, but not after Stop.
+                lock (timerLock)
+                {
+                    if (running)
+                    {
+                        timer.Start();
+                    }
+                }
             }
         }
 

@@ -30,6 +30,10 @@ namespace Lanrolin.Core.Services
         /// </summary>
         private readonly Timer timer;
 
+        private readonly object timerLock = new object();
+
+        private bool running;
+
         /// <summary>
         /// The counters below count ticks for the slower sources. A source runs once every
         /// Multiplier ticks; for example, a 5 s sampling interval with a multiplier of 12 runs it
@@ -79,6 +83,7 @@ namespace Lanrolin.Core.Services
 
                 this.log.LogMessage("Service Starting.", LogFile.MessageType.ProccessStep);
 
+                this.running = true;
                 // The first tick runs at once on the calling thread, so a scan happens before the
                 // first interval passes. Errors from it reach the catch below and are rethrown to
                 // the caller.
@@ -150,15 +155,25 @@ namespace Lanrolin.Core.Services
             finally
             {
                 // The timer is restarted in finally, so an exception in the tick does not stop
-                // polling. It also restarts after Stop if a tick was already running.
-                this.timer.Start();
+                // polling. After Stop it stays stopped, even if a tick was already running.
+                lock (this.timerLock)
+                {
+                    if (this.running)
+                    {
+                        this.timer.Start();
+                    }
+                }
             }
         }
 
         public void Stop()
         {
             this.log.LogMessage("Service Stopping.", LogFile.MessageType.ProccessStep);
-            this.timer.Stop();
+            lock (this.timerLock)
+            {
+                this.running = false;
+                this.timer.Stop();
+            }
         }
 
         private void CheckFiles()

@@ -40,6 +40,7 @@ namespace Lanrolin.Core.Services
                 // a slow scan could overlap the next one on another thread.
                 timer.AutoReset = false;
                 timer.Interval = Settings.ServicesUploaderSampling;
+                timer.Elapsed -= timer_Elapsed;
                 timer.Elapsed += timer_Elapsed;
                 if (!Directory.Exists(Settings.ServicesUploaderFolder))
                 {
