@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -69,8 +70,8 @@ namespace Lanrolin.Core
                     }
                     // Fields 3 and 4 hold the coordinates. On 90- or 270-degree pages they are
                     // swapped so that x and y follow the visual layout.
-                    double x = double.Parse(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[Statics.QPDF.PageRotation() / 90 % 2 == 1 ? 4 : 3]),
-                        y = double.Parse(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[Statics.QPDF.PageRotation() / 90 % 2 == 1 ? 3 : 4]);
+                    double x = double.Parse(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[Statics.QPDF.PageRotation() / 90 % 2 == 1 ? 4 : 3], CultureInfo.InvariantCulture),
+                        y = double.Parse(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[Statics.QPDF.PageRotation() / 90 % 2 == 1 ? 3 : 4], CultureInfo.InvariantCulture);
                     // The text runs from field 11 to the end of the record. Quotes are trimmed and
                     // escaped quotes are unescaped.
                     string text = s.Substring(a.IndexOf(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[11])).Replace("\r", "").Trim(new char[] { '"' }).Replace("\\\"", "\"");
@@ -188,8 +189,8 @@ namespace Lanrolin.Core
                 {
                     a = s + "\"";
                 }
-                double x = double.Parse(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[Statics.QPDF.PageRotation() / 90 % 2 == 1 ? 4 : 3]),
-                    y = double.Parse(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[Statics.QPDF.PageRotation() / 90 % 2 == 1 ? 3 : 4]);
+                double x = double.Parse(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[Statics.QPDF.PageRotation() / 90 % 2 == 1 ? 4 : 3], CultureInfo.InvariantCulture),
+                    y = double.Parse(Regex.Split(a, ",(?=(?:(?:[^\"]*\"){2})*[^\"]*$)")[Statics.QPDF.PageRotation() / 90 % 2 == 1 ? 3 : 4], CultureInfo.InvariantCulture);
                 double bottom = top + height, right = left + width;
                 if (((top == 0 && left == 0 && bottom == 0 && right == 0) ||
                     (x >= left && x <= right && y >= top && y <= bottom)))
