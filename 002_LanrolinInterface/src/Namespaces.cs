@@ -1,4 +1,4 @@
-// SettingsControls/SettingsiTax.3.cs imports this namespace; it holds no types of its own.
+// SettingsControls/SettingsiTax.Models.cs imports this namespace; it holds no types of its own.
 namespace Lanrolin.Core.Interfaces
 {
 }

@@ -1,4 +1,4 @@
-// calveMexHelper.4.cs, WJOPOD.cs and Services/Uploader.cs import these namespaces; they hold no types of their own.
+// calveMexHelper.Records.cs, WJOPOD.cs and Services/Uploader.cs import these namespaces; they hold no types of their own.
 namespace ExpertMultimedia
 {
 }

@@ -1,5 +1,5 @@
 // Stand-in for ADOX.Catalog (COM "Microsoft ADO Ext. for DDL and Security", Interop.ADOX), which needs Windows COM.
-// Only Create(connectionString) is called (calveMexHelper.2.cs: CreateSettingsDB, CreateInvoicesDB): it makes the
+// Only Create(connectionString) is called (calveMexHelper.Database.cs: CreateSettingsDB, CreateInvoicesDB): it makes the
 // empty database file that the connection string's Data Source names - here an empty SQLite database, which the
 // OleDb stand-in then opens.
 using System;
