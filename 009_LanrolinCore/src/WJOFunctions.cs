@@ -99,13 +99,13 @@ namespace Lanrolin.Core
             {
              { "Default", Encoding.Default }, { "Unicode", Encoding.Unicode }, { "UTF8", Encoding.UTF8 }, { "UTF7", Encoding.UTF7 }, { "UTF32", Encoding.UTF32 }, { "ASCII", Encoding.ASCII }
             };
-            Encoding cdd = null;
+            Encoding fileEncoding = null;
             // A numeric string is taken as a code page number. A listed name is then checked and
-            // wins over the number, and anything else leaves cdd null and throws below.
-            if (int.TryParse(encoding, out int cdav)) { cdd = Encoding.GetEncoding(cdav); }
-            if (lstEncodings.Keys.Contains(encoding)) { cdd = lstEncodings[encoding]; }
-            if (cdd == null) { throw new LanrolinException("Illegal parameter in Functions.ReadFromTextFile command: encoding.", LogFile.MessageType.Script); }
-            var sr = new StreamReader(filename, cdd);
+            // wins over the number, and anything else leaves fileEncoding null and throws below.
+            if (int.TryParse(encoding, out int codePage)) { fileEncoding = Encoding.GetEncoding(codePage); }
+            if (lstEncodings.Keys.Contains(encoding)) { fileEncoding = lstEncodings[encoding]; }
+            if (fileEncoding == null) { throw new LanrolinException("Illegal parameter in Functions.ReadFromTextFile command: encoding.", LogFile.MessageType.Script); }
+            var sr = new StreamReader(filename, fileEncoding);
             var txt = sr.ReadToEnd();
             sr.Close();
             return txt;
@@ -911,26 +911,26 @@ namespace Lanrolin.Core
         public object[] SplitByWords(string text, int maxLength, bool ltr = true)
         {
             List<string> lstResult = new List<string>();
-            string cdavText1 = text.Trim();
+            string remainingText = text.Trim();
 
             // Each pass cuts at the last space within the first maxLength characters. A leading
             // word longer than maxLength with no space before the limit is cut at maxLength.
-            while (cdavText1.Length > maxLength)
+            while (remainingText.Length > maxLength)
             {
                 // For right-to-left text the string is reversed, so the cut is taken from its
                 // logical end and reversed back before it is stored.
-                string cdavText = ltr ? cdavText1 : new string(cdavText1.Reverse().ToArray());
-                int cdavCut = cdavText.Substring(0, maxLength).LastIndexOf(' ');
-                string cdavLine = cdavText.Substring(0, cdavCut > 0 ? cdavCut : Math.Max(maxLength, 1));
-                cdavText = cdavText.Substring(cdavLine.Length).Trim();
-                cdavText1 = ltr ? cdavText : new string(cdavText.Reverse().ToArray());
-                lstResult.Add(ltr ? cdavLine.Trim() : new string(cdavLine.Trim().Reverse().ToArray()));
+                string directedText = ltr ? remainingText : new string(remainingText.Reverse().ToArray());
+                int cutIndex = directedText.Substring(0, maxLength).LastIndexOf(' ');
+                string line = directedText.Substring(0, cutIndex > 0 ? cutIndex : Math.Max(maxLength, 1));
+                directedText = directedText.Substring(line.Length).Trim();
+                remainingText = ltr ? directedText : new string(directedText.Reverse().ToArray());
+                lstResult.Add(ltr ? line.Trim() : new string(line.Trim().Reverse().ToArray()));
             }
             // The remainder is at most maxLength characters long. It is added only when non-empty,
             // so blank input gives an empty array.
-            if (cdavText1.Length > 0)
+            if (remainingText.Length > 0)
             {
-                lstResult.Add(cdavText1);
+                lstResult.Add(remainingText);
             }
             return lstResult.ToArray<object>();
         }
