@@ -15,7 +15,7 @@ namespace Lanrolin.Core
         {
             try
             {
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri(address)) as FtpWebRequest;
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri(address));
                 request.Method = WebRequestMethods.Ftp.UploadFile;
                 request.UseBinary = true;
                 request.UsePassive = true;

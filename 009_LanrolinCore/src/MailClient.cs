@@ -248,9 +248,9 @@ namespace Lanrolin.Core
                             }
                             microsoftGraph.SendMail(MailToMime(message));
                         }
-                        catch (Exception personalException)
+                        catch (Exception er)
                         {
-                            err = personalException is AggregateException ? personalException.InnerException : personalException;
+                            err = er is AggregateException ? er.InnerException : er;
                         }
                     }));
                     mailThreadMicrosoftGraph.IsBackground = true;

@@ -982,7 +982,7 @@ namespace Lanrolin.Core
             int ori = Statics.QPDF.SelectedDocument();
             // The current page is saved as well as the document, because SelectPage below changes
             // it and it is restored at the end.
-            int pgs = Statics.QPDF.SelectedPage();
+            int originalPage = Statics.QPDF.SelectedPage();
             if (Statics.QPDF.LoadFromFile(pdf, "") == 0) { return 0; }
             int doc = Statics.QPDF.SelectedDocument();
             Statics.QPDF.SelectPage(page);
@@ -990,7 +990,7 @@ namespace Lanrolin.Core
             Statics.QPDF.ClosePath();
             Statics.QPDF.RemoveDocument(doc);
             Statics.QPDF.SelectDocument(ori);
-            Statics.QPDF.SelectPage(pgs);
+            Statics.QPDF.SelectPage(originalPage);
             return wdt;
         }
 
@@ -1001,7 +1001,7 @@ namespace Lanrolin.Core
         public double GetPDFPageHeight(string pdf, int page = 1)
         {
             int ori = Statics.QPDF.SelectedDocument();
-            int pgs = Statics.QPDF.SelectedPage();
+            int originalPage = Statics.QPDF.SelectedPage();
             if (Statics.QPDF.LoadFromFile(pdf, "") == 0) { return 0; }
             int doc = Statics.QPDF.SelectedDocument();
             Statics.QPDF.SelectPage(page);
@@ -1009,7 +1009,7 @@ namespace Lanrolin.Core
             Statics.QPDF.ClosePath();
             Statics.QPDF.RemoveDocument(doc);
             Statics.QPDF.SelectDocument(ori);
-            Statics.QPDF.SelectPage(pgs);
+            Statics.QPDF.SelectPage(originalPage);
             return hgt;
         }
 
