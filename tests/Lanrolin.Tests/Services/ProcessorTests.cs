@@ -19,8 +19,8 @@ namespace Lanrolin.Tests.Services
             }
 
             /// <summary>
-            /// OnStop, then the timer is disposed: a tick still running restarts the timer when it
-            /// ends, and no tick may run after the test has put Settings.ini back.
+            /// OnStop, then the timer is disposed: no tick may run after the test has put
+            /// Settings.ini back.
             /// </summary>
             public void Halt()
             {
