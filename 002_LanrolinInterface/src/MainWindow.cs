@@ -146,6 +146,7 @@ namespace Lanrolin.Interface
             if (ctl.Save)
             {
                 MessageBox.Show(this, "The Job is marked [Saved] and cannot be deleted. Remove the [Save] status before deleting it.");
+                if (--countDelete <= 0) askDelete = DialogResult.None;
                 return ret;
             }
 
@@ -205,8 +206,8 @@ namespace Lanrolin.Interface
                             {
                                 // Maps printed pages onto CSV lines, with ConverterCSVLines lines
                                 // per page. With 50 lines per page and pages 2 to 3, this keeps
-                                // line indexes 99 through 149.
-                                var lines = System.IO.File.ReadAllLines(((JobControl)dgvJobs.SelectedRows[i].DataBoundItem).OrgFile, System.Text.Encoding.Default).Where((s, j) => j >= (dlgPrint.PrinterSettings.FromPage * Core.Settings.ConverterCSVLines) - 1 && j < (dlgPrint.PrinterSettings.ToPage * Core.Settings.ConverterCSVLines));
+                                // line indexes 50 through 149.
+                                var lines = System.IO.File.ReadAllLines(((JobControl)dgvJobs.SelectedRows[i].DataBoundItem).OrgFile, System.Text.Encoding.Default).Where((s, j) => j >= (dlgPrint.PrinterSettings.FromPage - 1) * Core.Settings.ConverterCSVLines && j < (dlgPrint.PrinterSettings.ToPage * Core.Settings.ConverterCSVLines));
                                 PrinterHelper.SendStringToPrinter(dlgPrint.PrinterSettings.PrinterName,
                                     string.Join("\n", lines),
                                     ((JobControl)dgvJobs.SelectedRows[i].DataBoundItem).JobName + " - Pages: " + dlgPrint.PrinterSettings.FromPage + "-" + dlgPrint.PrinterSettings.ToPage);
@@ -449,9 +450,11 @@ namespace Lanrolin.Interface
             foreach (DataGridViewRow dvr in dgvJobs.SelectedRows)
             {
                 // Stops at the first job that is not deleted, so later selected jobs are left
-                // untouched.
+                // untouched, and drops the batch's answer, so the next delete asks again.
                 if (!DeleteJob((JobControl)dvr.DataBoundItem))
                 {
+                    askDelete = DialogResult.None;
+                    countDelete = 0;
                     Core.Settings.RefreshRate = refreshRate;
                     return;
                 }
@@ -595,7 +598,7 @@ namespace Lanrolin.Interface
                     {
                         WorkingDirectory = Core.Settings.LanrolinDirectory,
                         FileName = Path.Combine(Core.Settings.LanrolinDirectory, "EmbeddedDataViewer.exe"),
-                        Arguments = fileDialog.FileName,
+                        Arguments = "\"" + fileDialog.FileName + "\"",
                         UseShellExecute = false,
                         CreateNoWindow = true,
                     }

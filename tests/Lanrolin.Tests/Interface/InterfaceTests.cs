@@ -138,6 +138,8 @@ namespace Lanrolin.Tests.Interface
                 string[] doomedFiles = { doomed.Path, doomed.OrgFile, doomed.Log.Path };
                 JobControl kept = jobs.NewJob("000122", "Keep me");
                 kept.Save = true;
+                JobControl first = jobs.NewJob("000123", "Page"), saved = jobs.NewJob("000124", "Page"), third = jobs.NewJob("000125", "Page"), fourth = jobs.NewJob("000126", "Page");
+                saved.Save = true;
                 Ui.Run(() =>
                 {
                     using (MainWindow window = OpenMain())
@@ -150,7 +152,29 @@ namespace Lanrolin.Tests.Interface
                         Ui.AnswerMessageBox(() => Click(window, "rbtnGeneralJobDelete"), "Yes");
                         Assert.DoesNotContain(doomedFiles, File.Exists);
                         // The spool watcher refreshes the list.
-                        Assert.True(Ui.WaitFor(() => Grid(window).Rows.Count == 1));
+                        Assert.True(Ui.WaitFor(() => Grid(window).Rows.Count == 5));
+
+                        // A batch answered No deletes nothing, and the next delete asks again.
+                        Select(window, Row(window, "000125"));
+                        Row(window, "000126").Selected = true;
+                        Ui.AnswerMessageBox(() => Click(window, "rbtnGeneralJobDelete"), "No");
+                        Assert.True(File.Exists(third.Path) && File.Exists(fourth.Path));
+                        Select(window, Row(window, "000126"));
+                        Ui.AnswerMessageBox(() => Click(window, "rbtnGeneralJobDelete"), "Yes");
+                        Assert.False(File.Exists(fourth.Path));
+                        Assert.True(Ui.WaitFor(() => Grid(window).Rows.Count == 4));
+
+                        // A batch that stops at a saved job in its middle leaves no Yes behind for the next delete.
+                        Select(window, Row(window, "000123"));
+                        Row(window, "000124").Selected = true;
+                        Row(window, "000125").Selected = true;
+                        Ui.Answer(() => Ui.AnswerMessageBox(() => Click(window, "rbtnGeneralJobDelete"), "Yes"),
+                            f => f.GetType().Name.Contains("MessageBox") && f.Text == "", f => Ui.Find<Button>(f, "OK").PerformClick());
+                        JobControl left = new[] { first, third }.Single(j => File.Exists(j.Path));
+                        Assert.True(Ui.WaitFor(() => Grid(window).Rows.Count == 3));
+                        Select(window, Row(window, left.JobNumber));
+                        Ui.AnswerMessageBox(() => Click(window, "rbtnGeneralJobDelete"), "No");
+                        Assert.True(File.Exists(left.Path));
                         window.Close();
                     }
                 });
@@ -195,6 +219,79 @@ namespace Lanrolin.Tests.Interface
                         Click(window, "rbtnGeneralJobProcess");
                         Assert.True(Ui.WaitFor(() => File.Exists(recorded) && File.ReadAllText(recorded).Contains("-p")));
                         Assert.Equal(job.Path + " -p", File.ReadAllText(recorded).Trim());
+                        window.Close();
+                    }
+                });
+            }
+        }
+
+        [Fact]
+        public void ReprintSendsThePageRangesCsvLinesToARawPrinter()
+        {
+            // Office is a printer of the stand-in and a CUPS queue, so the print dialog lists it.
+            string printed = Path.Combine(TestJobs.BinFolder, "Printers", "Office");
+            using (var jobs = new TestJobs(WindowSettings + "[Converts]\r\nOffice=9\r\n[Converters]\r\nCSVLines=2\r\n"))
+            {
+                JobControl job = jobs.NewJob("000145", "Page");
+                File.WriteAllLines(job.OrgFile, Enumerable.Range(1, 8).Select(n => "line " + n));
+                if (Directory.Exists(printed)) Directory.Delete(printed, true);
+                try
+                {
+                    Ui.Run(() =>
+                    {
+                        using (MainWindow window = OpenMain())
+                        {
+                            Select(window, Row(window, "000145"));
+                            Ui.Answer(() =>
+                            {
+                                Click(window, "rbtnGeneralJobReprint");
+                                Assert.True(Ui.WaitFor(() => File.Exists(Path.Combine(printed, "0001.prn"))));
+                            }, f => f.Text == "Print", dialog =>
+                            {
+                                Ui.Find<GroupBox>(dialog, "Printer").Controls.OfType<ComboBox>().Single().SelectedItem = "Office";
+                                Ui.Find<RadioButton>(dialog, "Pages").Checked = true;
+                                TextBox[] range = Ui.Find<GroupBox>(dialog, "Print range").Controls.OfType<TextBox>().ToArray();
+                                range[0].Text = "2";
+                                range[1].Text = "3";
+                                Ui.Find<Button>(dialog, "OK").PerformClick();
+                            });
+                            // Pages 2 to 3 of two lines each are lines 3 to 6.
+                            Assert.Equal(new[] { "line 3", "line 4", "line 5", "line 6" }, File.ReadAllText(Path.Combine(printed, "0001.prn")).Split('\n'));
+                            window.Close();
+                        }
+                    });
+                }
+                finally
+                {
+                    if (Directory.Exists(printed)) Directory.Delete(printed, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void EmbeddedDataViewerGetsTheChosenPdfAsOneArgument()
+        {
+            using (var jobs = new TestJobs(WindowSettings))
+            {
+                string pdf = Path.Combine(jobs.Folder, "Invoice  March.pdf");
+                TestJobs.MakePdf(pdf, "Page");
+                Ui.Run(() =>
+                {
+                    using (MainWindow window = OpenMain())
+                    {
+                        Ui.Answer(() => Click(window, "rbtnToolsMiscEmbeddedDataViewer"), f => f.Text == "Open", dialog =>
+                        {
+                            dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = pdf;
+                            Ui.Find<Button>(dialog, "Open").PerformClick();
+                        });
+                        // The viewer's command line, read from /proc while it shows the PDF.
+                        string viewer = null;
+                        Func<string, string[]> commandLine = d => { try { return File.ReadAllText(Path.Combine(d, "cmdline")).Split('\0'); } catch (Exception) { return new string[0]; } };
+                        Assert.True(Ui.WaitFor(() => (viewer = Directory.GetDirectories("/proc").FirstOrDefault(d =>
+                            commandLine(d).Any(a => a.EndsWith("EmbeddedDataViewer.exe")) && commandLine(d).Any(a => a.StartsWith(jobs.Folder)))) != null));
+                        string[] arguments = commandLine(viewer);
+                        System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(viewer))).Kill();
+                        Assert.Equal(pdf, arguments[Array.FindIndex(arguments, a => a.EndsWith("EmbeddedDataViewer.exe")) + 1]);
                         window.Close();
                     }
                 });
