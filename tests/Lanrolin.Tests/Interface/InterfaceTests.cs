@@ -285,12 +285,12 @@ namespace Lanrolin.Tests.Interface
                             Ui.Find<Button>(dialog, "Open").PerformClick();
                         });
                         // The viewer's command line, read from /proc while it shows the PDF.
-                        string viewer = null;
+                        (string Folder, string[] Arguments) viewer = default;
                         Func<string, string[]> commandLine = d => { try { return File.ReadAllText(Path.Combine(d, "cmdline")).Split('\0'); } catch (Exception) { return new string[0]; } };
-                        Assert.True(Ui.WaitFor(() => (viewer = Directory.GetDirectories("/proc").FirstOrDefault(d =>
-                            commandLine(d).Any(a => a.EndsWith("EmbeddedDataViewer.exe")) && commandLine(d).Any(a => a.StartsWith(jobs.Folder)))) != null));
-                        string[] arguments = commandLine(viewer);
-                        System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(viewer))).Kill();
+                        Assert.True(Ui.WaitFor(() => (viewer = Directory.GetDirectories("/proc").Select(d => (d, commandLine(d))).FirstOrDefault(p =>
+                            p.Item2.Any(a => a.EndsWith("EmbeddedDataViewer.exe")) && p.Item2.Any(a => a.StartsWith(jobs.Folder)))).Folder != null));
+                        string[] arguments = viewer.Arguments;
+                        System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(viewer.Folder))).Kill();
                         Assert.Equal(pdf, arguments[Array.FindIndex(arguments, a => a.EndsWith("EmbeddedDataViewer.exe")) + 1]);
                         window.Close();
                     }
